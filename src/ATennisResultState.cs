@@ -1,0 +1,157 @@
+using UnityEngine;
+using App;
+
+internal abstract class ATennisResultState : AInstantTennisState
+{
+	#region public fields
+	[Tooltip("Time to wait to display final score after camera is no longer behind you")]
+	public float timeToWait = 3f;
+	#endregion
+
+	#region private fields
+	protected AResultPanel ResultPanel;
+
+	protected Player MainPlayer;
+	protected Player OpposingPlayer;
+	
+	protected float ElapsedWaitTime;
+	protected bool IsResultShown;
+	protected bool IsResultReady;
+	protected bool PlayerOneWon;
+	protected bool IsFinalized;
+	#endregion
+	
+	internal override void OnEnter ()
+	{
+		base.OnEnter ();
+		
+		tennis.ball.transform.position = new Vector3 (tennis.ball.transform.position.x, tennis.ball.ballRadius, tennis.ball.transform.position.z);
+		tennis.ball.GetComponent<Rigidbody>().isKinematic = true;
+		
+		MainPlayer = tennis.player;
+		OpposingPlayer = tennis.opponent;
+		
+		PlayerOneWon = IsWinnerPlayerOne();
+		
+		MainPlayer.transform.position = MainPlayer.CourtField.midCenter;
+		OpposingPlayer.transform.position = OpposingPlayer.CourtField.midCenter;
+		
+		MainPlayer.AnimatorController.SetCameraBehaviour(PlayerOneWon);
+		OpposingPlayer.AnimatorController.SetCameraBehaviour(!PlayerOneWon);
+		
+		ElapsedWaitTime = 0f;
+		IsResultShown = false;
+		IsResultReady = false;
+		IsFinalized = false;
+
+		tennis.SetPhase("Result");
+		
+		ResultPanel = ServiceLocator<GameContext>.ServiceContainer.UIManager.GetPanel(PanelName) as AResultPanel;
+		if(ResultPanel.levelUpGo.activeSelf)
+			ResultPanel.levelUpGo.SetActive(false);
+		ResultPanel.ResetPanel();
+
+	}
+	
+	internal override int UpdateState ()
+	{
+		if(!IsResultShown && IsResultReady)
+		{
+			ElapsedWaitTime += Time.deltaTime;
+		}
+		
+		if(ElapsedWaitTime > timeToWait)
+		{
+			if(!IsResultShown)
+			{
+				IsResultShown = true;
+				
+				SetPanel();
+				
+			    ServiceLocator<GameContext>.ServiceContainer.UIManager.ShowPanel(PanelName);
+			}
+		}
+		
+		return base.UpdateState ();
+	}
+	
+	internal override void OnExit ()
+	{
+		base.OnExit ();
+	}
+	
+	#region interface
+	internal override bool ShowsTimer
+	{
+		get
+		{
+			return false;
+		}
+	}
+	
+	internal override int StateId
+	{
+		get
+		{
+			return 4;
+		}
+	}
+	
+	protected override void RegisterForEvents ()
+	{
+		base.RegisterForEvents ();
+		ServiceLocator<GameContext>.ServiceContainer.Events.RegisterListener(BKEventType.PlayAgain, new EventBus.EventListener(OnPlayAgain));
+		ServiceLocator<GameContext>.ServiceContainer.Events.RegisterListener(BKEventType.BackToMenu, new EventBus.EventListener(OnBackToMenu));		
+		ServiceLocator<GameContext>.ServiceContainer.Events.RegisterListener(BKEventType.Back, new EventBus.EventListener(OnBackToMenu));		
+		ServiceLocator<GameContext>.ServiceContainer.Events.RegisterListener("ResultReady", new EventBus.EventListener(OnReady));		
+	}
+
+	protected override void UnregisterForEvents ()
+	{
+		base.UnregisterForEvents ();
+		ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterListener(BKEventType.PlayAgain, new EventBus.EventListener(OnPlayAgain));
+		ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterListener(BKEventType.BackToMenu, new EventBus.EventListener(OnBackToMenu));	
+		ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterListener(BKEventType.Back, new EventBus.EventListener(OnBackToMenu));		
+		ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterListener("ResultReady", new EventBus.EventListener(OnReady));		
+	}
+
+	protected virtual void OnBackToMenu (BKEventParameter args)
+	{
+		ForceOutState(2011);
+	}
+	
+	protected virtual void OnPlayAgain (BKEventParameter args)
+	{
+		tennis.ResetProgress();
+		ForceOutState(OutState.StateId);
+	}
+	
+	protected virtual void OnReady (BKEventParameter args)
+	{
+		IsResultReady = true;
+	}
+	#endregion
+	
+	#region method	
+	private bool IsWinnerPlayerOne ()
+	{
+		int index = 0;
+		for (int i = 0; i < 3; i++)
+		{
+			if(tennis.result.matchResult.hasWon[i])
+				index++;
+		}
+		
+		return index > 1;
+	}
+
+    protected abstract string PanelName { get; }
+
+    protected virtual void SetPanel()
+    {
+        ResultPanel.SetResult(tennis.result.matchResult, tennis.result.finalScore, GetResultText(), tennis.Categories);
+    }
+
+    protected abstract string GetResultText();
+	#endregion
+}

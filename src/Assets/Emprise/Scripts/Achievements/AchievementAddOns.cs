@@ -1,0 +1,6 @@
+using UnityEngine;
+
+class AchievementSessionConstraint : MonoBehaviour
+{
+	public int maxUnlockPerSession = 1;
+}

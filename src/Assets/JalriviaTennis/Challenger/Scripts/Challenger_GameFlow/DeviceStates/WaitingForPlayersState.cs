@@ -1,0 +1,73 @@
+using App;
+
+internal class WaitingForPlayersState : ADeviceRoomState
+{
+    protected DeviceInstructionPanel    InstructionPanel;
+
+    public WaitingForPlayersState()
+    {
+    }
+
+    internal override int StateId
+    {
+        get { return 3; }
+    }
+    
+    internal override void OnEnter()
+    {
+        base.OnEnter();
+        
+        InstructionPanel = ServiceLocator<GameContext>.ServiceContainer.UIPanelManager.GetNamedMenuPanel("DeviceWaitPanel") as DeviceInstructionPanel;
+        InstructionPanel.SetText("Waiting for other players.");
+        localCharacSelectPanel.SetPictureInPictureIndex(localBKMenuGameMode.CharacterIndex);
+        
+        if (localBKMenuGameMode.ShouldComeBackFromCalibration)
+            OnComeBackFromCalibration();
+        else
+            ServiceLocator<GameContext>.ServiceContainer.Network.Dispatcher.SendReadyCheck();
+
+        localBKMenuGameMode.ShouldComeBackFromCalibration = false;
+    }
+
+    internal override int OnUpdate()
+    {
+        return base.OnUpdate();
+    }
+
+    internal override void OnExit()
+    {
+        base.OnExit();
+    }
+
+    // Event Register
+    protected override void RegisterForEvents()
+    {
+        base.RegisterForEvents();
+
+        ServiceLocator<GameContext>.ServiceContainer.Network.Dispatcher.PauseHandler += OnReadyCheckReceived;
+        ServiceLocator<GameContext>.ServiceContainer.Network.Dispatcher.ResetHandler += OnStartGameReceived;
+    }
+
+    protected override void UnregisterForEvents()
+    {
+        base.UnregisterForEvents();
+
+        ServiceLocator<GameContext>.ServiceContainer.Network.Dispatcher.PauseHandler -= OnReadyCheckReceived;
+        ServiceLocator<GameContext>.ServiceContainer.Network.Dispatcher.ResetHandler -= OnStartGameReceived;
+    }
+
+    private void OnReadyCheckReceived()
+    {
+        ChangeState(4);
+    }
+
+    private void OnStartGameReceived()
+    {
+        ChangeState(5);
+    }
+
+    private void OnComeBackFromCalibration()
+    {
+        ServiceLocator<GameContext>.ServiceContainer.Network.Dispatcher.SendRejoinRequest(-1); // we need to come back to the waiting screen
+    }
+}

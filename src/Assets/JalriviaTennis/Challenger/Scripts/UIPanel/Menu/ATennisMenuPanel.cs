@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// UIPanel for the Tennis Menu.
+/// </summary>
+internal class ATennisMenuPanel : BKMenuPanel
+{
+    public ATennisMenuPanel()
+    {
+    }
+}

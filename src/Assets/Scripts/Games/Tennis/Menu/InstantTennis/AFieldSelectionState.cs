@@ -1,0 +1,23 @@
+using UnityEngine;
+using App;
+
+internal abstract class AFieldSelectionState : ATennisMenuState 
+{
+	protected int FieldIndex = 0;
+	
+	protected abstract void OnPlay(BKEventParameter a_args);
+	
+	#region Register/Unregister for events
+	protected override void RegisterForEvents ()
+	{
+		base.RegisterForEvents ();
+		ServiceLocator<GameContext>.ServiceContainer.Events.RegisterEvent(BKEventType.Continue, OnPlay);
+	}
+	
+	protected override void UnregisterForEvents ()
+	{
+		base.UnregisterForEvents ();
+		ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterEvent(BKEventType.Continue, OnPlay);
+	}
+	#endregion
+}

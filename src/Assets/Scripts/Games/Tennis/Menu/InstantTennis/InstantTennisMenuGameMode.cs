@@ -1,0 +1,78 @@
+using UnityEngine;
+using System;
+using App;
+
+internal class InstantTennisMenuGameMode : BKMenuGameMode
+{
+	public Color ambientColor = Color.black;
+
+	public SpriteRenderer lockedSprite;
+
+	internal string Title = string.Empty;
+
+	internal CharacterStats Profile;
+
+	internal static bool StartTimeSet;
+
+	internal static DateTime StartTime;
+	
+	internal override int MaxPlayers { get { return 3; } }
+			
+		internal override void OnEnter()
+		{
+			base.OnEnter();
+			
+			RenderSettings.ambientSkyColor = ambientColor;
+			
+			if( ServiceLocator<GameContext>.ServiceContainer.Input.HasEyeTracker )
+			{
+				// start the tracker
+				if(MotionSkeleton.Start())
+				{}
+				
+				MotionSkeleton.EnableHighPreview(true);
+				
+				Screen.sleepTimeout = SleepTimeout.NeverSleep;
+			}
+			
+			Profile = (CharacterStats)ServiceLocator<GameContext>.ServiceContainer.Data.GetProfile();
+			
+			if(!StartTimeSet)
+			{
+				StartTime = DateTime.Now;
+			}
+			
+			int dummyIndex = ServiceLocator<GameContext>.ServiceContainer.Audio.PlayMusicFromAliases("MenuMusic",true);
+		}
+		
+		protected override void Update ()
+		{
+			base.Update ();
+			
+			// update the MotionSkeleton
+			if( ServiceLocator<GameContext>.ServiceContainer.Input.HasEyeTracker && MotionSkeleton.isActive() )
+			{
+				MotionSkeleton.Update();
+			}
+			
+			ServiceLocator<GameContext>.ServiceContainer.Session.SecondsInMainMenus += Time.deltaTime;
+		}
+		
+		internal override void OnExit()
+		{
+			base.OnExit();
+							
+			if( ServiceLocator<GameContext>.ServiceContainer.Input.HasEyeTracker )
+			{
+				// stop the eye tracker only if it is active
+				if(  MotionSkeleton.isActive() )
+				{
+					bool ok = MotionSkeleton.Stop();
+				}
+				
+				Screen.sleepTimeout = SleepTimeout.SystemSetting;
+			}
+			
+			ServiceLocator<GameContext>.ServiceContainer.Audio.StopMusic();
+		}
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+internal class MenuPhotoPanel : BKMenuPanel
+{
+	protected override void Awake ()
+	{
+		base.Awake ();
+	}
+	
+	void OnDestroy()
+	{
+	}
+}

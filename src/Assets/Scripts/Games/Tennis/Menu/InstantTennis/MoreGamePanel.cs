@@ -1,0 +1,6 @@
+using UnityEngine;
+
+internal class MoreGamePanel : BKMenuPanel
+{
+	
+}

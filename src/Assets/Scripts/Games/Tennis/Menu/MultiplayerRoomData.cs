@@ -1,0 +1,82 @@
+using System.Collections.Generic;
+
+using UnityEngine;
+
+namespace App
+{
+	internal class RoomSlots : ExtraBase
+	{
+		internal delegate void SlotChangedHandler();
+		internal SlotChangedHandler Changed;
+		
+		protected RoomSlot[] Entries;
+		
+		internal List<RoomSlot> OccupiedSlots
+		{
+			get
+			{
+				List<RoomSlot> conns = new List<RoomSlot>();
+				
+				foreach(RoomSlot c in Entries)
+				{
+					if(c != null)
+					{
+						conns.Add(c);
+					}
+				}
+				 
+				return conns;
+			}
+		}
+		
+		internal int Capacity
+		{
+			get{ return Entries.Length;}	
+		}
+		
+		internal int FreeCount
+		{
+			get{ return Capacity - UsedCount;}
+		}
+		
+		internal bool HasFreeSlot
+		{
+			get{return UsedCount < Capacity;}
+		}
+		
+		internal int FirstFreeIndex
+		{
+			get
+			{
+				for(int i = 0; i < Capacity;++i)
+				{
+					if(Entries[i] == null)
+						return i;
+				}
+				
+				return -1;
+			}
+		}
+		
+		internal int UsedCount
+		{
+			get
+			{
+				int n = 0;
+				for(int i = 0; i < Capacity;++i)
+				{
+					if(Entries[i] != null)
+						n++;
+				}
+				return n;
+			}
+		}
+		
+		#region Constructors
+		internal RoomSlots(int count)
+		{
+			Entries = new RoomSlot[count];
+		}
+		#endregion
+	}
+}

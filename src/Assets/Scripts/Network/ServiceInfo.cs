@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ServiceInfo 
+{
+    public string name;
+    public string ipAddress;
+    public int portNumber;
+}

@@ -1,0 +1,13 @@
+namespace App
+{
+	using UnityEngine;
+	using System.Net.Sockets;
+	
+	internal class OscConnector
+	{
+		internal OscConnector()
+		{
+			return;
+		}
+	}
+}

@@ -1,0 +1,562 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class NetworkManager : MonoBehaviour	
+{
+	internal delegate void ClientEventHandler(int clientId);
+	
+	internal ClientEventHandler ClientDisconnected;
+	
+	internal delegate void VoidEventHandler();
+	
+	internal VoidEventHandler ServerDisconnected;
+	
+	internal bool AutoConnect;
+	
+	internal ClientEventHandler ClientConnected;
+	
+	internal VoidEventHandler ServerConnected;
+	
+	internal delegate void ServiceInfoHandler(ServiceInfo a_serviceInfo);
+	
+	internal ServiceInfoHandler ServiceDiscovered;
+	
+	internal VoidEventHandler RoomLost;
+	
+	internal App.OscDispatcher Dispatcher;
+
+	internal App.OscConnector Connector;
+	
+	internal Dictionary<int, string> ClientIps;
+	
+	protected int _maxClient;
+	
+	protected bool _isServer;
+	
+	protected bool _isConnected;
+	
+	protected Osc _serverListener;
+	
+	protected Osc _mainClient;
+	
+	protected int nextClientId;
+	
+	protected bool _isAdvertising;
+	
+	protected bool _hasRoom;
+	
+	protected bool _isSearching;
+	
+	public string serviceName;
+	
+	public string serviceType;
+	
+	public int listeningPort;
+	
+	private Dictionary<string, App.AddressHandler> addressHandlers;
+	
+	protected Dictionary<string, Osc> _clientsByIp;
+
+	public NetworkManager()
+	{
+		this.ClientIps = new Dictionary<int, string>();
+		this._maxClient = 2;
+		this._mainClient = new Osc();
+		this.serviceName = "BF Game";
+		this.serviceType = "_bfgame._tcp.";
+		this.listeningPort = 10000;
+		this.addressHandlers = new Dictionary<string, App.AddressHandler>();
+		this._clientsByIp = new Dictionary<string, Osc>();
+		return;
+	}
+	
+	internal bool IsServer
+	{
+	    get
+	    {
+	        return this._isServer;
+	    }
+	}
+	
+	internal bool IsConnected
+	{
+	    get
+	    {
+	        return this._isConnected;
+	    }
+	}
+	
+	internal int FindClientId(string ip)
+	{
+		foreach (KeyValuePair<int, string> current in this.ClientIps)
+		{
+			if (current.Value == ip)
+			{
+				return current.Key;
+			}
+		}
+		return -1;
+	}
+	
+	internal Osc GetClientByIp(string ip)
+	{
+		Osc result = null;
+		this._clientsByIp.TryGetValue(ip, out result);
+		return result;
+	}
+	
+	internal Osc GetClient(int clientId)
+	{
+		Osc result = null;
+		if (clientId == -1)
+		{
+			if (this.IsServer)
+			{
+				result = this._serverListener;
+			}
+			else
+			{
+				result = this._mainClient;
+			}
+		}
+		else
+		{
+			string key = this.ClientIps[clientId];
+			if (!string.IsNullOrEmpty(key))
+			{
+				result = this.GetClientByIp(key);
+			}
+		}
+		return result;
+	}
+	
+	internal int MaxClients
+	{
+	    get
+	    {
+	        return this._maxClient;
+	    }
+	    set
+	    {
+	        this._maxClient = value;
+	    }
+	}
+	
+	internal bool IsAdvertising
+	{
+	    get
+	    {
+	        return this._isAdvertising;
+	    }
+	}
+	
+	internal int ClientCount
+	{
+	    get
+	    {
+	        return this._clientsByIp.Count;
+	    }
+	}
+	
+	internal Osc MainClientConnection
+	{
+	    get
+	    {
+	        return this._mainClient;
+	    }
+	}
+	
+	internal bool IsSearching
+	{
+	    get
+	    {
+	        return this._isSearching;
+	    }
+	}
+	
+	internal void Awake()
+	{
+		this.ResetManager();
+		OneTouchConnectEventHandler.ServiceFound += new OneTouchConnectEventHandler.ServiceChangeEventHandler(this.OnServiceFound);
+		return;
+	}
+	
+	private void ResetManager()
+	{
+		this._clientsByIp.Clear();
+		this.ClientIps.Clear();
+		this.addressHandlers.Clear();
+		this._isConnected = false;
+		this._hasRoom = false;
+		this._isServer = false;
+		this.AutoConnect = false;
+		this._isSearching = false;
+		this._isAdvertising = false;
+		if (this.Connector == null)
+		{
+			this.Connector = new App.OscConnector();
+		}
+		if (this.Dispatcher == null)
+		{
+			this.Dispatcher = new App.OscDispatcher();
+		}
+		return;
+	}
+	
+	internal void RegisterAddressHandler(string address, App.AddressHandler handler, int clientId = -1)
+	{
+		if (string.IsNullOrEmpty(address))
+		{
+			return;
+		}
+		if (!this.addressHandlers.ContainsKey(address))
+		{
+			this.addressHandlers.Add(address, handler);
+		}
+		if (this._isServer)
+		{
+			if (clientId == -1)
+			{
+				if (this._serverListener != null)
+				{
+					this._serverListener.SetAddressHandler(address, new OscMessageHandler(this.OnExternalMessage));
+				}
+			}
+			else
+			{
+				Osc osc = null;
+				this._clientsByIp.TryGetValue(this.ClientIps[clientId], out osc);
+				if (osc != null)
+				{
+					osc.SetAddressHandler(address, new OscMessageHandler(this.OnExternalMessage));
+				}
+			}
+		}
+		else
+		{
+			this._mainClient.SetAddressHandler(address, new OscMessageHandler(this.OnExternalMessage));
+		}
+		return;
+	}
+	
+	private void OnExternalMessage(OscMessage m)
+	{
+		this.Dispatcher.bpu(m);
+		return;
+	}
+	
+	internal void DispatchMessage(OscMessage message)
+	{
+		App.AddressHandler handler;
+		string address = string.Empty;
+		address = message.Address;
+		this.addressHandlers.TryGetValue(address, out handler);
+		if (handler != null)
+		{
+			App.OscMessageArgs args = new App.OscMessageArgs(message);
+			handler.Invoke(args);
+		}
+		return;
+	}
+	
+	private void InitSend(int clientID, out Osc receiver, out string senderIP)
+	{
+		receiver = null;
+		senderIP = string.Empty;
+		if (clientID < 0)
+		{
+			receiver = this._mainClient;
+			senderIP = Network.player.ipAddress;
+		}
+		else
+		{
+			string item = null;
+			if (!this.ClientIps.TryGetValue(clientID, out item))
+			{
+				return;
+			}
+			if (!this._clientsByIp.TryGetValue(item, out receiver))
+			{
+				return;
+			}
+			if (receiver != null)
+			{
+				receiver = this._clientsByIp[this.ClientIps[clientID]];
+				senderIP = "Server";
+			}
+		}
+		return;
+	}
+	
+	internal void SendMessage(App.OscPayload payload, int clientId = -1)
+	{
+		Osc osc = new Osc();
+		string text = null;
+		this.InitSend(clientId, out osc, out text);
+		if (osc == null)
+		{
+			return;
+		}
+		if (text == null)
+		{
+			return;
+		}
+		OscMessage m = Osc.StringToOscMessage(payload.bsl(text));
+		osc.Send(m);
+		return;
+	}
+	
+	internal void StartServer()
+	{
+		this._isServer = true;
+		if (App.ServiceLocator<App.GameContext>.ServiceContainer.bwf.IsReachable)
+		{
+			this._serverListener = new Osc();
+			this._serverListener = this.Connector.bsb(this._serverListener, string.Empty, 0, this.listeningPort);
+			this.Dispatcher.bpu(-1);
+		}
+		return;
+	}
+	
+	internal void StartAdvertising()
+	{
+		if (App.ServiceLocator<App.GameContext>.ServiceContainer.bwf.IsReachable)
+		{
+			this.StopAdvertising();
+			this._isAdvertising = true;
+			OneTouchConnectInterface.PublishAService(this.serviceName, this.serviceType, this.listeningPort);
+		}
+		return;
+	}
+	
+	internal void DisconnectIfConnected()
+	{
+		if (App.ServiceLocator<App.GameContext>.ServiceContainer.bwf.IsReachable)
+		{
+			if (this._isConnected)
+			{
+				this.DisconnectClients();
+			}
+		}
+		return;
+	}
+	
+	internal void StopAdvertising()
+	{
+		if (App.ServiceLocator<App.GameContext>.ServiceContainer.bwf.IsReachable)
+		{
+			this._isAdvertising = false;
+			OneTouchConnectInterface.UnregisterAService();
+		}
+		return;
+	}
+	
+	private void DisconnectClients()
+	{
+		foreach (Osc current in this._clientsByIp.Values)
+		{
+			Osc osc = this.Connector.bsb(current);
+		}
+		this.ClientIps.Clear();
+		this._clientsByIp.Clear();
+		this._isConnected = false;
+		return;
+	}
+	
+	internal void AddClient(string ip)
+	{
+		if (ip != null)
+		{
+			int num = this.nextClientId;
+			this.ClientIps.Add(num, ip);
+			this.nextClientId = num + 1;
+			Osc osc = new Osc();
+			if (!this._clientsByIp.ContainsKey(ip))
+			{
+				this._clientsByIp.Add(ip, osc);
+			}
+			this._clientsByIp[ip] = this.Connector.bsb(this._clientsByIp[ip], ip, this.listeningPort, this.listeningPort + num);
+			this._isConnected = true;
+			this.Dispatcher.bpu(num);
+			if (this.ClientConnected != null)
+			{
+				this.ClientConnected.Invoke(num);
+			}
+			this.Dispatcher.bpy(num);
+		}
+		return;
+	}
+	
+	internal void RemoveClient(int clientId)
+	{
+		if (clientId >= 0)
+		{
+			this._clientsByIp.Remove(this.ClientIps[clientId]);
+			this.ClientIps.Remove(clientId);
+			if (this.ClientCount == 0)
+			{
+				this._isConnected = false;
+			}
+			if (this.ClientDisconnected != null)
+			{
+				this.ClientDisconnected.Invoke(clientId);
+			}
+		}
+		return;
+	}
+	
+	internal bool HasClient(int clientId)
+	{
+		string key = string.Empty;
+		if (!this.ClientIps.TryGetValue(clientId, out key))
+		{
+			return false;
+		}
+		Osc osc = null;
+		return this._clientsByIp.TryGetValue(key, out osc) && !string.IsNullOrEmpty(key) && osc != null;
+	}
+	
+	internal void StartSearching()
+	{
+		this._isServer = false;
+		if (App.ServiceLocator<App.GameContext>.ServiceContainer.bwf.IsReachable)
+		{
+			this.StopSearching();
+			OneTouchConnectInterface.BrowseForServices(this.serviceType);
+			this._isSearching = true;
+		}
+		return;
+	}
+	
+	internal void StopSearching()
+	{
+		if (App.ServiceLocator<App.GameContext>.ServiceContainer.bwf.IsReachable)
+		{
+			OneTouchConnectInterface.StopSearching();
+			this._isSearching = false;
+		}
+		return;
+	}
+	
+	private void OnServiceFound(ServiceInfo info)
+	{
+		this._hasRoom = true;
+		if (info.ipAddress != Network.player.ipAddress)
+		{
+			if (this.ServiceDiscovered != null)
+			{
+				this.ServiceDiscovered(info);
+			}
+			if (this.AutoConnect)
+			{
+				this.ConnectToService(info);
+			}
+		}
+		return;
+	}
+	
+	internal void ConnectToService(ServiceInfo serviceInfo)
+	{
+		if (!this._isConnected)
+		{
+			this._mainClient = this.Connector.bsb(this._mainClient, serviceInfo.ipAddress, serviceInfo.portNumber, this.listeningPort);
+			this.Dispatcher.bpu(-1);
+			this.Dispatcher.bpv();
+		}
+		return;
+	}
+	
+	internal void DisconnectFromServer()
+	{
+		if (this._isConnected)
+		{
+			this._mainClient = this.Connector.bsb(this._mainClient);
+			this._isConnected = false;
+			if (this.ServerDisconnected != null)
+			{
+				this.ServerDisconnected.Invoke();
+			}
+			if (this.ClientDisconnected != null)
+			{
+				this.ClientDisconnected.Invoke(-1);
+			}
+		}
+		return;
+	}
+	
+	internal void MarkConnected()
+	{
+		if (!this._isConnected)
+		{
+			this.StopSearching();
+			this._isConnected = true;
+			if (this.ClientConnected != null)
+			{
+				this.ClientConnected.Invoke(-1);
+			}
+		}
+		return;
+	}
+	
+	private void Update()
+	{
+		if (this._hasRoom)
+		{
+			if (OneTouchConnectEventHandler.getServices.Count == 0)
+			{
+				this._hasRoom = false;
+				if (this.RoomLost != null)
+				{
+					this.RoomLost();
+				}
+			}
+		}
+		this.Dispatcher.bpu();
+		if (this._isConnected)
+		{
+			if (this.IsServer)
+			{
+				List<string> list = new List<string>();
+				foreach (KeyValuePair<string, Osc> current in this._clientsByIp)
+				{
+					if (current.Value.dvi())
+					{
+						this.Dispatcher.bpw(this.FindClientId(current.Key));
+						current.Value.bru();
+					}
+					if (current.Value.dvh())
+					{
+						list.Add(current.Key);
+					}
+				}
+				foreach (string current2 in list)
+				{
+					this.RemoveClient(this.FindClientId(current2));
+				}
+				list.Clear();
+			}
+			else
+			{
+				if (this._mainClient.dvi())
+				{
+					this.Dispatcher.bpw(-1);
+					this._mainClient.bru();
+				}
+				if (this._mainClient.dvh())
+				{
+					this.DisconnectFromServer();
+				}
+			}
+		}
+		return;
+	}
+	
+	private void OnDestroy()
+	{
+		OneTouchConnectInterface.StopSearching();
+		OneTouchConnectInterface.UnregisterAService();
+		OneTouchConnectEventHandler.ServiceFound -= new OneTouchConnectEventHandler.ServiceChangeEventHandler(this.OnServiceFound);
+		OneTouchConnectInterface.OnApplicationQuit();
+		return;
+	}
+}

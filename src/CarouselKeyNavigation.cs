@@ -1,0 +1,46 @@
+using UnityEngine;
+
+class CarouselKeyNavigation : UIKeyNavigation
+{
+    public CarouselBase carousel;
+
+    protected override GameObject GetRight()
+    {
+        if (carousel.Direction == CarouselBase.CarouselDirection.HORIZONTAL)
+        {
+            carousel.MoveNext();
+            return gameObject;
+        }
+        return base.GetRight();
+    }
+
+    protected override GameObject GetLeft()
+    {
+        if (carousel.Direction == CarouselBase.CarouselDirection.HORIZONTAL)
+        {
+            carousel.MovePrevious();
+            return gameObject;
+        }
+        return base.GetLeft();
+    }
+    
+    protected override GameObject GetUp()
+    {
+        if (carousel.Direction == CarouselBase.CarouselDirection.VERTICAL)
+        {
+            carousel.MovePrevious();
+            return gameObject;
+        }
+        return base.GetUp();
+    }
+
+    protected override GameObject GetDown()
+    {
+        if (carousel.Direction == CarouselBase.CarouselDirection.VERTICAL)
+        {
+            carousel.MoveNext();
+            return gameObject;
+        }
+        return base.GetDown();
+    }
+}

@@ -1,0 +1,42 @@
+using UnityEngine;
+using App;
+
+internal class SoloPlayState : TennisPlayState
+{
+	override internal int UpdateState()
+	{
+		return base.UpdateState();
+	}
+
+	override internal void OnPoint(BKEventParameter a)
+	{
+		if (a.parameter.Equals(Player))
+		{
+
+			base.OnPoint(a);
+		}
+	}
+
+	override internal void OnBallFault(BKEventParameter a)
+	{
+		WorldAnchor epf = a.parameter as WorldAnchor;
+
+		faultArrow.transform.position = epf.position;
+		faultArrow.SetActive(true);
+
+		string text = epf.source == 0 ? "Out" : Localization.Get("GAME_SECOND_BOUNCE");
+		Display(text, epf.position);
+	}
+
+	void Display(string text, Vector3 faultPos)
+	{
+		GameObject floatTextPrefab = _myGameMode.ftPrefab;
+
+		float dist = Vector3.Distance(faultPos, _player.transform.position);
+		Vector3 textPos = Vector3.up * 3;
+
+		GameObject ft = ServiceLocator<GameContext>.ServiceContainer.GUIMan.WorldCanvas.worldFloatingTextManager.AddFloatingText(text, faultPos + textPos, floatTextPrefab);
+		ft.transform.rotation = Quaternion.Euler(new Vector3(35, -90, 0));
+		ft.GetComponent<TextMesh>().characterSize = dist * 0.01f;
+	}
+}

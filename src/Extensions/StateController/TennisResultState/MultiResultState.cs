@@ -1,0 +1,76 @@
+using UnityEngine;
+using App;
+
+internal class MultiResultState : ATennisResultState
+{
+    override protected string PanelName
+    {
+        get { return "MultiResultPanel"; }
+    }
+
+    private int playersPlaggedOff;
+
+    override internal void OnEnter()
+    {
+        base.OnEnter();
+        playersPlaggedOff = 0;
+    }
+
+    override protected void OnPlayAgain(BKEventParameter a_args)
+    {
+        playersPlaggedOff++;
+        if (playersPlaggedOff >= ServiceLocator<GameContext>.ServiceContainer.GameMan.Room.SlotCount)
+        {
+            base.OnPlayAgain(a_args);
+        }
+    }
+
+    override protected void OnBackToMenu(BKEventParameter a_args)
+    {
+        foreach (RoomSlot slot in ServiceLocator<GameContext>.ServiceContainer.GameMan.Room.Slots)
+        {
+            ServiceLocator<GameContext>.ServiceContainer.Multiplayer.DeviceMan.SendEvent(BKEventType.BackToMenu.ToString(), string.Empty, slot.Index);
+        }
+        base.OnBackToMenu(a_args);
+    }
+
+    override protected void OnReady(BKEventParameter a_args)
+    {
+        foreach (RoomSlot slot in ServiceLocator<GameContext>.ServiceContainer.GameMan.Room.Slots)
+        {
+            ServiceLocator<GameContext>.ServiceContainer.Multiplayer.DeviceMan.SetReady(slot.Index);
+        }
+        base.OnReady(a_args);
+    }
+
+    override protected string GetResultText()
+    {
+        RoomSlot slot = ServiceLocator<GameContext>.ServiceContainer.GameMan.Room.GetSlot(playerIndex);
+        string userName;
+        if (null != slot)
+        {
+            userName = slot.Label;
+        }
+        else
+        {
+            userName = "Player " + (playerIndex + 1);
+        }
+        return string.Format(Localization.Get("GAME_PLAYER_WIN"), userName);
+    }
+
+
+    private int playerIndex
+    {
+        get
+        {
+            if (PlayerOneWon == true)
+            {
+                return MainPlayer.playerIndex;
+            }
+            else
+            {
+                return OpposingPlayer.playerIndex;
+            }
+        }
+    }
+}

@@ -1,0 +1,128 @@
+using UnityEngine;
+using App;
+
+internal class SoloResultState : ATennisResultState
+{
+    private CharacterStats _snapshot;
+    private XpData _xpData;
+    private float _earnedXp;
+    private float _finalXp;
+	private float _xpRelativeValue;
+    public float xpGrowingSpeed = 1f;
+	protected int xpSoundId = -1;
+
+
+    override protected string PanelName
+	{
+        get { return "SoloResultPanel";}
+    }
+
+	internal override void OnEnter()
+	{
+		base.OnEnter();
+
+		xpSoundId = -1;
+		_snapshot = ServiceLocator<GameContext>.ServiceContainer.ProfileMan.GetCurrentProfile() as CharacterStats;
+        _xpData = _myGameMode.myScores.resultXpData;
+
+        _earnedXp = ComputeEarnedXP() ;
+        _finalXp = _earnedXp + _snapshot.currentRechXp;
+
+		_xpRelativeValue = Mathf.Clamp01(_finalXp / _snapshot.nextLevelXp);
+
+        ResultPanel.xpSlider.value = Mathf.Clamp01(_snapshot.currentRechXp/_snapshot.nextLevelXp);
+
+        SetPanel();
+	}
+
+    override internal int UpdateState()
+    {
+		if(Input.GetKeyDown(KeyCode.Space))
+		{
+			OnPlayAgain(new BKEventParameter());
+		}
+		else if(Input.GetKeyDown(KeyCode.Escape))
+		{
+			OnBackToMenu(new BKEventParameter());
+		}
+		
+		if (IsResultShown && IsFinalized == false)
+		{
+            if(ResultPanel.xpSlider.value < _xpRelativeValue)
+            {
+
+				if(xpSoundId==-1)
+					xpSoundId = ServiceLocator<GameContext>.ServiceContainer.SndMan.PlaySfx("SFX_XP", true);
+                ResultPanel.xpSlider.value = Mathf.MoveTowards(ResultPanel.xpSlider.value, _xpRelativeValue, Time.deltaTime * xpGrowingSpeed);
+            }
+            else
+            {
+				if(xpSoundId != -1)
+					ServiceLocator<GameContext>.ServiceContainer.SndMan.StopSfx(xpSoundId);
+				xpSoundId = -1;
+
+				int levelUp = _snapshot.UpXp(_earnedXp);
+				if(levelUp >0)
+				{
+
+					ServiceLocator<GameContext>.ServiceContainer.SndMan.PlaySfx("SFX_Level_Up");
+					ResultPanel.HandleLevelUp(_snapshot.GetLevelOnRank());
+					
+					System.Collections.Generic.List<TennisContent> allNewContents = ServiceLocator<GameContext>.ServiceContainer.GameMan.GetNewContentsThings(_snapshot.GetLevelOnRank());
+					if(allNewContents.Count >0)
+						ResultPanel.SetLevelInfo(allNewContents[0]);
+					else
+						ResultPanel.HandleLevelUp();
+				}
+				else
+					ResultPanel.HandleLevelUp();
+					
+                IsFinalized = true;
+                ServiceLocator<GameContext>.ServiceContainer.ProfileMan.SaveCurrentProfile();
+            }
+        }
+        return base.UpdateState();
+    }
+
+	override internal void OnInternalExit()
+	{
+		base.OnInternalExit();
+
+		if(xpSoundId != -1)
+		{
+			ServiceLocator<GameContext>.ServiceContainer.SndMan.StopSfx(xpSoundId);
+			xpSoundId = -1;
+		}
+	}
+
+    private float ComputeEarnedXP()
+    {
+        float toAddPoints = 0f;
+        float pointsEarned = _xpData.XpPerPoint * _myGameMode.scores.player1.Streak;
+        if (PlayerOneWon == true)
+        {    
+            toAddPoints = _xpData.XpWin;
+        } else {
+            toAddPoints = _xpData.XpLose;
+        }
+        return pointsEarned + toAddPoints;
+    }
+
+    override protected void SetPanel()
+    {
+        ResultPanel.SetLevelInfo(_snapshot.GetLevelOnRank());
+        base.SetPanel();
+    }
+
+    override protected string GetResultText()
+    {
+        string key = PlayerOneWon ? "GAME_YOU_WIN" : "GAME_YOU_LOSE";
+        return Localization.Get(key);
+    }
+
+    override protected void OnPlayAgain(BKEventParameter a_args)
+    {
+        base.OnPlayAgain(a_args);
+        GoToState(1);
+    }
+}

@@ -1,0 +1,12 @@
+using App;
+
+public class OnPressFireContinue : UnityEngine.MonoBehaviour
+{
+    private void OnPress(bool isPressed)
+    {
+        if (isPressed)
+        {
+            ServiceLocator<GameContext>.ServiceContainer.Events.PostEvent(BKEventType.Continue);
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+
+class LanguageSelectionButton : CarouselButton
+{
+    string _languageKey;
+    UISprite _countrySprite;
+
+    protected override void BroadcastEvent(BKEventParameter args)
+    {
+        args._strArg = _languageKey;
+        base.BroadcastEvent(args);
+    }
+
+    internal void ApplyData(LanguageSelectionButtonData data)
+    {
+        if (sprite)
+        {
+            sprite.spriteName = data.countrySpriteName;
+        }
+        _languageKey = data.languageStrKey;
+    }
+}

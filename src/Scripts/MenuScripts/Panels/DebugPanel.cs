@@ -1,0 +1,5 @@
+using System.Collections.Generic;
+internal class DebugPanel : BKPanel
+{
+    public List<DebugDisplay> displays;
+}
