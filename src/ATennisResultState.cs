@@ -25,11 +25,11 @@ internal abstract class ATennisResultState : AInstantTennisState
 	{
 		base.OnEnter ();
 		
-		tennis.ball.transform.position = new Vector3 (tennis.ball.transform.position.x, tennis.ball.ballRadius, tennis.ball.transform.position.z);
-		tennis.ball.GetComponent<Rigidbody>().isKinematic = true;
+		_myGameMode.ball.transform.position = new Vector3 (_myGameMode.ball.transform.position.x, _myGameMode.ball.ballRadius, _myGameMode.ball.transform.position.z);
+		_myGameMode.ball.GetComponent<Rigidbody>().isKinematic = true;
 		
-		MainPlayer = tennis.player;
-		OpposingPlayer = tennis.opponent;
+		MainPlayer = _myGameMode.player;
+		OpposingPlayer = _myGameMode.opponent;
 		
 		PlayerOneWon = IsWinnerPlayerOne();
 		
@@ -44,7 +44,7 @@ internal abstract class ATennisResultState : AInstantTennisState
 		IsResultReady = false;
 		IsFinalized = false;
 
-		tennis.SetPhase("Result");
+		_myGameMode.SetPhase("Result");
 		
 		ResultPanel = ServiceLocator<GameContext>.ServiceContainer.UIManager.GetPanel(PanelName) as AResultPanel;
 		if(ResultPanel.levelUpGo.activeSelf)
@@ -117,13 +117,13 @@ internal abstract class ATennisResultState : AInstantTennisState
 
 	protected virtual void OnBackToMenu (BKEventParameter args)
 	{
-		ForceOutState(2011);
+		ChangeState(2011);
 	}
 	
 	protected virtual void OnPlayAgain (BKEventParameter args)
 	{
-		tennis.ResetProgress();
-		ForceOutState(OutState.StateId);
+		_myGameMode.ResetProgress();
+		ChangeState(OutState.StateId);
 	}
 	
 	protected virtual void OnReady (BKEventParameter args)
@@ -138,7 +138,7 @@ internal abstract class ATennisResultState : AInstantTennisState
 		int index = 0;
 		for (int i = 0; i < 3; i++)
 		{
-			if(tennis.result.matchResult.hasWon[i])
+			if(_myGameMode.result.matchResult.hasWon[i])
 				index++;
 		}
 		
@@ -149,7 +149,7 @@ internal abstract class ATennisResultState : AInstantTennisState
 
     protected virtual void SetPanel()
     {
-        ResultPanel.SetResult(tennis.result.matchResult, tennis.result.finalScore, GetResultText(), tennis.Categories);
+        ResultPanel.SetResult(_myGameMode.result.matchResult, _myGameMode.result.finalScore, GetResultText(), _myGameMode.Categories);
     }
 
     protected abstract string GetResultText();

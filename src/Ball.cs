@@ -216,13 +216,13 @@ internal class Ball : MonoBehaviour
 		{
 			if (!this._isPointOver && this._timeBetweenBounds > this.timePoint)
 			{
-				ServiceLocator<GameContext>.ServiceContainer.bwb.agl("RequestService");
+				ServiceLocator<GameContext>.ServiceContainer.Events.TriggerEvent("RequestService");
 			}
 			return;
 		}
 		if (this._gameMode == null)
 		{
-			this._gameMode = ServiceLocator<GameContext>.ServiceContainer.bvw.ahs<TennisGameMode>();
+			this._gameMode = ServiceLocator<GameContext>.ServiceContainer.GameManager.GetCurrentGameMode<TennisGameMode>();
 		}
 		Vector3 vector = Vector3.zero;
 		if (this._isBallMoving && !this._isPointOver)
@@ -237,8 +237,8 @@ internal class Ball : MonoBehaviour
 		if (this._isBallMoving && !this._isPointOver && this._distanceDone > this._shotLength)
 		{
 			this._shootCount++;
-			ServiceLocator<GameContext>.ServiceContainer.bvu.afm("SFX_Bounce", base.gameObject);
-			if (this._shooter.ActiveController.dnp)
+			ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySfx("SFX_Bounce", base.gameObject);
+			if (this._shooter.ActiveController.IsStrongShoot)
 			{
 				this.InstantiateBallMarkOnGround(this.ballMarkHugePrefab);
 			}
@@ -278,9 +278,9 @@ internal class Ball : MonoBehaviour
 		if (this._isPointOver && this._timeBetweenBounds > this.timePoint)
 		{
 			this._isRallyOver = true;
-			ServiceLocator<GameContext>.ServiceContainer.bwb.agl("SetFinished", new BKEventParameter
+			ServiceLocator<GameContext>.ServiceContainer.Events.TriggerEvent("SetFinished", new BKEventParameter
 			{
-				agg = this._winner
+				Data = this._winner
 			});
 		}
 	}
@@ -318,7 +318,7 @@ internal class Ball : MonoBehaviour
 			this.OnFirstRebound(isInside);
 			if (isInside)
 			{
-				if (this._shooter.ActiveController.dnp)
+				if (this._shooter.ActiveController.IsStrongShoot)
 				{
 					this.Finish(this._shooter);
 					this.SetPhysicsOnBall(true);
@@ -346,9 +346,9 @@ internal class Ball : MonoBehaviour
 	private void OnFirstRebound(bool isInside)
 	{
 		BKEventParameter bkeventParameter = new BKEventParameter();
-		bkeventParameter.agh = this._shooter;
-		bkeventParameter.agj = ((!isInside) ? "0" : "1");
-		ServiceLocator<GameContext>.ServiceContainer.bwb.agl("BallFirstRebound", bkeventParameter);
+		bkeventParameter.Sender = this._shooter;
+		bkeventParameter.StringValue = ((!isInside) ? "0" : "1");
+		ServiceLocator<GameContext>.ServiceContainer.Events.TriggerEvent("BallFirstRebound", bkeventParameter);
 	}
 
 	private Vector3 UpdatePosition()
@@ -362,11 +362,11 @@ internal class Ball : MonoBehaviour
 		}
 		if (this.IsPlayerInReach)
 		{
-			this._gameMode.player.ActiveController.bya();
+			this._gameMode.player.ActiveController.EnterShootRange();
 		}
 		else
 		{
-			this._gameMode.player.ActiveController.byb();
+			this._gameMode.player.ActiveController.ExitShootRange();
 		}
 		this._distanceDone += num;
 		Vector3 vector2 = this.ComputePosition(this._shotStart, Mathf.Clamp01(this.TravelRatio), this._shotHeight);
@@ -417,9 +417,9 @@ internal class Ball : MonoBehaviour
 	{
 		if (this.tooFarWarnings > 0)
 		{
-			if (ServiceLocator<GameContext>.ServiceContainer.bvw.cpu <= this._gameMode.maxTutoDifficulty)
+			if (ServiceLocator<GameContext>.ServiceContainer.PlayerContext.currentDifficulty <= this._gameMode.maxTutoDifficulty)
 			{
-				int id = ServiceLocator<GameContext>.ServiceContainer.bvy.bfs.uiFloatingTextManager.bbj(Localization.Get("GAME_TOO_FAR"), GeometryHelper.CenterAnchor);
+				int id = ServiceLocator<GameContext>.ServiceContainer.UIManager.mainCanvasManager.uiFloatingTextManager.DisplayFloatingText(Localization.Get("GAME_TOO_FAR"), GeometryHelper.CenterAnchor);
 			}
 		}
 		this.tooFarWarnings = 0;
@@ -428,9 +428,9 @@ internal class Ball : MonoBehaviour
 		this._isPointOver = true;
 		this._timeBetweenBounds = 0f;
 		this.finishPosition = base.transform.position;
-		ServiceLocator<GameContext>.ServiceContainer.bwb.agl("Point", new BKEventParameter
+		ServiceLocator<GameContext>.ServiceContainer.Events.TriggerEvent("Point", new BKEventParameter
 		{
-			agg = winner
+			Data = winner
 		});
 	}
 
@@ -444,7 +444,7 @@ internal class Ball : MonoBehaviour
 		}
 		else
 		{
-			this._body.velocity = GeometryHelper.clg(this.ReboundTarget - this.ShotTarget) * this.currentSpeed;
+			this._body.velocity = GeometryHelper.Flatten(this.ReboundTarget - this.ShotTarget) * this.currentSpeed;
 			this._body.AddForce(0f, this._launchVertical, 0f, ForceMode.Impulse);
 		}
 	}
@@ -473,7 +473,7 @@ internal class Ball : MonoBehaviour
 			this.InitPlayerShoot(_servingPlayer);
 			this._shotOrigin = _startPosition;
 			this.targetPoint = _endPosition;
-			this.reboundTargetPoint = this.ClampPositionInside(this.targetPoint + (this.targetPoint - GeometryHelper.clg(_startPosition, this.ballRadius)) * this.ratioLenghtAtReboundShoot, _endPosition - _startPosition);
+			this.reboundTargetPoint = this.ClampPositionInside(this.targetPoint + (this.targetPoint - GeometryHelper.WithHeight(_startPosition, this.ballRadius)) * this.ratioLenghtAtReboundShoot, _endPosition - _startPosition);
 			if (this.strongShootFx.isPlaying)
 			{
 				this.strongShootFx.Stop();
@@ -487,7 +487,7 @@ internal class Ball : MonoBehaviour
 		this._distanceDone = 0f;
 		this._shotLength = this._shotDistance;
 		this._launchVertical = Mathf.Sin(1.57079637f) * 10f * this._shotHeight;
-		if (this._shootCount == 0 && !this._shooter.ActiveController.dnt)
+		if (this._shootCount == 0 && !this._shooter.ActiveController.HasAimed)
 		{
 			this._useFinalDirection = false;
 			this._hasDirectionChanged = false;
@@ -503,7 +503,7 @@ internal class Ball : MonoBehaviour
 			}
 		}
 		this.ComputeForce(flag);
-		if (this._shooter.ActiveController.dnp && this.BouncesSoFar == 0)
+		if (this._shooter.ActiveController.IsStrongShoot && this.BouncesSoFar == 0)
 		{
 			if (!this.powerfulFx.activeSelf)
 			{
@@ -532,7 +532,7 @@ internal class Ball : MonoBehaviour
 		else
 		{
 			float num = 0f;
-			this._shooter.ShotData.cld(out num, out this._shotHeight);
+			this._shooter.ShotData.GetShotForce(out num, out this._shotHeight);
 			this.maxSpeed = num * this._shootStrenght / this.speedAccordingToDistance.Evaluate(this._shootStrenght);
 			this.currentSpeed = num;
 		}
@@ -545,7 +545,7 @@ internal class Ball : MonoBehaviour
 		this.isServing = false;
 		this._isBallMoving = true;
 		this._isRallyOver = false;
-		this._inServCourt = (this._gameMode.ahv() is ATennisServiceState);
+		this._inServCourt = (this._gameMode.GetCurrentState() is ATennisServiceState);
 	}
 
 	private void InitPlayerShoot(Player shooter)
@@ -569,18 +569,18 @@ internal class Ball : MonoBehaviour
 	{
 		if (a_faultType == FaultType.OUT)
 		{
-			int num = ServiceLocator<GameContext>.ServiceContainer.bvu.dty("SFX_Out");
+			int num = ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySfx("SFX_Out");
 		}
-		ServiceLocator<GameContext>.ServiceContainer.bwb.agl("BallFault", new BKEventParameter
+		ServiceLocator<GameContext>.ServiceContainer.Events.TriggerEvent("BallFault", new BKEventParameter
 		{
-			agg = new WorldAnchor(a_faultType, base.transform.position),
-			agh = a_player
+			Data = new WorldAnchor(a_faultType, base.transform.position),
+			Sender = a_player
 		});
 	}
 
 	internal void PrepareService(float maxHeight, Transform target)
 	{
-		ServiceLocator<GameContext>.ServiceContainer.bvu.afm("SFX_PrepareService", base.gameObject);
+		ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySfx("SFX_PrepareService", base.gameObject);
 		this._servingTarget = target;
 		this._timeSinceServe = 0f;
 		this.isServing = true;
@@ -598,15 +598,15 @@ internal class Ball : MonoBehaviour
 		{
 			if (!this._hasDirectionChanged)
 			{
-				if (this._shooter.ActiveController.dnt)
+				if (this._shooter.ActiveController.HasAimed)
 				{
 					this._hasDirectionChanged = true;
 					this._directionChangeRatio = this.TravelRatio;
 
-					this.shotTarget.z = this._shooter.ActiveController.__n4a64a107f0cb32536e5bce6c(this._shooter.ShotData.ckq);
+					this.shotTarget.z = this._shooter.ActiveController.GetTargetZ();
 					this.storedTargetPoint = this.shotTarget;
 					this.targetOffset = this.storedTargetPoint - base.transform.position;
-					this.storedReboundTargetPoint = this.ClampPositionInside(this.storedTargetPoint + GeometryHelper.clg(this.targetOffset, this.ballRadius) * this.ratioLenghtAtReboundShoot, this.targetOffset);
+					this.storedReboundTargetPoint = this.ClampPositionInside(this.storedTargetPoint + GeometryHelper.WithHeight(this.targetOffset, this.ballRadius) * this.ratioLenghtAtReboundShoot, this.targetOffset);
 				}
 				else
 				{
@@ -689,7 +689,7 @@ internal class Ball : MonoBehaviour
 	internal Vector3 ClampPositionInside(Vector3 position, Vector3 direction)
 	{
 		Vector3 vector = position;
-		direction = GeometryHelper.clg(direction).normalized;
+		direction = GeometryHelper.Flatten(direction).normalized;
 		while (!this.IsEnoughClamped(vector))
 		{
 			vector -= direction;
@@ -715,17 +715,17 @@ internal class Ball : MonoBehaviour
 
 	internal bool IsInShootRange(Vector3 position, float rangeCoeff)
 	{
-		Vector2 vector = GeometryHelper.clh(position);
+		Vector2 vector = GeometryHelper.ToPlanar(position);
 		float num = this.shootableRangeForward * 0.25f;
 		vector.x = ((vector.x <= 0f) ? (vector.x + num) : (vector.x - num));
-		return Vector2.Distance(vector, GeometryHelper.clh(base.transform.position)) <= this.ReachRadius * rangeCoeff && Mathf.Abs(vector.y - base.transform.position.z) <= this.shootableRangeSide * rangeCoeff && Mathf.Abs(vector.x - base.transform.position.x) <= this.shootableRangeForward * 0.75f * rangeCoeff;
+		return Vector2.Distance(vector, GeometryHelper.ToPlanar(base.transform.position)) <= this.ReachRadius * rangeCoeff && Mathf.Abs(vector.y - base.transform.position.z) <= this.shootableRangeSide * rangeCoeff && Mathf.Abs(vector.x - base.transform.position.x) <= this.shootableRangeForward * 0.75f * rangeCoeff;
 	}
 
 	internal bool IsNearPosition(Vector3 position)
 	{
-		Vector2 vector = GeometryHelper.clh(position);
+		Vector2 vector = GeometryHelper.ToPlanar(position);
 		float num = this.ReachRadius * 2f;
-		return Vector2.Distance(vector, GeometryHelper.clh(base.transform.position)) < num && this.ReceptionDistance < num;
+		return Vector2.Distance(vector, GeometryHelper.ToPlanar(base.transform.position)) < num && this.ReceptionDistance < num;
 	}
 
 
@@ -831,7 +831,7 @@ internal class Ball : MonoBehaviour
 	{
 		get
 		{
-			return GeometryHelper.clg(this.targetPoint, this._shooter.SecondaryField.botLeft, this._shooter.SecondaryField.topRight);
+			return GeometryHelper.IsInsideArea(this.targetPoint, this._shooter.SecondaryField.botLeft, this._shooter.SecondaryField.topRight);
 		}
 	}
 
@@ -865,7 +865,7 @@ internal class Ball : MonoBehaviour
 	{
 		get
 		{
-			return Vector2.Distance(GeometryHelper.clh(this.ReceptionPoint), GeometryHelper.clh(base.transform.position));
+			return Vector2.Distance(GeometryHelper.ToPlanar(this.ReceptionPoint), GeometryHelper.ToPlanar(base.transform.position));
 		}
 	}
 
@@ -881,7 +881,7 @@ internal class Ball : MonoBehaviour
 	{
 		get
 		{
-			return Vector2.Distance(GeometryHelper.clh(this.ReceptionPoint - this.ShotDirection), GeometryHelper.clh(base.transform.position)) / this.shootableRangeForward;
+			return Vector2.Distance(GeometryHelper.ToPlanar(this.ReceptionPoint - this.ShotDirection), GeometryHelper.ToPlanar(base.transform.position)) / this.shootableRangeForward;
 		}
 	}
 

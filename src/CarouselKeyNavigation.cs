@@ -6,7 +6,7 @@ class CarouselKeyNavigation : UIKeyNavigation
 
     protected override GameObject GetRight()
     {
-        if (carousel.Direction == CarouselBase.CarouselDirection.HORIZONTAL)
+        if (carousel.Direction == CarouselBase.CarouselDirection.Horizontal)
         {
             carousel.MoveNext();
             return gameObject;
@@ -16,7 +16,7 @@ class CarouselKeyNavigation : UIKeyNavigation
 
     protected override GameObject GetLeft()
     {
-        if (carousel.Direction == CarouselBase.CarouselDirection.HORIZONTAL)
+        if (carousel.Direction == CarouselBase.CarouselDirection.Horizontal)
         {
             carousel.MovePrevious();
             return gameObject;
@@ -26,7 +26,7 @@ class CarouselKeyNavigation : UIKeyNavigation
     
     protected override GameObject GetUp()
     {
-        if (carousel.Direction == CarouselBase.CarouselDirection.VERTICAL)
+        if (carousel.Direction == CarouselBase.CarouselDirection.Vertical)
         {
             carousel.MovePrevious();
             return gameObject;
@@ -36,7 +36,7 @@ class CarouselKeyNavigation : UIKeyNavigation
 
     protected override GameObject GetDown()
     {
-        if (carousel.Direction == CarouselBase.CarouselDirection.VERTICAL)
+        if (carousel.Direction == CarouselBase.CarouselDirection.Vertical)
         {
             carousel.MoveNext();
             return gameObject;

@@ -25,9 +25,9 @@ public class Character : MonoBehaviour
 
 	public void OnStep()
 	{
-		if (this._player.ActiveController.dnn)
+		if (this._player.ActiveController.IsHuman)
 		{
-			int id = ServiceLocator<GameContext>.ServiceContainer.bvu.afm("SFX_Step", this._player.gameObject);
+			int id = ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySfx("SFX_Step", this._player.gameObject);
 		}
 	}
 

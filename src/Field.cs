@@ -57,7 +57,7 @@ internal class Field
 
 	internal bool IsInsideCourt(Vector3 position)
 	{
-		return GeometryHelper.clg(position, this.topLeft, this.botRight);
+		return GeometryHelper.IsInsideArea(position, this.topLeft, this.botRight);
 	}
 
 	internal bool IsOnMidCourtSide(Vector3 position)
@@ -67,17 +67,17 @@ internal class Field
 
 	internal bool IsInsideCourtSide(Vector3 position, bool leftSide)
 	{
-		return (!leftSide) ? GeometryHelper.clg(position, this.midRight, this.botCenter) : GeometryHelper.clg(position, this.midLeft, this.botCenter);
+		return (!leftSide) ? GeometryHelper.IsInsideArea(position, this.midRight, this.botCenter) : GeometryHelper.IsInsideArea(position, this.midLeft, this.botCenter);
 	}
 
 	internal ActionType GetZone(Vector3 position)
 	{
-		return (GeometryHelper.clg(position, this.topLeft * 10f, this.botCenter * 10f)) ? ActionType.Backhand : ActionType.Forehand;
+		return (GeometryHelper.IsInsideArea(position, this.topLeft * 10f, this.botCenter * 10f)) ? ActionType.Backhand : ActionType.Forehand;
 	}
 
 	internal Vector3 GetBoundaryPoint(Vector3 position)
 	{
-		float x = GeometryHelper.clh(this.topLeft.x, position.x);
+		float x = Mathf.Clamp(position.x, -Mathf.Abs(this.topLeft.x), Mathf.Abs(this.topLeft.x));
 		float num;
 		float num2;
 		if (this.midLeft.z > this.midRight.z)

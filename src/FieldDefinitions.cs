@@ -31,8 +31,8 @@ public class FieldDefinitions : MonoBehaviour
 		this._isGreyScale = true;
 		this.DisableGreyscale();
 		BKEventParameter bkeventParameter = new BKEventParameter();
-		bkeventParameter.agg = this;
-		ServiceLocator<GameContext>.ServiceContainer.bwb.agl("FieldReady", bkeventParameter);
+		bkeventParameter.Data = this;
+		ServiceLocator<GameContext>.ServiceContainer.Events.TriggerEvent("FieldReady", bkeventParameter);
 		RenderSettings.ambientSkyColor = this.ambientColor;
 	}
 

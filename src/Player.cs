@@ -65,7 +65,7 @@ internal class Player : MonoBehaviour
 				if (IsBallSameSide == false)
 				{
 					IsShowingTutorialHint = false;
-					if (ServiceLocator<GameContext>.ServiceContainer.GameManager.currentDifficulty <= Tennis.maxTutoDifficulty)
+					if (ServiceLocator<GameContext>.ServiceContainer.PlayerContext.currentDifficulty <= Tennis.maxTutoDifficulty)
 					{
 						ActiveController.ShowMessage(Localization.Get("GAME_TOO_EARLY"));
 					}
@@ -100,14 +100,14 @@ internal class Player : MonoBehaviour
 			AnimatorController.SendServeLaunchedEvent ();
 			ball.PrepareService (ball.maxUpAtLaunch, leftHand);
 			
-			ShotState = PlayerServeState.Wait;
+			ShotState = PlayerServeState.UpAndGo;
 		}
 	}
 	
 	internal void FinishShot ()
 	{
 		ShotData.Shoot ();
-		ShotState = PlayerServeState.Release;
+		ShotState = PlayerServeState.WaitingForChoc;
 	}
 	
 	internal void UpdateAnimationPhase ()
@@ -153,7 +153,7 @@ internal class Player : MonoBehaviour
 			{
 				IsShowingTutorialHint = true;
 			}
-			else if (ServiceLocator<GameContext>.ServiceContainer.GameManager.currentDifficulty <= Tennis.maxTutoDifficulty)
+			else if (ServiceLocator<GameContext>.ServiceContainer.PlayerContext.currentDifficulty <= Tennis.maxTutoDifficulty)
 			{
 				ActiveController.ShowMessage(Localization.Get("GAME_TOO_LATE"));
 			}
@@ -172,20 +172,20 @@ internal class Player : MonoBehaviour
 		{
 			if(closestAnticipacionPointFromBall.z < transform.position.z)
 			{
-				currentSide = ActionType.Bottom;
+				currentSide = ActionType.Backhand;
 			}
 			else
 			{
-				currentSide = ActionType.Top;
+				currentSide = ActionType.Forehand;
 			}
 		}
 		else if(closestAnticipacionPointFromBall.z < transform.position.z)
 		{
-			currentSide = ActionType.Top;
+			currentSide = ActionType.Forehand;
 		}
 		else
 		{
-			currentSide = ActionType.Bottom;
+			currentSide = ActionType.Backhand;
 		}
 	}
 	
@@ -201,12 +201,12 @@ internal class Player : MonoBehaviour
 	{
 		get
 		{
-			if(CurrentSide == ActionType.Bottom)
+			if(CurrentSide == ActionType.Backhand)
 			{
-				return ActionType.Top;
+				return ActionType.Forehand;
 			}
 			
-			return ActionType.Bottom;
+			return ActionType.Backhand;
 		}
 	}
 	
@@ -336,7 +336,7 @@ internal class Player : MonoBehaviour
 		{
 			if (value == faults + 1)
 			{
-				ServiceLocator<GameContext>.ServiceContainer.UIManager.Hud.uiFloatingTextManager.ShowText(Localization.Get("GAME_FAULT"), new Vector2(0.5f, 0.5f));
+				ServiceLocator<GameContext>.ServiceContainer.UIManager.mainCanvasManager.uiFloatingTextManager.DisplayFloatingText(Localization.Get("GAME_FAULT"), new Vector2(0.5f, 0.5f));
 			}
 			faults = value;
 		}
@@ -389,13 +389,13 @@ internal class Player : MonoBehaviour
 		}
 
 		ActiveController.enabled = true;
-		ActiveController.Initialize(Tennis.maxDifficulty);
+		ActiveController.Initialize(Tennis.iaDifficulty);
 	}
 
 	// must be called at start
 	internal void InitializePlayer ()
 	{
-		Tennis = ServiceLocator<GameContext>.ServiceContainer.GameManager.GetGameMode<TennisGameMode>();
+		Tennis = ServiceLocator<GameContext>.ServiceContainer.GameManager.GetCurrentGameMode<TennisGameMode>();
 		
 		ChooseController();
 		ball = Tennis.ball;
@@ -407,7 +407,7 @@ internal class Player : MonoBehaviour
 		
 		float playerDifficulty = ServiceLocator<GameContext>.ServiceContainer.GameManager.GetDifficulty(0).tier;
 		
-		float animSpeed = 1f + ((Tennis.maxDifficulty.tier - playerDifficulty) / 5f);
+		float animSpeed = 1f + ((Tennis.iaDifficulty.tier - playerDifficulty) / 5f);
 		AnimatorController.animSpeed = animSpeed;
 		
 		this.enabled = true;
@@ -417,7 +417,7 @@ internal class Player : MonoBehaviour
 	{
 		if (Tennis == null)
 		{
-			Tennis = ServiceLocator<GameContext>.ServiceContainer.GameManager.GetGameMode<TennisGameMode>();
+			Tennis = ServiceLocator<GameContext>.ServiceContainer.GameManager.GetCurrentGameMode<TennisGameMode>();
 		}
 		if (ShotData != null)
 		{

@@ -53,7 +53,7 @@ internal class PowerFxEmitter : MonoBehaviour
 			particles.Add(particle);
 		}
 
-		ServiceLocator<GameContext>.ServiceContainer.Sound.PlaySound("SFX_Star_Pop", false, false, true);
+		ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySfx("SFX_Star_Pop", false, false, true);
 	}
 
 	internal void CollapseAll ()

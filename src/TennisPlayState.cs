@@ -83,7 +83,7 @@ internal class TennisPlayState : AInstantTennisState
 	/// </summary>
 	bool shotsButtonWereReleased;
 
-	internal override int StateIndex {
+	internal override int StateId {
 		get {
 			return 2;
 		}
@@ -92,23 +92,23 @@ internal class TennisPlayState : AInstantTennisState
 	internal override void OnEnter ()
 	{
 		base.OnEnter ();
-		Ball = motionGame.ball;
+		Ball = _myGameMode.ball;
 		Ball.isReadyToServe = true;
 
-		Player = motionGame.player;
-		Opponent = motionGame.opponent;
+		Player = _myGameMode.player;
+		Opponent = _myGameMode.opponent;
 		
 		Ball.trailRenderer.gameObject.SetActive (true);
 
-		motionGameplayPanel = ServiceLocator<GameContext>.ServiceContainer.uiRoot.GetPanel("TennisGameplayPanel") as MotionGameplayPanel;
-		scorePanel = ServiceLocator<GameContext>.ServiceContainer.uiRoot.GetPanel("ScorePanel") as ScorePanel;
-		shootPanel = ServiceLocator<GameContext>.ServiceContainer.uiRoot.GetPanel("ShootPanel") as ShootPanel;
+		motionGameplayPanel = ServiceLocator<GameContext>.ServiceContainer.UIManager.GetPanel("MotionGameplayPanel") as MotionGameplayPanel;
+		scorePanel = ServiceLocator<GameContext>.ServiceContainer.UIManager.GetPanel("ScorePanel") as ScorePanel;
+		shootPanel = ServiceLocator<GameContext>.ServiceContainer.UIManager.GetPanel("ShootPanel") as ShootPanel;
 		
 		scorePanel.velocityGroup.PlayReverse();
 		
 		ResetAnims ();
 
-		this.motionGame.PlayAnimation("SinglePlay");
+		this._myGameMode.SetPhase("SinglePlay");
 
 	}
 
@@ -122,10 +122,10 @@ internal class TennisPlayState : AInstantTennisState
 	}
 
 
-	internal override void Finish ()
+	internal override void OnExit ()
 	{
-		base.Finish ();
-		motionGame.player.ActiveController.Deactivate();
+		base.OnExit ();
+		_myGameMode.player.ActiveController.Deactivate();
 		faultArrow.SetActive(false);
 		
 		Player.AnimationPhase =0;
@@ -134,7 +134,7 @@ internal class TennisPlayState : AInstantTennisState
 		Ball.trailRenderer.gameObject.SetActive (false);
 		Ball.isReadyToServe = false;
 
-		scorePanel.UpdateScorePanel(motionGame.gameInfos.collectedPoints,motionGame.gameInfos.currentObjectif);
+		scorePanel.UpdateScorePanel(_myGameMode.gameInfos.collectedPoints,_myGameMode.gameInfos.currentObjectif);
 
 	}
 
@@ -152,10 +152,10 @@ internal class TennisPlayState : AInstantTennisState
 	/// </summary>
 	private void ResetAnims ()
 	{
-		motionGame.player.AnimatorController.RequestReady();
-		motionGame.opponent.AnimatorController.RequestReady();
-		motionGame.player.AnimatorController.ApplyRequest();
-		motionGame.opponent.AnimatorController.ApplyRequest();
+		_myGameMode.player.AnimatorController.RequestReady();
+		_myGameMode.opponent.AnimatorController.RequestReady();
+		_myGameMode.player.AnimatorController.ApplyRequest();
+		_myGameMode.opponent.AnimatorController.ApplyRequest();
 	}
 	/// <summary>
 	/// Registers for events.
@@ -163,12 +163,12 @@ internal class TennisPlayState : AInstantTennisState
 	protected override void RegisterForEvents ()
 	{
 		base.RegisterForEvents ();
-		ServiceLocator<GameContext>.ServiceContainer.eventManager.Register("Missed", OnMissed);
-		ServiceLocator<GameContext>.ServiceContainer.eventManager.Register("Action", OnAction);
-		ServiceLocator<GameContext>.ServiceContainer.eventManager.Register("BallFault", OnBallFault);
-		ServiceLocator<GameContext>.ServiceContainer.eventManager.Register("Point", OnPoint);
-		ServiceLocator<GameContext>.ServiceContainer.eventManager.Register("TooFar", OnTooFar);
-		ServiceLocator<GameContext>.ServiceContainer.eventManager.Register("BallFirstRebound", OnBallFirstRebound);
+		ServiceLocator<GameContext>.ServiceContainer.Events.RegisterListener("Missed", OnMissed);
+		ServiceLocator<GameContext>.ServiceContainer.Events.RegisterListener("Action", OnAction);
+		ServiceLocator<GameContext>.ServiceContainer.Events.RegisterListener("BallFault", OnBallFault);
+		ServiceLocator<GameContext>.ServiceContainer.Events.RegisterListener("Point", OnPoint);
+		ServiceLocator<GameContext>.ServiceContainer.Events.RegisterListener("TooFar", OnTooFar);
+		ServiceLocator<GameContext>.ServiceContainer.Events.RegisterListener("BallFirstRebound", OnBallFirstRebound);
 	}
 	/// <summary>
 	/// Unregisters for events.
@@ -176,12 +176,12 @@ internal class TennisPlayState : AInstantTennisState
 	protected override void UnregisterForEvents ()
 	{
 		base.UnregisterForEvents ();
-		ServiceLocator<GameContext>.ServiceContainer.eventManager.Unregister("Missed", OnMissed);
-		ServiceLocator<GameContext>.ServiceContainer.eventManager.Unregister("Action", OnAction);
-		ServiceLocator<GameContext>.ServiceContainer.eventManager.Unregister("BallFault", OnBallFault);
-		ServiceLocator<GameContext>.ServiceContainer.eventManager.Unregister("Point", OnPoint);
-		ServiceLocator<GameContext>.ServiceContainer.eventManager.Unregister("TooFar", OnTooFar);
-		ServiceLocator<GameContext>.ServiceContainer.eventManager.Unregister("BallFirstRebound", OnBallFirstRebound);
+		ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterListener("Missed", OnMissed);
+		ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterListener("Action", OnAction);
+		ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterListener("BallFault", OnBallFault);
+		ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterListener("Point", OnPoint);
+		ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterListener("TooFar", OnTooFar);
+		ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterListener("BallFirstRebound", OnBallFirstRebound);
 	}
 	/// <summary>
 	/// Ons the missed.
@@ -198,13 +198,13 @@ internal class TennisPlayState : AInstantTennisState
 	internal virtual void OnPoint(BKEventParameter p)
 	{
 
-		if (motionGame.rewardScreenTweens != null)
+		if (_myGameMode.shadowLoopAnimators != null)
 		{
-			foreach (var tween in motionGame.rewardScreenTweens)
+			foreach (var tween in _myGameMode.shadowLoopAnimators)
 			{
 				tween.Play(true);
 			}
-			motionGame.pointEarnedSound = ServiceLocator<GameContext>.ServiceContainer.sfxManager.PlaySound("SFX_Applaude",true,true,false);
+			_myGameMode._appladueSoundId = ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySfx("SFX_Applaude",true,true,false);
 		}
 	}
 	/// <summary>
@@ -213,7 +213,7 @@ internal class TennisPlayState : AInstantTennisState
 	/// <param name="p">P.</param>
 	internal void OnAction(BKEventParameter p)
 	{
-		var player = p.Emmiter as Player;
+		var player = p.Sender as Player;
 		ActionType actionType = (ActionType)(int)p.Data;
 		if (player != null){
 			player.ShootBall (actionType);
@@ -233,8 +233,8 @@ internal class TennisPlayState : AInstantTennisState
 		faultArrow.transform.position = fault.position;
 		faultArrow.SetActive(true);
 		
-		text = fault.source == WorldAnchor.FaultType.BALL_OUT ? "Out" : "2nd Bounce";
-		if ((p.Emmiter as Player).Equals(Player))
+		text = fault.source == FaultType.OUT ? "Out" : "2nd Bounce";
+		if ((p.Sender as Player).Equals(Player))
 		{
 			position.x = 0.25f;
 		}
@@ -243,7 +243,7 @@ internal class TennisPlayState : AInstantTennisState
 			position.x = 0.75f;
 		}
 		
-		var id = ServiceLocator<GameContext>.ServiceContainer.uiRoot. mainCanvasManager.uiFloatingTextManager.DisplayFloatingText(text, position);
+		var id = ServiceLocator<GameContext>.ServiceContainer.UIManager. mainCanvasManager.uiFloatingTextManager.DisplayFloatingText(text, position);
 	}
 	/// <summary>
 	/// Ons the too far.
@@ -259,8 +259,8 @@ internal class TennisPlayState : AInstantTennisState
 	internal void OnBallFirstRebound(BKEventParameter p)
 	{
 		bool isPlaying = p.StringValue.Equals("0") ? false : true;
-		Player.ActiveController.SetPlaying(p.Emmiter as Player, isPlaying);
-		Opponent.ActiveController.SetPlaying(p.Emmiter as Player, isPlaying);
+		Player.ActiveController.SetPlaying(p.Sender as Player, isPlaying);
+		Opponent.ActiveController.SetPlaying(p.Sender as Player, isPlaying);
 	}
 
 
@@ -274,7 +274,7 @@ public class TennisWelcomeState : AInstantTennisState
 	/// </summary>
 	WelcomePanel welcomePanel;
 
-	internal override int StateIndex {
+	internal override int StateId {
 		get {
 			return 0;
 		}
@@ -289,7 +289,7 @@ public class TennisWelcomeState : AInstantTennisState
 	internal override void OnEnter ()
 	{
 
-		welcomePanel =  ServiceLocator<GameContext>.ServiceContainer.uiRoot.GetPanel("WelcomePanel") as WelcomePanel;
+		welcomePanel =  ServiceLocator<GameContext>.ServiceContainer.UIManager.GetPanel("WelcomePanel") as WelcomePanel;
 		welcomePanel.SetPlayerName(Localization.Get("COMMON_APP_NAME"));
 		base.OnEnter ();
 	}

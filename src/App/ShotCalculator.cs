@@ -36,6 +36,46 @@ namespace App
 			this.ball = ball;
 		}
 
+		// Starts a swing (rally) or the serve swing; its impact frame hits the ball (Player.HandleShootInput).
+		internal void Shoot (ActionType side = ActionType.NORMAL)
+		{
+			if (IsShotActive)
+			{
+				return;
+			}
+			targetSide = side;
+			IsShotActive = true;
+			shootPending = !player.IsBallInReach;
+
+			ActionType swing = (side == ActionType.NORMAL) ? player.CurrentSide : side;
+			if (ball.isAttachedToHand)
+			{
+				player.AnimatorController.PlayShot("Service");
+			}
+			else
+			{
+				player.AnimatorController.PlayShot((swing == ActionType.Backhand) ? "Backhand" : "Forehand");
+			}
+		}
+
+		// Input while my own shot flies away: bends it toward the chosen side.
+		internal void Aim (ActionType side)
+		{
+			targetSide = side;
+			player.ActiveController.HasAimed = true;
+		}
+
+		internal void GetShotForce (out float speed, out float height)
+		{
+			bool isService = player.GameState is ATennisServiceState;
+			speed = isService ? ComputedServiceSpeed : ComputedShootSpeed;
+			height = isService ? verticalForceService : verticalForce;
+			if (player.ActiveController.IsStrongShoot)
+			{
+				speed *= player.ActiveController.NextStrongCoeff;
+			}
+		}
+
 		internal float ComputedShootSpeed
 		{
 			get

@@ -296,15 +296,15 @@ public class BKButton : BKAEventButton
                                 //
                                 // Sending event
                                 BKEventParameter eventParams = new BKEventParameter();
-                                eventParams._selectedWidget = this;
-                                eventParams._strArg = onRumbleDetectedStrArg;
-                                eventParams._type = onRumbleDetectedEventType;
+                                eventParams.Sender = this;
+                                eventParams.StringValue = onRumbleDetectedStrArg;
+                                eventParams.eventType = onRumbleDetectedEventType;
 
                                 if( onRumbleDetectedSoundToPlay.Length > 0 ) {
-                                    ServiceLocator<GameContext>.ServiceContainer.AudioManager.PlayFXSound( onRumbleDetectedSoundToPlay );
+                                    ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySfx( onRumbleDetectedSoundToPlay );
                                 }
 
-                                ServiceLocator<GameContext>.ServiceContainer.EventManager.SendEvent( onRumbleDetectedEventKey, eventParams );
+                                ServiceLocator<GameContext>.ServiceContainer.Events.TriggerEvent( onRumbleDetectedEventKey, eventParams );
                             }
                         }
                     }
@@ -347,15 +347,15 @@ public class BKButton : BKAEventButton
                         if( _charge > _FTransitionDuration ) {
                             // Sending event
                             BKEventParameter eventParams = new BKEventParameter();
-                            eventParams._selectedWidget = this;
-                            eventParams._strArg = onRumbleDetectedStrArg;
-                            eventParams._type = onRumbleDetectedEventType;
+                            eventParams.Sender = this;
+                            eventParams.StringValue = onRumbleDetectedStrArg;
+                            eventParams.eventType = onRumbleDetectedEventType;
 
                             if( onRumbleDetectedSoundToPlay.Length > 0 ) {
-                                ServiceLocator<GameContext>.ServiceContainer.AudioManager.PlayFXSound( onRumbleDetectedSoundToPlay );
+                                ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySfx( onRumbleDetectedSoundToPlay );
                             }
 
-                            ServiceLocator<GameContext>.ServiceContainer.EventManager.SendEvent( onRumbleDetectedEventKey, eventParams );
+                            ServiceLocator<GameContext>.ServiceContainer.Events.TriggerEvent( onRumbleDetectedEventKey, eventParams );
                         }
                     }
                     

@@ -5,13 +5,13 @@ class CarouselEventKeyNavigation : UIKeyNavigation
 {
     protected override GameObject GetRight()
     {
-        ServiceLocator<GameContext>.ServiceContainer.EventManager.SendEvent(BKEventType.CarouselNext);
+        ServiceLocator<GameContext>.ServiceContainer.Events.TriggerEvent(BKEventType.CarouselNext);
         return gameObject;
     }
     
     protected override GameObject GetLeft()
     {
-        ServiceLocator<GameContext>.ServiceContainer.EventManager.SendEvent(BKEventType.CarouselPrevious);
+        ServiceLocator<GameContext>.ServiceContainer.Events.TriggerEvent(BKEventType.CarouselPrevious);
         return gameObject;
     }
 }

@@ -35,6 +35,11 @@ namespace App
             skuList = ids;
         }
 
+        public virtual void Dispose()
+        {
+            isDisposed = true;
+        }
+
         internal bool IsConnected
         {
             get { return isAvailable; }

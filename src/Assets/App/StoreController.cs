@@ -53,7 +53,7 @@ namespace App
             }
 
             mPurchaseParameter = new BKEventParameter();
-            mPurchaseParameter.mObject = this;
+            mPurchaseParameter.Sender = this;
 
             LoadUserPurchases();
         }

@@ -36,6 +36,8 @@ namespace App
 
         ~StoreManager()
         {
+            if (MobileIAPManager == null)
+                return;
             MobileIAPManager.ProductsReceivedEvent -= HandleProductsReceived;
             MobileIAPManager.PurchaseStarted -= HandlePurchaseStarted;
             MobileIAPManager.PurchaseSucceeded -= HandleSucceeded;

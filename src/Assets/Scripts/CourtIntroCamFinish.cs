@@ -14,7 +14,7 @@ public class CourtIntroCamFinish : StateMachineBehaviour
         if (!_didFireEvent && stateInfo.normalizedTime > 0.95f)
         {
             _didFireEvent = true;
-            ServiceLocator<GameContext>.ServiceContainer.dispatcher.TriggerEvent(BKEventType.Next);
+            ServiceLocator<GameContext>.ServiceContainer.Events.TriggerEvent(BKEventType.Next);
         }
     }
 }

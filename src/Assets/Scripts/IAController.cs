@@ -73,7 +73,7 @@ class IAController : AController
 	void Service()
 	{
         // Service instante
-        if (player.ShotState == PlayerServeState.BALL_ON_GROUND)
+        if (player.ShotState == PlayerServeState.GrabingBall)
         {
             _elapsedTime += Time.deltaTime;
            if (_elapsedTime > 1.0f)
@@ -82,9 +82,9 @@ class IAController : AController
                _elapsedTime = 0.0f;
            }
         }
-        else if (player.ShotState == PlayerServeState.THROWING)
+        else if (player.ShotState == PlayerServeState.UpAndGo)
         {
-            if (ball.timeSinceCreation > 0.50f)
+            if (ball.ServiceProgress * ball.FlightDuration > 0.50f)
             {
                 FireEvent(true);
             }
@@ -95,15 +95,15 @@ class IAController : AController
 	void Playing()
 	{
         // Renvoi
-        if (ball.CanBeReturnWithRaycast(player.transform.position, false))
+        if (ball.IsReachable(player.transform.position, false))
         {
-            if (!ball.isLost)
+            if (!ball.isPointScored)
             {
                 if (!_didShootStrongShoot)
                 {
                     _didShootStrongShoot = true;
                     _chancesRatio = 0.0f;
-                    if (humanPlayer.NeedsBackHand)
+                    if (humanPlayer.IsBackHandShot)
                     {
                         _chancesRatio = 1.0f;
                     }
@@ -119,7 +119,7 @@ class IAController : AController
         if (!_didFail)
         {
             _strongShootCoeff = Random.Range(0.0f, 0.8f);
-            ServiceLocator<GameContext>.ServiceContainer.dispatcher.TriggerEvent("Action", CreateEventParameter(this.player, this.player.CurrentSide));
+            ServiceLocator<GameContext>.ServiceContainer.Events.TriggerEvent("Action", CreateEventParameter(this.player, this.player.CurrentSide));
         }
 	}
 
@@ -143,7 +143,7 @@ class IAController : AController
 
     internal override PlayerData ResolvePlayerData()
     {
-        return ServiceLocator<GameContext>.ServiceContainer.gameManager.GetGameMode<TennisGameMode>().iaDifficulty.iaPlayerData;
+        return ServiceLocator<GameContext>.ServiceContainer.GameManager.GetCurrentGameMode<TennisGameMode>().iaDifficulty.iaPlayerData;
     }
 
     internal override void Initialize(IADifficulty a_data)
@@ -184,15 +184,15 @@ class IAController : AController
 
             // Position de la cible finale estimée
             _basePosition = humanPlayer.transform.position + _direction * _radius;
-            _target = GeometryHelper.ExtendPosition(GeometryHelper.ExtendPosition(GeometryHelper.ExtendXZ(_basePosition), ball.transform.position, ball), ball.landingPoint);
+            _target = GeometryHelper.WithHeight(GeometryHelper.ExtendPosition(GeometryHelper.ToPlanar(_basePosition), ball.transform.position, ball), ball.ShotTarget.y);
 
             if (isService)
             { 
-                isBackHand = player.SecondaryField.IsServiceBackHand(_target, player.IsLocked);
+                isBackHand = player.SecondaryField.IsInsideCourtSide(_target, player.IsLocked);
             }
             else
             {
-                isBackHand = player.SecondaryField.IsBackHand(_target);
+                isBackHand = player.SecondaryField.GetZone(_target) == ActionType.Backhand;
             }
 
             if (failsafecontingency++ >= 10)
@@ -208,7 +208,7 @@ class IAController : AController
     
 	private float GenerateRandomAngle()
 	{
-        Vector3 targetParabolePosition = GeometryHelper.ExtendPosition(ball.transform.position - player.OtherPlayer.transform.position);
+        Vector3 targetParabolePosition = GeometryHelper.Flatten(ball.transform.position - player.OtherPlayer.transform.position);
         // delta x
         Vector3 characterToNet = new Vector3(player.transform.position.x - player.OtherPlayer.transform.position.x, 0.0f, 0.0f);
         // find angle
@@ -273,7 +273,7 @@ class IAController : AController
         float _yDir = UnityEngine.Mathf.Sin(_angle);
         float _distCoeff = Random.value;
 
-        return GeometryHelper.ExtendXZ(_joueur.transform.position) + new Vector2(_xDir * _iAData.targetRangeMax * _distCoeff, _yDir * _iAData.targetRangeMax * _distCoeff);
+        return GeometryHelper.ToPlanar(_joueur.transform.position) + new Vector2(_xDir * _iAData.targetRangeMax * _distCoeff, _yDir * _iAData.targetRangeMax * _distCoeff);
     }
 
     internal override void ResetState()

@@ -30,8 +30,8 @@ class MotionController : AHumanController
     {
         base.Start();
 
-        this.servicePanel = ServiceLocator<GameContext>.ServiceContainer.currentGameUiPanel.GetPanel("MotionServicePanel") as MotionServicePanel;
-        this.gameplayPanel = ServiceLocator<GameContext>.ServiceContainer.currentGameUiPanel.GetPanel("MotionGameplayPanel") as MotionGameplayPanel;
+        this.servicePanel = ServiceLocator<GameContext>.ServiceContainer.UIManager.GetPanel("MotionServicePanel") as MotionServicePanel;
+        this.gameplayPanel = ServiceLocator<GameContext>.ServiceContainer.UIManager.GetPanel("MotionGameplayPanel") as MotionGameplayPanel;
 
         BindSpots();
         
@@ -40,7 +40,7 @@ class MotionController : AHumanController
     {
         ComputeTime();
 
-        if (player.ShotState == PlayerServeState.BALL_ON_GROUND)
+        if (player.ShotState == PlayerServeState.GrabingBall)
         {
             _gaugeValue += Time.deltaTime;
 
@@ -49,7 +49,7 @@ class MotionController : AHumanController
                 _gaugeValue -= timeToFillGauge;
             }
         }
-        if (player.ShotState == PlayerServeState.SMASHING)
+        if (player.ShotState == PlayerServeState.WaitingForChoc)
         {
             _gaugeValue = 0.0f;
         }
@@ -97,7 +97,7 @@ class MotionController : AHumanController
     {
         _microphoneShootStrength = coeffStrength;
 
-       ServiceLocator<GameContext>.ServiceContainer.dispatcher.TriggerEvent("Action", CreateEventParameter(this.player, this.WhichSide(type)));
+       ServiceLocator<GameContext>.ServiceContainer.Events.TriggerEvent("Action", CreateEventParameter(this.player, this.WhichSide(type)));
     }
 
     private ActionType WhichSide(SwingType type)
@@ -107,9 +107,9 @@ class MotionController : AHumanController
             case SwingType.BOTTOM:
                 return ActionType.NORMAL;
             case SwingType.LEFT:
-                return ActionType.BACKHAND;
+                return ActionType.Backhand;
             case SwingType.RIGHT:
-                return ActionType.FOREHAND;
+                return ActionType.Forehand;
         }
         return ActionType.NORMAL;
     }
@@ -128,7 +128,7 @@ class MotionController : AHumanController
     {
         base.OnEnterShootRange();
 
-        if (ServiceLocator<GameContext>.ServiceContainer.gameManager.currentGameData.associatedDifficulty <= context.maxTutoDifficulty)
+        if (ServiceLocator<GameContext>.ServiceContainer.PlayerContext.currentDifficulty <= context.maxTutoDifficulty)
         {
             context.feedbackManager.ShowShootPanelFeedback();
 
@@ -143,7 +143,7 @@ class MotionController : AHumanController
     {
         base.OnExitShootRange();
 
-        if (ServiceLocator<GameContext>.ServiceContainer.gameManager.currentGameData.associatedDifficulty <= context.maxTutoDifficulty)
+        if (ServiceLocator<GameContext>.ServiceContainer.PlayerContext.currentDifficulty <= context.maxTutoDifficulty)
         {
             context.feedbackManager.HideShootPanelFeedback();
 

@@ -13,7 +13,7 @@ internal class NetworkController : AHumanController
     private ActionType clientSwingSide;
 
     protected int PlayerIndex { get { return player.playerIndex; } }
-    protected int RosterSlot { get { return ServiceLocator<GameContext>.ServiceContainer.gameManager.networkMgr.GetValueForKey(player.playerIndex).clientID; } }
+    protected int RosterSlot { get { return ServiceLocator<GameContext>.ServiceContainer.PlayerContext.GetSlot(player.playerIndex).Index; } }
 
     internal override void Awake()
     {
@@ -35,7 +35,7 @@ internal class NetworkController : AHumanController
     {
         if (shootTimer > 0.1f)
         {
-            ServiceLocator<GameContext>.ServiceContainer.dispatcher.TriggerEvent("Action", CreateEventParameter(this.player, clientSwingSide));
+            ServiceLocator<GameContext>.ServiceContainer.Events.TriggerEvent("Action", CreateEventParameter(this.player, clientSwingSide));
             shootTimer = 0.0f;
         }
     }

@@ -69,7 +69,7 @@ class SwipeController : ASwipeController
     {
         base.OnEnterShootRange();
 
-        if(ServiceLocator<GameContext>.ServiceContainer.gameManager.currentGameData.associatedDifficulty <= context.maxTutoDifficulty)
+        if(ServiceLocator<GameContext>.ServiceContainer.PlayerContext.currentDifficulty <= context.maxTutoDifficulty)
         {
             context.feedbackManager.ShowShootPanelFeedback();
         }
@@ -79,7 +79,7 @@ class SwipeController : ASwipeController
     {
         base.OnExitShootRange();
 
-        if (ServiceLocator<GameContext>.ServiceContainer.gameManager.currentGameData.associatedDifficulty <= context.maxTutoDifficulty)
+        if (ServiceLocator<GameContext>.ServiceContainer.PlayerContext.currentDifficulty <= context.maxTutoDifficulty)
         {
             context.feedbackManager.HideShootPanelFeedback();
         }

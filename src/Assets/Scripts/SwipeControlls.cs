@@ -14,7 +14,7 @@ class ASwipeController : AHumanController
         // color to be set intead of a whole prefab of which only color is different
         marker.GetComponent<BallTarget>().SetTargetColor(player.CharacterInfo.shootFxColor);
 
-        this.touchPanel = ServiceLocator<GameContext>.ServiceContainer.currentGameUiPanel.GetPanel("TouchGameplayPanel") as TouchGameplayPanel;
+        this.touchPanel = ServiceLocator<GameContext>.ServiceContainer.UIManager.GetPanel("TouchGameplayPanel") as TouchGameplayPanel;
 
         swipeManager.swipeStarted += new SwipeManager.SwipeEventHandler(OnSwipeStart);
         swipeManager.swipeEnded += new SwipeManager.SwipeEventHandler(OnSwipeEnd);
@@ -24,7 +24,7 @@ class ASwipeController : AHumanController
 
     protected override void UpdateMarker()
     {
-        if (this.ball.CanBeReturnWithRaycast(player.transform.position, false) && !ball.isService && !ball.isLost && player.IsBallFlipped)
+        if (this.ball.IsReachable(player.transform.position, false) && !ball.isAttachedToHand && !ball.isPointScored && player.IsBallFlipped)
         {
             
         }
@@ -32,7 +32,7 @@ class ASwipeController : AHumanController
         {
             if (marker.gameObject.activeSelf)
             {
-                if (ball.inBoundPlayerID != 0 || player.IsBallFlipped)
+                if (ball.BouncesSoFar != 0 || player.IsBallFlipped)
                 {
                     marker.gameObject.SetActive(false);
                 }
@@ -44,9 +44,9 @@ class ASwipeController : AHumanController
     {
         activeSwipe = a_swipe;
 
-        if (ball.isService)
+        if (ball.isAttachedToHand)
         {
-            ServiceLocator<GameContext>.ServiceContainer.dispatcher.TriggerEvent("Action", CreateEventParameter(this.player, ActionType.NORMAL));
+            ServiceLocator<GameContext>.ServiceContainer.Events.TriggerEvent("Action", CreateEventParameter(this.player, ActionType.NORMAL));
         }
     }
 
@@ -68,21 +68,20 @@ class ASwipeController : AHumanController
             _strongShootCoeff = _coeff;
             targetZ = _endPos.z;
 
-            if (ball.isService == false)
+            if (ball.isAttachedToHand == false)
             {
-                ServiceLocator<GameContext>.ServiceContainer.dispatcher.TriggerEvent("Action", CreateEventParameter(this.player, this.player.CurrentSide));
+                ServiceLocator<GameContext>.ServiceContainer.Events.TriggerEvent("Action", CreateEventParameter(this.player, this.player.CurrentSide));
             }
             else
             {
-                ServiceLocator<GameContext>.ServiceContainer.dispatcher.TriggerEvent("Action", CreateEventParameter(this.player, ActionType.NORMAL));
+                ServiceLocator<GameContext>.ServiceContainer.Events.TriggerEvent("Action", CreateEventParameter(this.player, ActionType.NORMAL));
             }
 
             if (player.IsBallFlipped)
             {
                 marker.gameObject.SetActive(true);
                 float _markerX = Mathf.Lerp(player.SecondaryField.botLeft.x, player.SecondaryField.topLeft.x, _strongShootCoeff);
-                float _markerZ;
-                marker.transform.position = new Vector3(_markerX, marker.transform.position.y, ZAxisValue(out _markerZ));
+                marker.transform.position = new Vector3(_markerX, marker.transform.position.y, GetTargetZ());
             }
         }
     }
@@ -193,12 +192,6 @@ class ASwipeController : AHumanController
         }
         
         return _coeff;
-    }
-
-    protected override float ZAxisValue(out float value)
-    {
-        value = targetZ;
-        return value;
     }
 
     internal override bool AllowsAutoAim

@@ -133,5 +133,13 @@ namespace App
 			currentPos = a_pos;
 			currentTime = a_timestamp;
 		}
+
+		internal void End(Vector2 a_pos, long a_timestamp)
+		{
+			Update(a_pos, a_timestamp);
+			endPos = a_pos;
+			endTime = a_timestamp;
+			isEnded = true;
+		}
 	}
 }

@@ -7,7 +7,7 @@ class GameModeSelectionButton : CarouselButton
     {
         if (label)
         {
-            args._strArg = label.text;
+            args.StringValue = label.text;
         }
         base.BroadcastEvent(args);
 

@@ -8,7 +8,7 @@ class LanguageSelectionButton : CarouselButton
 
     protected override void BroadcastEvent(BKEventParameter args)
     {
-        args._strArg = _languageKey;
+        args.StringValue = _languageKey;
         base.BroadcastEvent(args);
     }
 
@@ -16,8 +16,8 @@ class LanguageSelectionButton : CarouselButton
     {
         if (sprite)
         {
-            sprite.spriteName = data.countrySpriteName;
+            sprite.spriteName = data.FlagSpriteName;
         }
-        _languageKey = data.languageStrKey;
+        _languageKey = data.LanguageName;
     }
 }

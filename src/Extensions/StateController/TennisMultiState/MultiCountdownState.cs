@@ -4,14 +4,14 @@ using App;
 /// <summary>
 /// Logic state countdown.
 /// </summary>
-public class MultiCountdownState : CountdownState
+internal class MultiCountdownState : TennisBeginState
 {
     internal override void OnEnter()
     {
         base.OnEnter();
-        foreach (RoomSlot slot in ServiceLocator<GameContext>.ServiceContainer.GameMan.Room.Slots)
+        foreach (RoomSlot slot in ServiceLocator<GameContext>.ServiceContainer.PlayerContext.Slots)
         {
-            ServiceLocator<GameContext>.ServiceContainer.Multiplayer.DeviceMan.SelectDeviceByID(slot.Index);
+            ServiceLocator<GameContext>.ServiceContainer.Network.Dispatcher.SelectDeviceByID(slot.Index);
         }
     }
 }

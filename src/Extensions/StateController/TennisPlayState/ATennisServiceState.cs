@@ -28,7 +28,7 @@ internal abstract class ATennisServiceState : AInstantTennisState
 		// Stop the applause sound
 		if (_myGameMode._appladueSoundId != -1)
 		{
-			ServiceLocator<GameContext>.ServiceContainer.SndMan.StopSfx(_myGameMode._appladueSoundId, true);
+			ServiceLocator<GameContext>.ServiceContainer.SoundManager.StopSfx(_myGameMode._appladueSoundId, true);
 			_myGameMode._appladueSoundId = -1;
 		}
 
@@ -55,11 +55,11 @@ internal abstract class ATennisServiceState : AInstantTennisState
 			}
 		}
 
-		_myGameMode.PlayCue("Service");
+		_myGameMode.SetPhase("Service");
 
 
-		PowerPanel panel = ServiceLocator<GameContext>.ServiceContainer.GUIMan.Present("PowerPanel") as PowerPanel;
-		panel.Display();
+		PowerPanel panel = ServiceLocator<GameContext>.ServiceContainer.UIManager.ShowPanel("PowerPanel") as PowerPanel;
+		panel.Show();
 	}
 
 	bool IsGamePoint(bool forPlayer1)
@@ -112,7 +112,7 @@ internal abstract class ATennisServiceState : AInstantTennisState
                 if (server.IsShooting == false)
                 {
                     // Fault
-                    GoToState(OutState.StateId);
+                    ChangeState(OutState.StateId);
                 }
                 break;
 
@@ -130,9 +130,9 @@ internal abstract class ATennisServiceState : AInstantTennisState
         return base.UpdateState();
     }
 
-    internal override void OnInternalExit()
+    internal override void OnExit()
     {
-        base.OnInternalExit();
+        base.OnExit();
 
         ball.isAttachedToHand = false;
 
@@ -172,8 +172,8 @@ internal abstract class ATennisServiceState : AInstantTennisState
         InitServer();
         InitOtherPlayer();
 
-        server.transform.position = server.CourtField.GetPlayerCourtPosition(server.IsLocked);
-        receiver.transform.position = receiver.CourtField.GetPlayerCourtPosition(server.IsLocked);
+        server.transform.position = server.CourtField.GetServicePosition(server.IsLocked);
+        receiver.transform.position = receiver.CourtField.GetServicePosition(server.IsLocked);
         server.IsBallFlipped = true;
         receiver.IsBallFlipped = false;
     }
@@ -215,7 +215,7 @@ internal abstract class ATennisServiceState : AInstantTennisState
 
     private void InitScorePanel()
     {
-        _scorePanel = ServiceLocator<GameContext>.ServiceContainer.GUIMan.Present("ScorePanel") as ScorePanel;
+        _scorePanel = ServiceLocator<GameContext>.ServiceContainer.UIManager.ShowPanel("ScorePanel") as ScorePanel;
         _scorePanel.SetSpeed(0);
         _scorePanel.velocityGroup.PlayForward();
         _scorePanel.SetWidgetsSpriteFace(_myGameMode.player.CharacterInfo.spriteFaceName, _myGameMode.opponent.CharacterInfo.spriteFaceName);
@@ -247,11 +247,11 @@ internal abstract class ATennisServiceState : AInstantTennisState
             {
                 if (_myGameMode.isMatchPoint(leader))
                 {
-                    ServiceLocator<GameContext>.ServiceContainer.SndMan.PlaySfx("SFX_MatchPoint");
+                    ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySfx("SFX_MatchPoint");
                 }
                 else
                 {
-                    ServiceLocator<GameContext>.ServiceContainer.SndMan.PlaySfx("SFX_GamePoint");
+                    ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySfx("SFX_GamePoint");
                 }
             }
         }
@@ -261,13 +261,13 @@ internal abstract class ATennisServiceState : AInstantTennisState
     {
         newSetPending = true;
         newSetTimer = 0;
-        _displayNewSetPanel = ServiceLocator<GameContext>.ServiceContainer.GUIMan.Show("DisplayNewSetPanel") as DisplayNewSetPanel;
+        _displayNewSetPanel = ServiceLocator<GameContext>.ServiceContainer.UIManager.ShowPanel("DisplayNewSetPanel") as DisplayNewSetPanel;
         _displayNewSetPanel.label.text = "Set " + (_myGameMode._totalSetsPlayed + 1);
     }
 
     private void SetSnapshotPicture()
     {
-        _snapshot = ServiceLocator<GameContext>.ServiceContainer.ProfileMan.GetCurrentProfile() as CharacterStats;
+        _snapshot = ServiceLocator<GameContext>.ServiceContainer.ProfileManager.GetCurrentProfile() as CharacterStats;
         if (_snapshot.GetCapture())
         {
             _scorePanel.SetWidgetsPicture(_snapshot.GetCapture(), 0);
@@ -279,7 +279,7 @@ internal abstract class ATennisServiceState : AInstantTennisState
 		base.RegisterForEvents();
 
 		// Receives the service gesture event
-		ServiceLocator<GameContext>.ServiceContainer.EventMan.Subscribe("Action", OnServiceEvent);
+		ServiceLocator<GameContext>.ServiceContainer.Events.RegisterListener("Action", OnServiceEvent);
 	}
 
 	protected override void UnregisterForEvents()
@@ -287,7 +287,7 @@ internal abstract class ATennisServiceState : AInstantTennisState
 		base.UnregisterForEvents();
 
 		// Receives the service gesture event
-		ServiceLocator<GameContext>.ServiceContainer.EventMan.Unsubscribe("Action", OnServiceEvent);
+		ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterListener("Action", OnServiceEvent);
 	}
 
 
@@ -296,9 +296,9 @@ internal abstract class ATennisServiceState : AInstantTennisState
 		if (!newSetPending)
 		{
 
-			Player sender = a.originator as Player;
+			Player sender = a.Sender as Player;
 
-			ActionType action = (ActionType)a.parameter;
+			ActionType action = (ActionType)a.Data;
 
 
 			if (null != sender)

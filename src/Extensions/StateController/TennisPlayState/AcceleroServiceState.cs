@@ -12,7 +12,7 @@ internal class AcceleroServiceState : ATennisServiceState
 
 		if(serverIsPlayer)
 		{
-			AcceleroServicePanel servicePanel = ServiceLocator<GameContext>.ServiceContainer.GUIMan.Show("SoloServicePanel") as AcceleroServicePanel;
+			SoloServicePanel servicePanel = ServiceLocator<GameContext>.ServiceContainer.UIManager.ShowPanel("SoloServicePanel") as SoloServicePanel;
 			_tutoAnimator = server.IsLocked ? servicePanel.tutoLeft : servicePanel.tutoRight;
 			_tutoAnimator.Sample(0f, false);
 			_tutoAnimator.PlayForward();
@@ -20,9 +20,9 @@ internal class AcceleroServiceState : ATennisServiceState
 
 	}
 
-	internal override void OnInternalExit()
+	internal override void OnExit()
 	{
-		base.OnInternalExit();
+		base.OnExit();
 
 		if(serverIsPlayer)
 		{

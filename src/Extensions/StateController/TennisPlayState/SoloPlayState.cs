@@ -10,7 +10,7 @@ internal class SoloPlayState : TennisPlayState
 
 	override internal void OnPoint(BKEventParameter a)
 	{
-		if (a.parameter.Equals(Player))
+		if (a.Data.Equals(Player))
 		{
 
 			base.OnPoint(a);
@@ -19,7 +19,7 @@ internal class SoloPlayState : TennisPlayState
 
 	override internal void OnBallFault(BKEventParameter a)
 	{
-		WorldAnchor epf = a.parameter as WorldAnchor;
+		WorldAnchor epf = a.Data as WorldAnchor;
 
 		faultArrow.transform.position = epf.position;
 		faultArrow.SetActive(true);
@@ -32,10 +32,10 @@ internal class SoloPlayState : TennisPlayState
 	{
 		GameObject floatTextPrefab = _myGameMode.ftPrefab;
 
-		float dist = Vector3.Distance(faultPos, _player.transform.position);
+		float dist = Vector3.Distance(faultPos, Player.transform.position);
 		Vector3 textPos = Vector3.up * 3;
 
-		GameObject ft = ServiceLocator<GameContext>.ServiceContainer.GUIMan.WorldCanvas.worldFloatingTextManager.AddFloatingText(text, faultPos + textPos, floatTextPrefab);
+		GameObject ft = ServiceLocator<GameContext>.ServiceContainer.UIManager.WorldCanvas.worldFloatingTextManager.AddFloatingText(text, faultPos + textPos, floatTextPrefab);
 		ft.transform.rotation = Quaternion.Euler(new Vector3(35, -90, 0));
 		ft.GetComponent<TextMesh>().characterSize = dist * 0.01f;
 	}

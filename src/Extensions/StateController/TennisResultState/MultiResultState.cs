@@ -19,7 +19,7 @@ internal class MultiResultState : ATennisResultState
     override protected void OnPlayAgain(BKEventParameter a_args)
     {
         playersPlaggedOff++;
-        if (playersPlaggedOff >= ServiceLocator<GameContext>.ServiceContainer.GameMan.Room.SlotCount)
+        if (playersPlaggedOff >= ServiceLocator<GameContext>.ServiceContainer.PlayerContext.Slots.UsedCount)
         {
             base.OnPlayAgain(a_args);
         }
@@ -27,25 +27,25 @@ internal class MultiResultState : ATennisResultState
 
     override protected void OnBackToMenu(BKEventParameter a_args)
     {
-        foreach (RoomSlot slot in ServiceLocator<GameContext>.ServiceContainer.GameMan.Room.Slots)
+        foreach (RoomSlot slot in ServiceLocator<GameContext>.ServiceContainer.PlayerContext.Slots)
         {
-            ServiceLocator<GameContext>.ServiceContainer.Multiplayer.DeviceMan.SendEvent(BKEventType.BackToMenu.ToString(), string.Empty, slot.Index);
+            ServiceLocator<GameContext>.ServiceContainer.Network.Dispatcher.SendEvent(BKEventType.BackToMenu.ToString(), string.Empty, slot.Index);
         }
         base.OnBackToMenu(a_args);
     }
 
     override protected void OnReady(BKEventParameter a_args)
     {
-        foreach (RoomSlot slot in ServiceLocator<GameContext>.ServiceContainer.GameMan.Room.Slots)
+        foreach (RoomSlot slot in ServiceLocator<GameContext>.ServiceContainer.PlayerContext.Slots)
         {
-            ServiceLocator<GameContext>.ServiceContainer.Multiplayer.DeviceMan.SetReady(slot.Index);
+            ServiceLocator<GameContext>.ServiceContainer.Network.Dispatcher.SetReady(slot.Index);
         }
         base.OnReady(a_args);
     }
 
     override protected string GetResultText()
     {
-        RoomSlot slot = ServiceLocator<GameContext>.ServiceContainer.GameMan.Room.GetSlot(playerIndex);
+        RoomSlot slot = ServiceLocator<GameContext>.ServiceContainer.PlayerContext.GetSlot(playerIndex);
         string userName;
         if (null != slot)
         {

@@ -22,15 +22,15 @@ internal class SoloResultState : ATennisResultState
 		base.OnEnter();
 
 		xpSoundId = -1;
-		_snapshot = ServiceLocator<GameContext>.ServiceContainer.ProfileMan.GetCurrentProfile() as CharacterStats;
-        _xpData = _myGameMode.myScores.resultXpData;
+		_snapshot = ServiceLocator<GameContext>.ServiceContainer.ProfileManager.GetCurrentProfile() as CharacterStats;
+        _xpData = _myGameMode.scores.resultXpData;
 
         _earnedXp = ComputeEarnedXP() ;
-        _finalXp = _earnedXp + _snapshot.currentRechXp;
+        _finalXp = _earnedXp + _snapshot.EarnedXP;
 
-		_xpRelativeValue = Mathf.Clamp01(_finalXp / _snapshot.nextLevelXp);
+		_xpRelativeValue = Mathf.Clamp01(_finalXp / _snapshot.NextLevelMinimumXP);
 
-        ResultPanel.xpSlider.value = Mathf.Clamp01(_snapshot.currentRechXp/_snapshot.nextLevelXp);
+        ResultPanel.xpSlider.value = Mathf.Clamp01(_snapshot.EarnedXP/_snapshot.NextLevelMinimumXP);
 
         SetPanel();
 	}
@@ -52,23 +52,23 @@ internal class SoloResultState : ATennisResultState
             {
 
 				if(xpSoundId==-1)
-					xpSoundId = ServiceLocator<GameContext>.ServiceContainer.SndMan.PlaySfx("SFX_XP", true);
+					xpSoundId = ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySfx("SFX_XP", true);
                 ResultPanel.xpSlider.value = Mathf.MoveTowards(ResultPanel.xpSlider.value, _xpRelativeValue, Time.deltaTime * xpGrowingSpeed);
             }
             else
             {
 				if(xpSoundId != -1)
-					ServiceLocator<GameContext>.ServiceContainer.SndMan.StopSfx(xpSoundId);
+					ServiceLocator<GameContext>.ServiceContainer.SoundManager.StopSfx(xpSoundId);
 				xpSoundId = -1;
 
 				int levelUp = _snapshot.UpXp(_earnedXp);
 				if(levelUp >0)
 				{
 
-					ServiceLocator<GameContext>.ServiceContainer.SndMan.PlaySfx("SFX_Level_Up");
-					ResultPanel.HandleLevelUp(_snapshot.GetLevelOnRank());
+					ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySfx("SFX_Level_Up");
+					ResultPanel.HandleLevelUp(_snapshot.GetLevel());
 					
-					System.Collections.Generic.List<TennisContent> allNewContents = ServiceLocator<GameContext>.ServiceContainer.GameMan.GetNewContentsThings(_snapshot.GetLevelOnRank());
+					System.Collections.Generic.List<TennisContent> allNewContents = ServiceLocator<GameContext>.ServiceContainer.PlayerContext.GetNewContentsThings(_snapshot.GetLevel());
 					if(allNewContents.Count >0)
 						ResultPanel.SetLevelInfo(allNewContents[0]);
 					else
@@ -78,19 +78,19 @@ internal class SoloResultState : ATennisResultState
 					ResultPanel.HandleLevelUp();
 					
                 IsFinalized = true;
-                ServiceLocator<GameContext>.ServiceContainer.ProfileMan.SaveCurrentProfile();
+                ServiceLocator<GameContext>.ServiceContainer.ProfileManager.SaveCurrentProfile();
             }
         }
         return base.UpdateState();
     }
 
-	override internal void OnInternalExit()
+	override internal void OnExit()
 	{
-		base.OnInternalExit();
+		base.OnExit();
 
 		if(xpSoundId != -1)
 		{
-			ServiceLocator<GameContext>.ServiceContainer.SndMan.StopSfx(xpSoundId);
+			ServiceLocator<GameContext>.ServiceContainer.SoundManager.StopSfx(xpSoundId);
 			xpSoundId = -1;
 		}
 	}
@@ -110,7 +110,7 @@ internal class SoloResultState : ATennisResultState
 
     override protected void SetPanel()
     {
-        ResultPanel.SetLevelInfo(_snapshot.GetLevelOnRank());
+        ResultPanel.SetLevelInfo(_snapshot.GetLevel());
         base.SetPanel();
     }
 
@@ -123,6 +123,6 @@ internal class SoloResultState : ATennisResultState
     override protected void OnPlayAgain(BKEventParameter a_args)
     {
         base.OnPlayAgain(a_args);
-        GoToState(1);
+        ChangeState(1);
     }
 }

@@ -16,13 +16,13 @@ internal class MotionServiceState : ATennisServiceState
 	{
 		base.OnEnter();
 		
-		gameplayPanel = ServiceLocator<GameContext>.ServiceContainer.GUIMan.Present("MotionGameplayPanel") as MotionGameplayPanel;
+		gameplayPanel = ServiceLocator<GameContext>.ServiceContainer.UIManager.ShowPanel("MotionGameplayPanel") as MotionGameplayPanel;
 		leftSpot = gameplayPanel.leftSpot;
         rightSpot = gameplayPanel.rightSpot;
 
         if (serverIsPlayer)
 		{
-			ServiceLocator<GameContext>.ServiceContainer.GUIMan.Show("MotionServicePanel");
+			ServiceLocator<GameContext>.ServiceContainer.UIManager.ShowPanel("MotionServicePanel");
 		}
 	}
 

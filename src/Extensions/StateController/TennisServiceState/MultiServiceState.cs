@@ -8,11 +8,11 @@ internal class MultiServiceState : ATennisServiceState
     internal override void OnEnter()
     {
         base.OnEnter();
-        foreach (RoomSlot slot in ServiceLocator<GameContext>.ServiceContainer.GameMan.Room.Slots)
+        foreach (RoomSlot slot in ServiceLocator<GameContext>.ServiceContainer.PlayerContext.Slots)
         {
-            ServiceLocator<GameContext>.ServiceContainer.Multiplayer.DeviceMan.SelectDeviceByID(slot.Index);
+            ServiceLocator<GameContext>.ServiceContainer.Network.Dispatcher.SelectDeviceByID(slot.Index);
         }
-        servicePanel = ServiceLocator<GameContext>.ServiceContainer.GUIMan.Present("MultiServicePanel") as MultiServicePanel;
+        servicePanel = ServiceLocator<GameContext>.ServiceContainer.UIManager.ShowPanel("MultiServicePanel") as MultiServicePanel;
         servicePanel.Initialize(serverIsPlayer);
     }
 }

@@ -15,16 +15,16 @@ internal class SoloServiceState : ATennisServiceState
 
 		if(serverIsPlayer)
 		{
-			SoloServicePanel servicePanel = ServiceLocator<GameContext>.ServiceContainer.GUIMan.Show("SoloServicePanel") as SoloServicePanel;
-			_tutoAnimator = server.IsLocked ? servicePanel.leftTween : servicePanel.rightTween;
+			SoloServicePanel servicePanel = ServiceLocator<GameContext>.ServiceContainer.UIManager.ShowPanel("SoloServicePanel") as SoloServicePanel;
+			_tutoAnimator = server.IsLocked ? servicePanel.tutoLeft : servicePanel.tutoRight;
 			_tutoAnimator.Sample(0f, false);
 			_tutoAnimator.PlayForward();
 		}
 	}
 
-	internal override void OnInternalExit()
+	internal override void OnExit()
 	{
-		base.OnInternalExit();
+		base.OnExit();
 
 		if(serverIsPlayer)
 		{

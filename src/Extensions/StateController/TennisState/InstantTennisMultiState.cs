@@ -8,7 +8,7 @@ internal abstract class InstantTennisMultiState : AInstantTennisState
     internal override void OnEnter()
     {
         base.OnEnter();
-        multiGameMode = ServiceLocator<GameContext>.ServiceContainer.GameMan.GetCurrentGameMode<TennisMultiGameMode>();
+        multiGameMode = ServiceLocator<GameContext>.ServiceContainer.GameManager.GetCurrentGameMode<TennisMultiGameMode>();
     }
 
 }

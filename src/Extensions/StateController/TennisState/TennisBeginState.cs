@@ -6,7 +6,7 @@ using App;
 /// </summary>
 internal class TennisBeginState : AInstantTennisState
 {
-	private BeginPanel _messageEndpanel;
+	private CountdownLabelPanel _messageEndpanel;
 	private float _countdownTimer;
 	public int countdownDuration = 3;
 
@@ -21,15 +21,15 @@ internal class TennisBeginState : AInstantTennisState
 
         _countdownTimer = 0;
 
-        _messageEndpanel = ServiceLocator<GameContext>.ServiceContainer.GUIMan.Present("BeginPanel") as BeginPanel;
-        _messageEndpanel.SetText(countdownDuration);
+        _messageEndpanel = ServiceLocator<GameContext>.ServiceContainer.UIManager.ShowPanel("BeginPanel") as CountdownLabelPanel;
+        _messageEndpanel.SetCountdown(countdownDuration, Color.white);
     }
 
 	override internal int UpdateState()
 	{
         _countdownTimer += Time.deltaTime;
 
-		_messageEndpanel.SetText(Mathf.CeilToInt(countdownDuration - _countdownTimer));
+		_messageEndpanel.SetCountdown(Mathf.CeilToInt(countdownDuration - _countdownTimer), Color.white);
 	
         if (_countdownTimer > countdownDuration)
         {
@@ -40,8 +40,8 @@ internal class TennisBeginState : AInstantTennisState
 	}
 	
 	
-	internal override void OnInternalExit()
+	internal override void OnExit()
 	{
-        base.OnInternalExit();
+        base.OnExit();
     }
 }

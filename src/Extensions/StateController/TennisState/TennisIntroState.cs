@@ -18,7 +18,7 @@ internal class TennisIntroState : AInstantTennisState
 	{
 		get
 		{
-			TennisGameMode gm = ServiceLocator<GameContext>.ServiceContainer.GameMan.GetCurrentGameMode<TennisGameMode>();
+			TennisGameMode gm = ServiceLocator<GameContext>.ServiceContainer.GameManager.GetCurrentGameMode<TennisGameMode>();
 			return gm.sceneSetup.introCamAnimator == null;
 		}
 	}
@@ -42,7 +42,7 @@ internal class TennisIntroState : AInstantTennisState
 
 
 		// Get Intro panel
-		introPanel = ServiceLocator<GameContext>.ServiceContainer.GUIMan.GetPresentedPanels<TennisIntroPanel>()[0];
+		introPanel = ServiceLocator<GameContext>.ServiceContainer.UIManager.GetPanels<TennisIntroPanel>()[0];
 
 		// Play tweens of this panel
 		foreach (UITweener tweener in introPanel.tweeners)
@@ -56,28 +56,28 @@ internal class TennisIntroState : AInstantTennisState
 			firstInitDone = true;
 		}
 
-		introPanel.playerLeftWidget.UpdatePanel(_myGameMode.player.CharacterInfo.color, _myGameMode.player.CharacterInfo.spriteFaceName);
-		introPanel.playerRightWdiget.UpdatePanel(_myGameMode.opponent.CharacterInfo.color, _myGameMode.opponent.CharacterInfo.spriteFaceName);
+		introPanel.playerLeftWidget.SetColorAndSprite(_myGameMode.player.CharacterInfo.color, _myGameMode.player.CharacterInfo.spriteFaceName);
+		introPanel.playerRightWdiget.SetColorAndSprite(_myGameMode.opponent.CharacterInfo.color, _myGameMode.opponent.CharacterInfo.spriteFaceName);
 
 		// Play applause sound
 		if(_myGameMode.shadowLoopAnimators !=null)
-			_myGameMode._appladueSoundId = ServiceLocator<GameContext>.ServiceContainer.SndMan.PlaySfx("SFX_Applaude", true, false, false);
+			_myGameMode._appladueSoundId = ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySfx("SFX_Applaude", true, false, false);
 
 	}
 	
 	/// <summary>
 	/// Called  when exitting the state.
 	/// </summary>
-	override internal void OnInternalExit()
+	override internal void OnExit()
 	{
-		base.OnInternalExit();
+		base.OnExit();
 		
 		_myGameMode.sceneSetup.introCamAnimator.gameObject.SetActive(false);
 		_myGameMode.cameraManager.gameObject.SetActive(true);
 		
 		if(_myGameMode._appladueSoundId != -1)
 		{
-			ServiceLocator<GameContext>.ServiceContainer.SndMan.StopSfx(_myGameMode._appladueSoundId, true);
+			ServiceLocator<GameContext>.ServiceContainer.SoundManager.StopSfx(_myGameMode._appladueSoundId, true);
 			_myGameMode._appladueSoundId = -1;
 		}
 	}
@@ -91,7 +91,7 @@ internal class TennisIntroState : AInstantTennisState
 	{
 		base.RegisterForEvents();
 
-		ServiceLocator<GameContext>.ServiceContainer.EventMan.Subscribe(BKEventType.Next, OnNextPressed);   
+		ServiceLocator<GameContext>.ServiceContainer.Events.RegisterListener(BKEventType.Next, OnNextPressed);   
 
 	}
 	
@@ -102,7 +102,7 @@ internal class TennisIntroState : AInstantTennisState
 	{
 		base.UnregisterForEvents();
 
-		ServiceLocator<GameContext>.ServiceContainer.EventMan.Unsubscribe(BKEventType.Next, OnNextPressed);  
+		ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterListener(BKEventType.Next, OnNextPressed);  
 
 	}
 
@@ -112,11 +112,11 @@ internal class TennisIntroState : AInstantTennisState
 	protected void OnNextPressed(BKEventParameter a_args)
 	{
 		// Start a new game
-		GoToState(OutState.StateId);
+		ChangeState(OutState.StateId);
 
 
 
-		ServiceLocator<GameContext>.ServiceContainer.SndMan.PlaySfx("SFX_Valid");
+		ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySfx("SFX_Valid");
 	}
 
 	
@@ -129,10 +129,10 @@ internal class TennisIntroState : AInstantTennisState
 			_myGameMode.ball.gameObject.SetActive(true);
 
 		_myGameMode.player.AnimatorController.SetInactive();
-		_myGameMode.player.transform.position = _myGameMode.player.CourtField.GetPlayerCourtPosition(_myGameMode.firstServerIsPlayer);
+		_myGameMode.player.transform.position = _myGameMode.player.CourtField.GetServicePosition(_myGameMode.firstServerIsPlayer);
 
 		_myGameMode.opponent.AnimatorController.SetInactive();
-		_myGameMode.opponent.transform.position = _myGameMode.opponent.CourtField.GetPlayerCourtPosition(_myGameMode.firstServerIsPlayer);
+		_myGameMode.opponent.transform.position = _myGameMode.opponent.CourtField.GetServicePosition(_myGameMode.firstServerIsPlayer);
 
 	}
 }

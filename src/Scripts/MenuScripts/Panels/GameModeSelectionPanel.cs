@@ -11,14 +11,14 @@ internal class GameModeSelectionPanel : CarouselBase
     protected override void Awake()
     {
         base.Awake();
-        previousMode = ServiceLocator<GameContext>.ServiceContainer.MatchController.GetCurrentGameModeName();
+        previousMode = ServiceLocator<GameContext>.ServiceContainer.GameManager.GetCurrentGameModeName();
     }
     
     protected override void InitializeElementList()
     {
         modes.Clear();
         
-        string[] matchModes = ServiceLocator<GameContext>.ServiceContainer.MatchController.GetGameModeNames();
+        string[] matchModes = ServiceLocator<GameContext>.ServiceContainer.GameManager.GetGameModeNames();
         for (int i = 0; i < matchModes.Length; i++)
         {
             var mode = matchModes[i];

@@ -23,7 +23,7 @@ internal class MotionCalibrationIntroState : ATimedState
     {
         base.RegisterForEvents();
 
-        ServiceLocator<GameContext>.ServiceContainer.EventMan.Subscribe(BKEventType.Next, OnNextPressed);   
+        ServiceLocator<GameContext>.ServiceContainer.Events.RegisterListener(BKEventType.Next, OnNextPressed);   
     }
 	
     /// <summary>
@@ -33,7 +33,7 @@ internal class MotionCalibrationIntroState : ATimedState
     {
         base.UnregisterForEvents();
         
-        ServiceLocator<GameContext>.ServiceContainer.EventMan.Unsubscribe(BKEventType.Next, OnNextPressed);
+        ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterListener(BKEventType.Next, OnNextPressed);
 
     }
 
@@ -42,6 +42,6 @@ internal class MotionCalibrationIntroState : ATimedState
 	/// </summary>
 	protected void OnNextPressed(BKEventParameter a_args)
 	{
-		GoToState(OutState.StateId);
+		ChangeState(OutState.StateId);
 	}
 }

@@ -13,7 +13,7 @@ internal class TennisCalibrationState : BKCalibrationState
 		MotionSkeleton.setMode(MotionSkeleton.Mode.HAND);
 		base.OnEnter();
 
-		calibrationPanel = ServiceLocator<GameContext>.ServiceContainer.GUIMan.Present("TennisCalibrationPanel") as TennisCalibrationPanel;
+		calibrationPanel = ServiceLocator<GameContext>.ServiceContainer.UIManager.ShowPanel("TennisCalibrationPanel") as TennisCalibrationPanel;
 	}
 
 
@@ -74,6 +74,6 @@ internal class TennisCalibrationState : BKCalibrationState
 
 	public void DelayedStart()
 	{
-		GoToState(OutState.StateId);
+		ChangeState(OutState.StateId);
 	}
 }

@@ -24,7 +24,7 @@ public class TennisDisplayScoreState : AInstantTennisState
 	{
 		base.OnEnter();
 
-        _displayScorePanel = ServiceLocator<GameContext>.ServiceContainer.GUIMan.Present("DisplayScorePanel") as DisplayScorePanel;
+        _displayScorePanel = ServiceLocator<GameContext>.ServiceContainer.UIManager.ShowPanel("DisplayScorePanel") as DisplayScorePanel;
 
         if (_myGameMode._isFirstService)
         {
@@ -48,8 +48,8 @@ public class TennisDisplayScoreState : AInstantTennisState
                 player2Score = _myGameMode.scores.player2.Index.ToString();
                 
 
-                _displayScorePanel.playerLeftWidget.UpdatePanel(Localization.Get("GAME_PLAYER"), _myGameMode.player.CharacterInfo.color, _myGameMode.player.CharacterInfo.spriteFaceName);
-                _displayScorePanel.playerRightWdiget.UpdatePanel(Localization.Get("GAME_OPPONENT"), _myGameMode.opponent.CharacterInfo.color, _myGameMode.opponent.CharacterInfo.spriteFaceName);
+                _displayScorePanel.playerLeftWidget.SetContender(Localization.Get("GAME_PLAYER"), _myGameMode.player.CharacterInfo.color, _myGameMode.player.CharacterInfo.spriteFaceName);
+                _displayScorePanel.playerRightWdiget.SetContender(Localization.Get("GAME_OPPONENT"), _myGameMode.opponent.CharacterInfo.color, _myGameMode.opponent.CharacterInfo.spriteFaceName);
             }
             else
             {
@@ -57,8 +57,8 @@ public class TennisDisplayScoreState : AInstantTennisState
                 player1Score = _myGameMode.scores.player2.Index.ToString();
                 
 
-                _displayScorePanel.playerLeftWidget.UpdatePanel(Localization.Get("GAME_OPPONENT"), _myGameMode.opponent.CharacterInfo.color, _myGameMode.opponent.CharacterInfo.spriteFaceName);
-                _displayScorePanel.playerRightWdiget.UpdatePanel(Localization.Get("GAME_PLAYER"), _myGameMode.player.CharacterInfo.color, _myGameMode.player.CharacterInfo.spriteFaceName);
+                _displayScorePanel.playerLeftWidget.SetContender(Localization.Get("GAME_OPPONENT"), _myGameMode.opponent.CharacterInfo.color, _myGameMode.opponent.CharacterInfo.spriteFaceName);
+                _displayScorePanel.playerRightWdiget.SetContender(Localization.Get("GAME_PLAYER"), _myGameMode.player.CharacterInfo.color, _myGameMode.player.CharacterInfo.spriteFaceName);
             }
 
 			_myGameMode.GetAdvantageString(ref player1Score, ref player2Score);
@@ -72,7 +72,7 @@ public class TennisDisplayScoreState : AInstantTennisState
             tweener.PlayForward();
         }
 
-        _myGameMode.PlayCue("Score");
+        _myGameMode.SetPhase("Score");
 
 		_myGameMode.player.StopParticles();
     }
@@ -83,7 +83,7 @@ public class TennisDisplayScoreState : AInstantTennisState
 		{
             if (_myGameMode.IsGameOver())
             {
-                GoToState(4);
+                ChangeState(4);
             }
             else
             {
@@ -98,20 +98,20 @@ public class TennisDisplayScoreState : AInstantTennisState
     override internal void OnInternalCleanup()
     {
         base.OnInternalCleanup();
-        ServiceLocator<GameContext>.ServiceContainer.GUIMan.Show("DisplayScorePanel");
+        ServiceLocator<GameContext>.ServiceContainer.UIManager.ShowPanel("DisplayScorePanel");
     }
 
     /// <summary>
     /// Raises the exit gamemode event.
     /// </summary>
-    internal override void OnInternalExit()
+    internal override void OnExit()
 	{
-		base.OnInternalExit();
+		base.OnExit();
 
         _displayScorePanel.SetText(string.Empty);
         if (_myGameMode._appladueSoundId != -1 && !IsWinnerPlayerOne())
         {
-            ServiceLocator<GameContext>.ServiceContainer.SndMan.StopSfx(_myGameMode._appladueSoundId, true);
+            ServiceLocator<GameContext>.ServiceContainer.SoundManager.StopSfx(_myGameMode._appladueSoundId, true);
             _myGameMode._appladueSoundId = -1;
         }
 

@@ -14,7 +14,7 @@ internal class MotionPlayState : SoloPlayState
 	{
 		base.OnEnter();
 		
-		gameplayPanel = ServiceLocator<GameContext>.ServiceContainer.GUIMan.Present( "MotionGameplayPanel" ) as MotionGameplayPanel;
+		gameplayPanel = ServiceLocator<GameContext>.ServiceContainer.UIManager.ShowPanel( "MotionGameplayPanel" ) as MotionGameplayPanel;
 		leftSpot = gameplayPanel.leftSpot;
 		rightSpot = gameplayPanel.rightSpot;
 	}

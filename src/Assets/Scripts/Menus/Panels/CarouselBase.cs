@@ -265,7 +265,7 @@ abstract internal class CarouselBase : ATennisMenuPanel {
 		
 		CurrentState = CarouselState.SlidingForward;
 
-        ServiceLocator<GameContext>.ServiceContainer.SoundManager.Play("SFX_Slider");
+        ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySfx("SFX_Slider");
     }
 	
 	/// <summary>Called by buttons to initiate the translation toward right.</summary>
@@ -285,7 +285,7 @@ abstract internal class CarouselBase : ATennisMenuPanel {
 		
 		CurrentState = CarouselState.SlidingBack;
 
-        ServiceLocator<GameContext>.ServiceContainer.SoundManager.Play("SFX_Slider");
+        ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySfx("SFX_Slider");
     }
 	
 	/// <summary>Send the update information to the interface, and updates Index to point the next element.</summary>

@@ -64,19 +64,19 @@ public abstract class BKAEventButton : MonoBehaviour {
     _didTrigger = true;
 
     BKEventParameter parameter = new BKEventParameter();
-    parameter.sender = this;
-    parameter.type = type;
-    parameter.strArg = strArg;
+    parameter.Sender = this;
+    parameter.eventType = type;
+    parameter.StringValue = strArg;
 
     if ( soundToPlay != null && soundToPlay.Length > 0 )
-      ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySound(soundToPlay);
+      ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySfx(soundToPlay);
 
     BroadcastEvent(parameter);
   }
 
   protected virtual void BroadcastEvent(BKEventParameter args) {
     if (eventKey != null && eventKey.Length > 0 )
-      ServiceLocator<GameContext>.ServiceContainer.EventManager.FireEvent(eventKey, args);
+      ServiceLocator<GameContext>.ServiceContainer.Events.TriggerEvent(eventKey, args);
   }
 
   #endregion

@@ -100,12 +100,12 @@ class BKBasePanel : MonoBehaviour
     private void ShowInstantly()
     {
         BKEventParameter customData = new BKEventParameter();
-        customData.panel = this;
+        customData.Sender = this;
         customData.eventType = BKEventType.PanelShown;
-        customData.customMessage = name;
+        customData.StringValue = name;
 
         gameObject.SetActive(true);
-        ServiceLocator<GameContext>.ServiceContainer.EventManager.TriggerEvent(BKEventType.PanelShown.ToString(), customData);
+        ServiceLocator<GameContext>.ServiceContainer.Events.TriggerEvent(BKEventType.PanelShown.ToString(), customData);
     }
 
     /**
@@ -114,12 +114,12 @@ class BKBasePanel : MonoBehaviour
     private void HideInstantly()
     {
         BKEventParameter customData = new BKEventParameter();
-        customData.panel = this;
+        customData.Sender = this;
         customData.eventType = BKEventType.PanelHiden;
-        customData.customMessage = name;
+        customData.StringValue = name;
 
         gameObject.SetActive(false);
-        ServiceLocator<GameContext>.ServiceContainer.EventManager.TriggerEvent(BKEventType.PanelHiden.ToString(), customData);
+        ServiceLocator<GameContext>.ServiceContainer.Events.TriggerEvent(BKEventType.PanelHiden.ToString(), customData);
     }
 
     protected virtual void PlayShowTransition()
@@ -180,18 +180,18 @@ class BKBasePanel : MonoBehaviour
     {
         //fire events
         BKEventParameter customData = new BKEventParameter();
-        customData.panel = this;
+        customData.Sender = this;
         customData.eventType = BKEventType.PanelTransitionInComplete;
-        customData.customMessage = name;
+        customData.StringValue = name;
 
-        ServiceLocator<GameContext>.ServiceContainer.EventManager.TriggerEvent(BKEventType.PanelTransitionInComplete, customData);
+        ServiceLocator<GameContext>.ServiceContainer.Events.TriggerEvent(BKEventType.PanelTransitionInComplete, customData);
 
         customData = new BKEventParameter();
-        customData.panel = this;
+        customData.Sender = this;
         customData.eventType = BKEventType.PanelShown;
-        customData.customMessage = name;
+        customData.StringValue = name;
 
-        ServiceLocator<GameContext>.ServiceContainer.EventManager.TriggerEvent(BKEventType.PanelShown, customData);
+        ServiceLocator<GameContext>.ServiceContainer.Events.TriggerEvent(BKEventType.PanelShown, customData);
 
     }
 
@@ -202,18 +202,18 @@ class BKBasePanel : MonoBehaviour
 
         //fire events
         BKEventParameter customData = new BKEventParameter();
-        customData.panel = this;
+        customData.Sender = this;
         customData.eventType = BKEventType.PanelTransitionOutComplete;
-        customData.customMessage = name;
+        customData.StringValue = name;
 
-        ServiceLocator<GameContext>.ServiceContainer.EventManager.TriggerEvent(BKEventType.PanelTransitionOutComplete, customData);
+        ServiceLocator<GameContext>.ServiceContainer.Events.TriggerEvent(BKEventType.PanelTransitionOutComplete, customData);
 
         customData = new BKEventParameter();
-        customData.panel = this;
+        customData.Sender = this;
         customData.eventType = BKEventType.PanelHiden;
-        customData.customMessage = name;
+        customData.StringValue = name;
 
-        ServiceLocator<GameContext>.ServiceContainer.EventManager.TriggerEvent(BKEventType.PanelHiden, customData);
+        ServiceLocator<GameContext>.ServiceContainer.Events.TriggerEvent(BKEventType.PanelHiden, customData);
 
     }
 

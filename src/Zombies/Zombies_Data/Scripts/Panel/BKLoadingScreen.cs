@@ -4,19 +4,19 @@ using App;
 class BKLoadingScreen : MonoBehaviour 
 {
     //references
-	internal static LoadingScreenController Current;
+	internal static BKLoadingScreen Current;
 
     protected virtual void Awake()
     {
         Object.DontDestroyOnLoad(this);
-		ServiceLocator<GameContext>.ServiceContainer.MenuManager.SetLoadingScreen(this);
+		ServiceLocator<GameContext>.ServiceContainer.UIManager.SetLoadingScreen(this);
     }
 
     protected virtual void OnDestroy()
     {
         // unload all unused assets
         Resources.UnloadUnusedAssets();
-		ServiceLocator<GameContext>.ServiceContainer.MenuManager.ClearLoadingScreen();
+		ServiceLocator<GameContext>.ServiceContainer.UIManager.ClearLoadingScreen();
     }
 
     internal virtual void DestroyLoadingScreen()

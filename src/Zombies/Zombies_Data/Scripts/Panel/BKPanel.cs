@@ -13,6 +13,7 @@ class BKPanel : MonoBehaviour
     internal UIPanel uiPanel;     //reference to the panel component get
 
     protected bool isTransitioning;
+    internal bool IsTransitioning { get { return isTransitioning; } }
 
     // panels events
     protected EventDelegate transitionInCallback;
@@ -50,7 +51,7 @@ class BKPanel : MonoBehaviour
         transitionOutCallback = new EventDelegate(OnTransitionOutComplete);
 		
 		// register with our panel manager
-		ServiceLocator<GameContext>.ServiceContainer.MenuManager.RegisterPanel(this);
+		ServiceLocator<GameContext>.ServiceContainer.UIManager.RegisterPanel(this);
 		
         if (obj != this.gameObject)
             Destroy(obj);
@@ -129,12 +130,12 @@ class BKPanel : MonoBehaviour
     private void ShowInstantly()
     {
         BKEventParameter customData = new BKEventParameter();
-        customData.panel = this;
+        customData.Sender = this;
         customData.eventType = BKEventType.PanelShown;
-        customData.customMessage = name;
+        customData.StringValue = name;
 
         gameObject.SetActive(true);
-        ServiceLocator<GameContext>.ServiceContainer.EventManager.TriggerEvent(BKEventType.PanelShown.ToString(), customData);
+        ServiceLocator<GameContext>.ServiceContainer.Events.TriggerEvent(BKEventType.PanelShown.ToString(), customData);
     }
 
     /**
@@ -143,12 +144,12 @@ class BKPanel : MonoBehaviour
     private void HideInstantly()
     {
         BKEventParameter customData = new BKEventParameter();
-        customData.panel = this;
+        customData.Sender = this;
         customData.eventType = BKEventType.PanelHiden;
-        customData.customMessage = name;
+        customData.StringValue = name;
 
         gameObject.SetActive(false);
-        ServiceLocator<GameContext>.ServiceContainer.EventManager.TriggerEvent(BKEventType.PanelHiden.ToString(), customData);
+        ServiceLocator<GameContext>.ServiceContainer.Events.TriggerEvent(BKEventType.PanelHiden.ToString(), customData);
     }
 
     protected virtual void PlayShowTransition()
@@ -212,18 +213,18 @@ class BKPanel : MonoBehaviour
         isTransitioning = false;
         //fire events
         BKEventParameter customData = new BKEventParameter();
-        customData.panel = this;
+        customData.Sender = this;
         customData.eventType = BKEventType.PanelTransitionInComplete;
-        customData.customMessage = name;
+        customData.StringValue = name;
 
-        ServiceLocator<GameContext>.ServiceContainer.EventManager.TriggerEvent(BKEventType.PanelTransitionInComplete, customData);
+        ServiceLocator<GameContext>.ServiceContainer.Events.TriggerEvent(BKEventType.PanelTransitionInComplete, customData);
 
         customData = new BKEventParameter();
-        customData.panel = this;
+        customData.Sender = this;
         customData.eventType = BKEventType.PanelShown;
-        customData.customMessage = name;
+        customData.StringValue = name;
 
-        ServiceLocator<GameContext>.ServiceContainer.EventManager.TriggerEvent(BKEventType.PanelShown, customData);
+        ServiceLocator<GameContext>.ServiceContainer.Events.TriggerEvent(BKEventType.PanelShown, customData);
 
     }
 
@@ -235,18 +236,18 @@ class BKPanel : MonoBehaviour
 
         //fire events
         BKEventParameter customData = new BKEventParameter();
-        customData.panel = this;
+        customData.Sender = this;
         customData.eventType = BKEventType.PanelTransitionOutComplete;
-        customData.customMessage = name;
+        customData.StringValue = name;
 
-        ServiceLocator<GameContext>.ServiceContainer.EventManager.TriggerEvent(BKEventType.PanelTransitionOutComplete, customData);
+        ServiceLocator<GameContext>.ServiceContainer.Events.TriggerEvent(BKEventType.PanelTransitionOutComplete, customData);
 
         customData = new BKEventParameter();
-        customData.panel = this;
+        customData.Sender = this;
         customData.eventType = BKEventType.PanelHiden;
-        customData.customMessage = name;
+        customData.StringValue = name;
 
-        ServiceLocator<GameContext>.ServiceContainer.EventManager.TriggerEvent(BKEventType.PanelHiden, customData);
+        ServiceLocator<GameContext>.ServiceContainer.Events.TriggerEvent(BKEventType.PanelHiden, customData);
 
     }
 

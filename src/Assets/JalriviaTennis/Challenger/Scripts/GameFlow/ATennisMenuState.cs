@@ -14,21 +14,21 @@ internal abstract class ATennisMenuState : BKMenuState
     {
         base.OnEnter();
 
-        TennisGameMode = ServiceLocator<GameContext>.ServiceContainer.PlayerContext.GetGameModeFromName<InstantTennisMenuGameMode>();
+        TennisGameMode = ServiceLocator<GameContext>.ServiceContainer.GameManager.GetCurrentGameMode<InstantTennisMenuGameMode>();
     }
 
     protected override void RegisterForEvents()
     {
         base.RegisterForEvents();
 
-        ServiceLocator<GameContext>.ServiceContainer.Events.RegisterForEvent(BKEventType.Continue, OnContinue);
+        ServiceLocator<GameContext>.ServiceContainer.Events.RegisterListener(BKEventType.Continue, OnContinue);
     }
 
     protected override void UnregisterForEvents()
     {
         base.UnregisterForEvents();
 
-        ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterForEvent(BKEventType.Continue, OnContinue);
+        ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterListener(BKEventType.Continue, OnContinue);
     }
 
     protected virtual void OnContinue(BKEventParameter a_args)

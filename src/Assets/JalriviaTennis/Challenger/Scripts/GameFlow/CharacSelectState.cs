@@ -26,14 +26,14 @@ internal class CharacSelectState : ATennisMenuState
     {
         base.OnEnter();
         
-        characSelectPanel   = ServiceLocator<GameContext>.ServiceContainer.UIPanelManager.GetNamedMenuPanel("CharacSelectPanel") as CharacSelectPanel;
-        characSelect3DPanel = ServiceLocator<GameContext>.ServiceContainer.UIPanelManager.GetNamedMenuPanel("CharacSelect3DPanel") as CharacSelect3DPanel;
-        ExperiencePanel     = ServiceLocator<GameContext>.ServiceContainer.UIPanelManager.GetNamedMenuPanel("XpPanel") as XpPanel;
+        characSelectPanel   = ServiceLocator<GameContext>.ServiceContainer.UIManager.GetPanel("CharacSelectPanel") as CharacSelectPanel;
+        characSelect3DPanel = ServiceLocator<GameContext>.ServiceContainer.UIManager.GetPanel("CharacSelect3DPanel") as CharacSelect3DPanel;
+        ExperiencePanel     = ServiceLocator<GameContext>.ServiceContainer.UIManager.GetPanel("XpPanel") as XpPanel;
 
         localSelectedCharacIndex = ServiceLocator<GameContext>.ServiceContainer.PlayerContext.SelectedCharacterIndex;
-        characSelectPanel.SetPreviewSprite(ServiceLocator<GameContext>.ServiceContainer.PlayerContext.SelectedStageData.previewSpriteName);
+        characSelectPanel.SetPreviewSprite(ServiceLocator<GameContext>.ServiceContainer.PlayerContext.CurrentField.previewSpriteName);
         
-        characSelect3DPanel.carousel.Initialize(SetPrefabList(), localSelectedCharacIndex);
+        characSelect3DPanel.carousel.SetItems(SetPrefabList(), localSelectedCharacIndex);
 
         localCharacterData  = ServiceLocator<GameContext>.ServiceContainer.PlayerContext.GetSelectedCharacter();
         localPlayerProfile  = ServiceLocator<GameContext>.ServiceContainer.ProfileManager.GetCurrentProfile() as CharacterStats;
@@ -108,27 +108,27 @@ internal class CharacSelectState : ATennisMenuState
     {
         base.RegisterForEvents();
 
-        ServiceLocator<GameContext>.ServiceContainer.Events.RegisterForEvent(BKEventType.CarouselNext, OnCarouselNext);
-        ServiceLocator<GameContext>.ServiceContainer.Events.RegisterForEvent(BKEventType.CarouselPrevious, OnCarouselPrevious);
-        ServiceLocator<GameContext>.ServiceContainer.Events.RegisterForEvent(BKEventType.Next, OnNext);
-        ServiceLocator<GameContext>.ServiceContainer.Events.RegisterForEvent("NewSelectionIndex", OnNewSelection);
+        ServiceLocator<GameContext>.ServiceContainer.Events.RegisterListener(BKEventType.CarouselNext, OnCarouselNext);
+        ServiceLocator<GameContext>.ServiceContainer.Events.RegisterListener(BKEventType.CarouselPrevious, OnCarouselPrevious);
+        ServiceLocator<GameContext>.ServiceContainer.Events.RegisterListener(BKEventType.Next, OnNext);
+        ServiceLocator<GameContext>.ServiceContainer.Events.RegisterListener("NewSelectionIndex", OnNewSelection);
     }
 
     protected override void UnregisterForEvents()
     {
         base.UnregisterForEvents();
 
-        ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterForEvent(BKEventType.CarouselNext, OnCarouselNext);
-        ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterForEvent(BKEventType.CarouselPrevious, OnCarouselPrevious);
-        ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterForEvent(BKEventType.Next, OnNext);
-        ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterForEvent("NewSelectionIndex", OnNewSelection);
+        ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterListener(BKEventType.CarouselNext, OnCarouselNext);
+        ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterListener(BKEventType.CarouselPrevious, OnCarouselPrevious);
+        ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterListener(BKEventType.Next, OnNext);
+        ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterListener("NewSelectionIndex", OnNewSelection);
     }
 
     protected override void OnContinue(BKEventParameter a_args)
     {
         if (!isLocked)
         {
-            int documentId = ServiceLocator<GameContext>.ServiceContainer.Sounds.GetSfx("SFX_Valid");
+            int documentId = ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySfx("SFX_Valid");
 
             // In a case of deeplink, we should not go into the FieldSelectionState,
             // Instead, we should go directly into the Game.
@@ -145,23 +145,23 @@ internal class CharacSelectState : ATennisMenuState
         }
         else
         {
-            int documentId = ServiceLocator<GameContext>.ServiceContainer.Sounds.GetSfx("SFX_Lock");
+            int documentId = ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySfx("SFX_Lock");
         }
     }
 
     void OnCarouselNext(BKEventParameter a_args)
     {
-        characSelect3DPanel.carousel.RotateRight();
+        characSelect3DPanel.carousel.ScrollNext();
     }
 
     void OnCarouselPrevious(BKEventParameter a_args)
     {
-        characSelect3DPanel.carousel.RotateLeft();
+        characSelect3DPanel.carousel.ScrollPrevious();
     }
 
     void OnNext(BKEventParameter args)
     {
-        if (args.strData.Equals("snapShot"))
+        if (args.StringValue.Equals("snapShot"))
         {
             ChangeState(3);
         }
@@ -169,10 +169,10 @@ internal class CharacSelectState : ATennisMenuState
 
     void OnNewSelection(BKEventParameter a_args)
     {
-        localSelectedCharacIndex = int.Parse(a_args.strData);
+        localSelectedCharacIndex = int.Parse(a_args.StringValue);
 
         UpdateCharacter();
 
-        int documentId = ServiceLocator<GameContext>.ServiceContainer.Sounds.GetSfx("SFX_Slider");
+        int documentId = ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySfx("SFX_Slider");
     }
 }

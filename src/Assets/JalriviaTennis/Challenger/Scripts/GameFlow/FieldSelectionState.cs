@@ -18,23 +18,23 @@ internal class FieldSelectionState : ATennisMenuState
     {
         base.OnEnter();
         
-        fieldSelectionPanel = ServiceLocator<GameContext>.ServiceContainer.UIPanelManager.GetNamedMenuPanel("FieldSelectionPanel") as FieldSelectionPanel;
-        xpPanel             = ServiceLocator<GameContext>.ServiceContainer.UIPanelManager.GetNamedMenuPanel("XpPanel") as XpPanel;
+        fieldSelectionPanel = ServiceLocator<GameContext>.ServiceContainer.UIManager.GetPanel("FieldSelectionPanel") as FieldSelectionPanel;
+        xpPanel             = ServiceLocator<GameContext>.ServiceContainer.UIManager.GetPanel("XpPanel") as XpPanel;
 
         CharacterStats profile = ServiceLocator<GameContext>.ServiceContainer.ProfileManager.GetCurrentProfile() as CharacterStats;
         xpPanel.SetXpProgress(profile.GetLevel() , -1, profile.EarnedXP, profile.NextLevelMinimumXP);
     }
 
-    internal override int OnUpdate()
+    internal override int UpdateState()
     {
-        return base.OnUpdate();
+        return base.UpdateState();
     }
 
     internal override void OnExit()
     {
         base.OnExit();
 
-        ServiceLocator<GameContext>.ServiceContainer.PlayerContext.ActiveStageData = ServiceLocator<GameContext>.ServiceContainer.PlayerContext.GetStageFromPlayerContext(fieldSelectionPanel.SelectedIndex);
+        ServiceLocator<GameContext>.ServiceContainer.PlayerContext.CurrentField = ServiceLocator<GameContext>.ServiceContainer.PlayerContext.LookForFieldData(fieldSelectionPanel.SelectedIndex);
         ServiceLocator<GameContext>.ServiceContainer.PlayerContext.ActiveStageIndex = fieldSelectionPanel.SelectedIndex;
     }
     
@@ -43,32 +43,32 @@ internal class FieldSelectionState : ATennisMenuState
     {
         base.RegisterForEvents();
 
-        ServiceLocator<GameContext>.ServiceContainer.Events.RegisterForEvent(BKEventType.Next, OnNext);
-        ServiceLocator<GameContext>.ServiceContainer.Events.RegisterForEvent(BKEventType.CarouselNext, OnFieldCarouselNext);
-        ServiceLocator<GameContext>.ServiceContainer.Events.RegisterForEvent(BKEventType.CarouselPrevious, OnFieldCarouselPrevious);
+        ServiceLocator<GameContext>.ServiceContainer.Events.RegisterListener(BKEventType.Next, OnNext);
+        ServiceLocator<GameContext>.ServiceContainer.Events.RegisterListener(BKEventType.CarouselNext, OnFieldCarouselNext);
+        ServiceLocator<GameContext>.ServiceContainer.Events.RegisterListener(BKEventType.CarouselPrevious, OnFieldCarouselPrevious);
     }
 
     protected override void UnregisterForEvents()
     {
         base.UnregisterForEvents();
 
-        ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterForEvent(BKEventType.Next, OnNext);
-        ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterForEvent(BKEventType.CarouselNext, OnFieldCarouselNext);
-        ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterForEvent(BKEventType.CarouselPrevious, OnFieldCarouselPrevious);
+        ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterListener(BKEventType.Next, OnNext);
+        ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterListener(BKEventType.CarouselNext, OnFieldCarouselNext);
+        ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterListener(BKEventType.CarouselPrevious, OnFieldCarouselPrevious);
     }
 
     protected void OnNext(BKEventParameter a_args)
     {
-        if (a_args.strData.Equals("settings"))
+        if (a_args.StringValue.Equals("settings"))
         {
             ChangeState(4);
         }
 
-        if (a_args.strData.Equals ("moreGames")) {
+        if (a_args.StringValue.Equals ("moreGames")) {
             ChangeState (5);
         }
 
-        if (a_args.strData.Equals("credits")) {
+        if (a_args.StringValue.Equals("credits")) {
             ChangeState(1002);
         }
 
@@ -77,17 +77,17 @@ internal class FieldSelectionState : ATennisMenuState
     protected override void OnContinue(BKEventParameter a_args)
     {
         CharacterStats profile = ServiceLocator<GameContext>.ServiceContainer.ProfileManager.GetCurrentProfile() as CharacterStats;
-        bool isLocked          = ServiceLocator<GameContext>.ServiceContainer.PlayerContext.GetStageFromPlayerContext(fieldSelectionPanel.SelectedIndex).IsLocked(profile.GetLevel());
+        bool isLocked          = ServiceLocator<GameContext>.ServiceContainer.PlayerContext.LookForFieldData(fieldSelectionPanel.SelectedIndex).IsLocked(profile.GetLevel());
 
         if (!isLocked)
         {
-            ServiceLocator<GameContext>.ServiceContainer.Sounds.GetSfx("SFX_Valid");
+            ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySfx("SFX_Valid");
 
             base.OnContinue(a_args);
         }
         else
         {
-            int documentId = ServiceLocator<GameContext>.ServiceContainer.Sounds.GetSfx("SFX_Lock");
+            int documentId = ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySfx("SFX_Lock");
         }
     }
 

@@ -78,5 +78,24 @@ namespace App
 			Entries = new RoomSlot[count];
 		}
 		#endregion
+		
+		// foreach over the occupied slots only (Entries holds nulls for free ones).
+		public IEnumerator<RoomSlot> GetEnumerator()
+		{
+			return OccupiedSlots.GetEnumerator();
+		}
+		
+		internal RoomSlot GetSlot(int i)
+		{
+			if(i < 0 || i >= Capacity)
+				return null;
+			return Entries[i];
+		}
+		
+		internal int GetPlayerForSlotIndex(int i)
+		{
+			RoomSlot slot = GetSlot(i);
+			return slot != null ? slot.Index : -1;
+		}
 	}
 }

@@ -28,7 +28,7 @@ internal class DeviceSearchRoomState : BKMenuState
         ServiceLocator<GameContext>.ServiceContainer.Network.StartSearching();
     }
 
-    internal override int OnUpdate()
+    internal override int UpdateState()
     {
         // We should wait a certain time until refresh the list of devices
         RefreshTimer += Time.deltaTime;
@@ -39,7 +39,7 @@ internal class DeviceSearchRoomState : BKMenuState
             ServiceLocator<GameContext>.ServiceContainer.Network.StartSearching();
         }
 
-        int nextState = base.OnUpdate();
+        int nextState = base.UpdateState();
 
         if (_timeElapsedSinceEnter <= 1f)
         {
@@ -61,7 +61,7 @@ internal class DeviceSearchRoomState : BKMenuState
     {
         base.RegisterForEvents();
 
-        ServiceLocator<GameContext>.ServiceContainer.NetworkStatus.OnNetworkStatusChanged += OnNetworkStatusChanged;
+        ServiceLocator<GameContext>.ServiceContainer.NetworkStatus.ReachableChanged += OnNetworkStatusChanged;
         ServiceLocator<GameContext>.ServiceContainer.Network.ClientConnected += OnConnectionSuccess;
         ServiceLocator<GameContext>.ServiceContainer.Network.Dispatcher.ErrorHandler += OnJoinSuccess;
     }
@@ -70,7 +70,7 @@ internal class DeviceSearchRoomState : BKMenuState
     {
         base.UnregisterForEvents();
 
-        ServiceLocator<GameContext>.ServiceContainer.NetworkStatus.OnNetworkStatusChanged -= OnNetworkStatusChanged;
+        ServiceLocator<GameContext>.ServiceContainer.NetworkStatus.ReachableChanged -= OnNetworkStatusChanged;
         ServiceLocator<GameContext>.ServiceContainer.Network.ClientConnected -= OnConnectionSuccess;
         ServiceLocator<GameContext>.ServiceContainer.Network.Dispatcher.ErrorHandler -= OnJoinSuccess;
     }

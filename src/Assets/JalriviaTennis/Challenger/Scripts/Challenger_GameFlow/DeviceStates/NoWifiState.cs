@@ -14,7 +14,7 @@ internal class NoWifiState : BKMenuState
 
     internal override bool IsNetworkAvailable
     {
-        get { return ServiceLocator<GameContext>.ServiceContainer.NetworkStatus.IsConnected; }
+        get { return ServiceLocator<GameContext>.ServiceContainer.NetworkStatus.IsReachable; }
     }
 
     internal override void OnEnter()
@@ -22,7 +22,7 @@ internal class NoWifiState : BKMenuState
         base.OnEnter();
 
         // In case we trigger this state and we are already connected, we should exit.
-        if (ServiceLocator<GameContext>.ServiceContainer.NetworkStatus.IsConnected)
+        if (ServiceLocator<GameContext>.ServiceContainer.NetworkStatus.IsReachable)
             ChangeState(StateId);
     }
 
@@ -31,14 +31,14 @@ internal class NoWifiState : BKMenuState
     {
         base.RegisterForEvents();
 
-        ServiceLocator<GameContext>.ServiceContainer.NetworkStatus.OnNetworkStatusChanged += OnNetworkStatusChanged;
+        ServiceLocator<GameContext>.ServiceContainer.NetworkStatus.ReachableChanged += OnNetworkStatusChanged;
     }
 
     protected override void UnregisterForEvents()
     {
         base.UnregisterForEvents();
 
-        ServiceLocator<GameContext>.ServiceContainer.NetworkStatus.OnNetworkStatusChanged -= OnNetworkStatusChanged;
+        ServiceLocator<GameContext>.ServiceContainer.NetworkStatus.ReachableChanged -= OnNetworkStatusChanged;
     }
 
     protected void OnNetworkStatusChanged(bool a_isConnected)

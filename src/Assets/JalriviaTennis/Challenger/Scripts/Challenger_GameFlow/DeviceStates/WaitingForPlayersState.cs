@@ -17,21 +17,21 @@ internal class WaitingForPlayersState : ADeviceRoomState
     {
         base.OnEnter();
         
-        InstructionPanel = ServiceLocator<GameContext>.ServiceContainer.UIPanelManager.GetNamedMenuPanel("DeviceWaitPanel") as DeviceInstructionPanel;
+        InstructionPanel = ServiceLocator<GameContext>.ServiceContainer.UIManager.GetPanel("DeviceWaitPanel") as DeviceInstructionPanel;
         InstructionPanel.SetText("Waiting for other players.");
-        localCharacSelectPanel.SetPictureInPictureIndex(localBKMenuGameMode.CharacterIndex);
+        localCharacSelectPanel.SetPictureInPictureIndex(DeviceGameMode.CharacterIndex);
         
-        if (localBKMenuGameMode.ShouldComeBackFromCalibration)
+        if (DeviceGameMode.ShouldComeBackFromCalibration)
             OnComeBackFromCalibration();
         else
             ServiceLocator<GameContext>.ServiceContainer.Network.Dispatcher.SendReadyCheck();
 
-        localBKMenuGameMode.ShouldComeBackFromCalibration = false;
+        DeviceGameMode.ShouldComeBackFromCalibration = false;
     }
 
-    internal override int OnUpdate()
+    internal override int UpdateState()
     {
-        return base.OnUpdate();
+        return base.UpdateState();
     }
 
     internal override void OnExit()

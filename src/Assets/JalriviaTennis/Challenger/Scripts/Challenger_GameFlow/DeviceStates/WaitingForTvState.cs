@@ -18,13 +18,13 @@ internal class WaitingForTvState : ADeviceRoomState
     {
         base.OnEnter();
         
-        InstructionPanel = ServiceLocator<GameContext>.ServiceContainer.UIPanelManager.GetNamedMenuPanel("DeviceWaitPanel") as DeviceInstructionPanel;
+        InstructionPanel = ServiceLocator<GameContext>.ServiceContainer.UIManager.GetPanel("DeviceWaitPanel") as DeviceInstructionPanel;
         InstructionPanel.SetText("Waiting for TV.");
     }
 
-    internal override int OnUpdate()
+    internal override int UpdateState()
     {
-        return base.OnUpdate();
+        return base.UpdateState();
     }
 
     internal override void OnExit()

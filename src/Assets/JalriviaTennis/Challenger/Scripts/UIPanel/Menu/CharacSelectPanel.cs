@@ -15,6 +15,12 @@ internal class CharacSelectPanel : ATennisMenuPanel
         bgCourt.spriteName = i_Name;
     }
 
+    // The small picture of the chosen character (phone side, while waiting)
+    internal void SetPictureInPictureIndex(int characterIndex)
+    {
+        charHeadSprite.spriteName = App.ServiceLocator<App.GameContext>.ServiceContainer.PlayerContext.GetCharacterFromIndex(characterIndex).spriteFaceName;
+    }
+
 	#region Private Methods
 	#endregion Private Methods
 }

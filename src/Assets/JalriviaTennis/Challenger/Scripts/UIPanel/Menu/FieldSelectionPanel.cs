@@ -18,7 +18,7 @@ internal class FieldSelectionPanel : CarouselBase
 
     protected override int GetElementCount()
     {
-        return ServiceLocator<GameContext>.ServiceContainer.PlayerContext.MaxViewableStage;
+        return ServiceLocator<GameContext>.ServiceContainer.PlayerContext.FieldCount;
     }
 
     protected override void InitializeElementList()

@@ -11,13 +11,13 @@ internal abstract class AFieldSelectionState : ATennisMenuState
 	protected override void RegisterForEvents ()
 	{
 		base.RegisterForEvents ();
-		ServiceLocator<GameContext>.ServiceContainer.Events.RegisterEvent(BKEventType.Continue, OnPlay);
+		ServiceLocator<GameContext>.ServiceContainer.Events.RegisterListener(BKEventType.Continue, OnPlay);
 	}
 	
 	protected override void UnregisterForEvents ()
 	{
 		base.UnregisterForEvents ();
-		ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterEvent(BKEventType.Continue, OnPlay);
+		ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterListener(BKEventType.Continue, OnPlay);
 	}
 	#endregion
 }

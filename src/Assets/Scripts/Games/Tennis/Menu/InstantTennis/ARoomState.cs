@@ -8,12 +8,12 @@ internal abstract class ARoomState : BKMenuState
 	internal override void OnEnter ()
 	{
 		base.OnEnter ();
-		roomPanel = ServiceLocator<GameContext>.ServiceContainer.Panels.GetPanel("RoomPanel") as RoomPanel; 
+		roomPanel = ServiceLocator<GameContext>.ServiceContainer.UIManager.GetPanel("RoomPanel") as RoomPanel; 
 	}
 	
-	internal override int Tick ()
+	internal override int UpdateState ()
 	{
-		return base.Tick ();
+		return base.UpdateState ();
 	}
 
 	internal override void OnExit ()

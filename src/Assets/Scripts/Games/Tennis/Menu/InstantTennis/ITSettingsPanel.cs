@@ -29,8 +29,8 @@ internal class ITSettingsPanel : CarouselBase
 			}
 			Localization.language = Localization.knownLanguages[i];
 			
-			languageData.m_language = Localization.knownLanguages[i];
-			languageData.m_languageLabel = Localization.Get("Flag");
+			languageData.LanguageName = Localization.knownLanguages[i];
+			languageData.FlagSpriteName = Localization.Get("Flag");
 			
 			m_languages.Add(languageData);
 		}
@@ -52,7 +52,7 @@ internal class ITSettingsPanel : CarouselBase
 		
 		if(ButtonIndex == centerButtonIndex && m_needToNotify)
 		{
-			Localization.language = m_languages[CurrentElement].m_language;
+			Localization.language = m_languages[CurrentElement].LanguageName;
 		}
 		
 		((LanguageSelectionButton)Buttons[ButtonIndex]).ApplyData(m_languages[CurrentElement]); 

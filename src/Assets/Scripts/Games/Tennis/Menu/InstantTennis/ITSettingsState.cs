@@ -19,21 +19,21 @@ internal class ITSettingsState : BKMenuState
 	{
 		base.OnEnter ();
 	
-		m_settingsPanel = ServiceLocator<GameContext>.ServiceContainer.Panels.GetPanels<ITSettingsPanel>()[0];
+		m_settingsPanel = ServiceLocator<GameContext>.ServiceContainer.UIManager.GetPanels<ITSettingsPanel>()[0];
 		
-		Profile = ServiceLocator<GameContext>.ServiceContainer.Data.GetProfile() as CharacterStats;
+		Profile = ServiceLocator<GameContext>.ServiceContainer.ProfileManager.GetCurrentProfile() as CharacterStats;
 	}
 	
-	internal override int Tick ()
+	internal override int UpdateState ()
 	{
-		return base.Tick();
+		return base.UpdateState();
 	}
 
 	internal override void OnExit ()
 	{
 		base.OnExit ();
 
-		ServiceLocator<GameContext>.ServiceContainer.Data.Save();
+		ServiceLocator<GameContext>.ServiceContainer.ProfileManager.SaveCurrentProfile();
 	}
 	
 	#endregion
@@ -44,22 +44,22 @@ internal class ITSettingsState : BKMenuState
 	protected override void RegisterForEvents ()
 	{
 		base.RegisterForEvents ();
-		ServiceLocator<GameContext>.ServiceContainer.Events.RegisterEvent(BKEventType.CarouselPrevious,HandleCarouselPrevious);
-		ServiceLocator<GameContext>.ServiceContainer.Events.RegisterEvent(BKEventType.CarouselNext,HandleCarouselNext);
-		ServiceLocator<GameContext>.ServiceContainer.Events.RegisterEvent(BKEventType.Next,HandleNext);
+		ServiceLocator<GameContext>.ServiceContainer.Events.RegisterListener(BKEventType.CarouselPrevious,HandleCarouselPrevious);
+		ServiceLocator<GameContext>.ServiceContainer.Events.RegisterListener(BKEventType.CarouselNext,HandleCarouselNext);
+		ServiceLocator<GameContext>.ServiceContainer.Events.RegisterListener(BKEventType.Next,HandleNext);
 		
-		ServiceLocator<GameContext>.ServiceContainer.Events.RegisterEvent("TosSelected",HandleTosSelected);
+		ServiceLocator<GameContext>.ServiceContainer.Events.RegisterListener("TosSelected",HandleTosSelected);
 	}
 	
 	protected override void UnregisterForEvents ()
 	{
 		base.UnregisterForEvents ();
 		
-		ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterEvent(BKEventType.CarouselPrevious,HandleCarouselPrevious);
-		ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterEvent(BKEventType.CarouselNext,HandleCarouselNext);
-		ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterEvent(BKEventType.Next,HandleNext);
+		ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterListener(BKEventType.CarouselPrevious,HandleCarouselPrevious);
+		ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterListener(BKEventType.CarouselNext,HandleCarouselNext);
+		ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterListener(BKEventType.Next,HandleNext);
 		
-		ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterEvent("TosSelected",HandleTosSelected);
+		ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterListener("TosSelected",HandleTosSelected);
 	}
 	 
 	internal void HandleCarouselPrevious(BKEventParameter args)
@@ -74,12 +74,12 @@ internal class ITSettingsState : BKMenuState
 	
 	internal void HandleTosSelected(BKEventParameter args)
 	{
-		SwitchNextState(7);
+		ChangeState(7);
 	}
 	
 	internal void HandleNext(BKEventParameter args)
 	{
-		ServiceLocator<GameContext>.ServiceContainer.Events.NotifyEvent(BKEventType.Back);
+		ServiceLocator<GameContext>.ServiceContainer.Events.TriggerEvent(BKEventType.Back);
 	}
 	
 	#endregion

@@ -35,14 +35,14 @@ internal class InstantTennisMenuGameMode : BKMenuGameMode
 				Screen.sleepTimeout = SleepTimeout.NeverSleep;
 			}
 			
-			Profile = (CharacterStats)ServiceLocator<GameContext>.ServiceContainer.Data.GetProfile();
+			Profile = (CharacterStats)ServiceLocator<GameContext>.ServiceContainer.ProfileManager.GetCurrentProfile();
 			
 			if(!StartTimeSet)
 			{
 				StartTime = DateTime.Now;
 			}
 			
-			int dummyIndex = ServiceLocator<GameContext>.ServiceContainer.Audio.PlayMusicFromAliases("MenuMusic",true);
+			int dummyIndex = ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlayMusicFromAliases("MenuMusic",true);
 		}
 		
 		protected override void Update ()
@@ -55,7 +55,7 @@ internal class InstantTennisMenuGameMode : BKMenuGameMode
 				MotionSkeleton.Update();
 			}
 			
-			ServiceLocator<GameContext>.ServiceContainer.Session.SecondsInMainMenus += Time.deltaTime;
+			ServiceLocator<GameContext>.ServiceContainer.PlayerContext.SecondsInMainMenus += Time.deltaTime;
 		}
 		
 		internal override void OnExit()
@@ -73,6 +73,6 @@ internal class InstantTennisMenuGameMode : BKMenuGameMode
 				Screen.sleepTimeout = SleepTimeout.SystemSetting;
 			}
 			
-			ServiceLocator<GameContext>.ServiceContainer.Audio.StopMusic();
+			ServiceLocator<GameContext>.ServiceContainer.SoundManager.StopMusic();
 		}
 }

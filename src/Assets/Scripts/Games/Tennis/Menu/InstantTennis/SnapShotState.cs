@@ -13,15 +13,15 @@ internal class SnapShotState : BKMenuState
 	private SnapShotPanel m_snapShotPanel;
 	
 	
-	internal override int StateId {get{return 1;}}
+	internal override int StateId {get{return 3;}}
 	
 	internal override void OnEnter ()
 	{
 		base.OnEnter ();
 		
-		m_profile = (CharacterStats)ServiceLocator<GameContext>.ServiceContainer.Data.GetProfile();
+		m_profile = (CharacterStats)ServiceLocator<GameContext>.ServiceContainer.ProfileManager.GetCurrentProfile();
 		
-		m_snapShotPanel = (SnapShotPanel)ServiceLocator<GameContext>.ServiceContainer.Panels.GetPanel("SnapShotPanel");
+		m_snapShotPanel = (SnapShotPanel)ServiceLocator<GameContext>.ServiceContainer.UIManager.GetPanel("SnapShotPanel");
 		
 		if(m_capturer == null)
 			m_capturer = new SnapShotCapturer();
@@ -31,7 +31,7 @@ internal class SnapShotState : BKMenuState
 		MotionSkeleton.EnableHighPreview(true);
 	}
 
-	internal override int Tick ()
+	internal override int UpdateState ()
 	{
 		if(m_show)
 		{
@@ -40,10 +40,10 @@ internal class SnapShotState : BKMenuState
 		
 		if(m_timer > .3f)
 		{
-			ServiceLocator<GameContext>.ServiceContainer.Events.NotifyEvent(BKEventType.Back);
+			ServiceLocator<GameContext>.ServiceContainer.Events.TriggerEvent(BKEventType.Back);
 		}
 		
-		return base.Tick ();
+		return base.UpdateState ();
 	}
 		
 	internal override void OnExit ()
@@ -60,13 +60,13 @@ internal class SnapShotState : BKMenuState
 	{
 		base.RegisterForEvents ();
 		
-		ServiceLocator<GameContext>.ServiceContainer.Events.RegisterEvent("TakeSnapShot",TakeSnapShot);
+		ServiceLocator<GameContext>.ServiceContainer.Events.RegisterListener("TakeSnapShot",TakeSnapShot);
 	}
 	
 	protected override void UnregisterForEvents ()
 	{
 		base.UnregisterForEvents ();
-		ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterEvent("TakeSnapShot",TakeSnapShot);
+		ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterListener("TakeSnapShot",TakeSnapShot);
 	}
 	
 	#endregion
@@ -81,7 +81,7 @@ internal class SnapShotState : BKMenuState
 		
 		m_profile.SetSnapShot(image);
 		
-		ServiceLocator<GameContext>.ServiceContainer.Data.Save();
+		ServiceLocator<GameContext>.ServiceContainer.ProfileManager.SaveCurrentProfile();
 	}
 	
 	#endregion

@@ -86,7 +86,7 @@ namespace App
 				{
 				    case 0:
 				        this.Request = new BundleLoadRequest(this.BundleIndex);
-				        this.Current = ServiceLocator<GameContext>.ServiceContainer.dvz().StartCoroutine(this.Owner.bom(this.Request));
+				        this.Current = ServiceLocator<GameContext>.ServiceContainer.CoroutineHost.StartCoroutine(this.Owner.LoadBundle(this.Request));
 				        this.State = 1;
 				        return true;
 				    

@@ -60,7 +60,7 @@ namespace App
 		        if (DateTime.Now - this.LastCheck > this.Interval)
 		        {
 		            this.LastCheck = DateTime.Now;
-		            this.CachedReachable = this.bpa();
+		            this.CachedReachable = this.CheckReachable();
 		        }
 		        return this.CachedReachable;
 		    }
@@ -73,7 +73,7 @@ namespace App
 		        if (DateTime.Now - this.LastOnlineCheck > this.Interval)
 		        {
 		            this.LastOnlineCheck = DateTime.Now;
-		            this.CachedOnline = this.bpc();
+		            this.CachedOnline = this.CheckOnline();
 		        }
 		        return this.CachedOnline;
 		    }

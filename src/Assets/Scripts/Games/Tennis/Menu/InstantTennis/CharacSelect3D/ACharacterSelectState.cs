@@ -24,14 +24,14 @@ internal abstract class ACharacSelectState : ATennisMenuState
 	{
 		base.OnEnter ();
 		
-		CharacterPanel = ServiceLocator<GameContext>.ServiceContainer.Panels.GetPanel("CharacSelect3DPanel") as CharacSelect3DPanel;
+		CharacterPanel = ServiceLocator<GameContext>.ServiceContainer.UIManager.GetPanel("CharacSelect3DPanel") as CharacSelect3DPanel;
 		
-		SelectedIndex = ServiceLocator<GameContext>.ServiceContainer.Session.MenuIndex;
+		SelectedIndex = ServiceLocator<GameContext>.ServiceContainer.PlayerContext.SelectedCharacterIndex;
 		
 		CharacterPanel.carousel.SetItems(SetPrefabList(), SelectedIndex);
-		SelectedCharacter = ServiceLocator<GameContext>.ServiceContainer.Session.GetCurrentInfo();
+		SelectedCharacter = ServiceLocator<GameContext>.ServiceContainer.PlayerContext.GetSelectedCharacter();
 		
-		Profile = ServiceLocator<GameContext>.ServiceContainer.Data.GetProfile() as CharacterStats;
+		Profile = ServiceLocator<GameContext>.ServiceContainer.ProfileManager.GetCurrentProfile() as CharacterStats;
 		
 		UpdateCharacter();	
 	}
@@ -41,7 +41,7 @@ internal abstract class ACharacSelectState : ATennisMenuState
 	{
 		List<GameObject> goList = new List<GameObject>();
 		
-		foreach(CharacterData data in ServiceLocator<GameContext>.ServiceContainer.Session.GetCharacters())
+		foreach(CharacterData data in ServiceLocator<GameContext>.ServiceContainer.PlayerContext.GetCharacterDatabase())
 		{
 			goList.Add(data.prefabMenu);	
 		}
@@ -51,7 +51,7 @@ internal abstract class ACharacSelectState : ATennisMenuState
 		
 	private void UpdateCharacter()
 	{
-		SelectedCharacter = ServiceLocator<GameContext>.ServiceContainer.Session.GetMenuElement(SelectedIndex);
+		SelectedCharacter = ServiceLocator<GameContext>.ServiceContainer.PlayerContext.GetCharacterFromIndex(SelectedIndex);
 		
 		IsLocked = IsCharacterLock(SelectedCharacter.levelRequiredToUnlock);
 		
@@ -71,23 +71,23 @@ internal abstract class ACharacSelectState : ATennisMenuState
 	protected override void RegisterForEvents ()
 	{
 		base.RegisterForEvents ();
-		ServiceLocator<GameContext>.ServiceContainer.Events.RegisterEvent(BKEventType.CarouselNext,OnCarouselNext);
-		ServiceLocator<GameContext>.ServiceContainer.Events.RegisterEvent(BKEventType.CarouselPrevious,OnCarouselPrevious);
-		ServiceLocator<GameContext>.ServiceContainer.Events.RegisterEvent(BKEventType.Next,OnGoNext);
-		ServiceLocator<GameContext>.ServiceContainer.Events.RegisterEvent(BKEventType.Confirm,OnConfirmBuy);
-		ServiceLocator<GameContext>.ServiceContainer.Events.RegisterEvent(BKEventType.Decline,OnDecline);
-		ServiceLocator<GameContext>.ServiceContainer.Events.RegisterEvent("NewSelectionIndex",OnNewSelection);
+		ServiceLocator<GameContext>.ServiceContainer.Events.RegisterListener(BKEventType.CarouselNext,OnCarouselNext);
+		ServiceLocator<GameContext>.ServiceContainer.Events.RegisterListener(BKEventType.CarouselPrevious,OnCarouselPrevious);
+		ServiceLocator<GameContext>.ServiceContainer.Events.RegisterListener(BKEventType.Next,OnGoNext);
+		ServiceLocator<GameContext>.ServiceContainer.Events.RegisterListener(BKEventType.Confirm,OnConfirmBuy);
+		ServiceLocator<GameContext>.ServiceContainer.Events.RegisterListener(BKEventType.Decline,OnDecline);
+		ServiceLocator<GameContext>.ServiceContainer.Events.RegisterListener("NewSelectionIndex",OnNewSelection);
 	}
 	
 	protected override void UnregisterForEvents ()
 	{
 		base.UnregisterForEvents ();
-		ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterEvent(BKEventType.CarouselNext,OnCarouselNext);
-		ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterEvent(BKEventType.CarouselPrevious,OnCarouselPrevious);
-		ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterEvent(BKEventType.Next,OnGoNext);
-		ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterEvent(BKEventType.Confirm,OnConfirmBuy);
-		ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterEvent(BKEventType.Decline,OnDecline);
-		ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterEvent("NewSelectionIndex",OnNewSelection);
+		ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterListener(BKEventType.CarouselNext,OnCarouselNext);
+		ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterListener(BKEventType.CarouselPrevious,OnCarouselPrevious);
+		ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterListener(BKEventType.Next,OnGoNext);
+		ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterListener(BKEventType.Confirm,OnConfirmBuy);
+		ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterListener(BKEventType.Decline,OnDecline);
+		ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterListener("NewSelectionIndex",OnNewSelection);
 	}
 	
 	private void OnCarouselNext(BKEventParameter a_args)
@@ -102,45 +102,45 @@ internal abstract class ACharacSelectState : ATennisMenuState
 	
 	private void OnGoNext(BKEventParameter a_args)
 	{
-		if (a_args.Text.Equals("play"))
+		if (a_args.StringValue.Equals("play"))
 		{
 			if(!IsLocked)
 			{
-				ServiceLocator<GameContext>.ServiceContainer.Session.MenuIndex = SelectedIndex;
+				ServiceLocator<GameContext>.ServiceContainer.PlayerContext.SelectedCharacterIndex = SelectedIndex;
 				
-				SwitchNextState(OutState.StateId);
+				ChangeState(OutState.StateId);
 			}
 		}
-		else if (a_args.Text.Equals("buyIt"))
+		else if (a_args.StringValue.Equals("buyIt"))
 		{
 			YesNoPopup.Show("Confirm","Confirm that you want to buy this character","Yes","No","ConfirmBuy",false);
 		}
-		else if(a_args.Text.Equals("snapShot"))
+		else if(a_args.StringValue.Equals("snapShot"))
 		{
-			SwitchNextState(1);
+			ChangeState(1);
 		}
 	}
 	
 	private void OnConfirmBuy(BKEventParameter a_args)
 	{
-		if (a_args.Text.Equals("ConfirmBuy"))
+		if (a_args.StringValue.Equals("ConfirmBuy"))
 		{
-			ServiceLocator<GameContext>.ServiceContainer.Panels.ClosePopup();
+			ServiceLocator<GameContext>.ServiceContainer.UIManager.ClosePopup();
 		}
 	}
 	
 	
 	private void OnDecline(BKEventParameter a_args)
 	{
-		if (a_args.Text.Equals("ConfirmBuy"))
+		if (a_args.StringValue.Equals("ConfirmBuy"))
 		{
-			ServiceLocator<GameContext>.ServiceContainer.Panels.ClosePopup();
+			ServiceLocator<GameContext>.ServiceContainer.UIManager.ClosePopup();
 		}
 	}
 	
 	private void OnNewSelection(BKEventParameter a_args)
 	{
-		SelectedIndex = int.Parse(a_args.Text);
+		SelectedIndex = int.Parse(a_args.StringValue);
 		UpdateCharacter();
 	}
 }

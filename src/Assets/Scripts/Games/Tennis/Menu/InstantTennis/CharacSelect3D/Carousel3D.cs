@@ -104,11 +104,11 @@ internal partial class Carousel3D : MonoBehaviour
 	private void NotifyNewSelection()
 	{
 		BKEventParameter evt = new BKEventParameter();
-		evt.Type = BKEventType.Custom;
-		evt.Text = m_currentModelIndex.ToString();
+		evt.eventType = BKEventType.Custom;
+		evt.StringValue = m_currentModelIndex.ToString();
 		evt.Sender = this;
 		
-		ServiceLocator<GameContext>.ServiceContainer.Events.NotifyEvent("NewSelectionIndex",evt);
+		ServiceLocator<GameContext>.ServiceContainer.Events.TriggerEvent("NewSelectionIndex",evt);
 	}
 		
 	private void ResetPosition()

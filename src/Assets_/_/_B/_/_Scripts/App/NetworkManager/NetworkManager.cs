@@ -198,7 +198,7 @@ public class NetworkManager : MonoBehaviour
 		}
 		if (this.Dispatcher == null)
 		{
-			this.Dispatcher = new App.OscDispatcher();
+			this.Dispatcher = new App.OscDispatcher { Network = this };
 		}
 		return;
 	}
@@ -241,7 +241,7 @@ public class NetworkManager : MonoBehaviour
 	
 	private void OnExternalMessage(OscMessage m)
 	{
-		this.Dispatcher.bpu(m);
+		this.Dispatcher.EnqueueMessage(m);
 		return;
 	}
 	
@@ -301,7 +301,7 @@ public class NetworkManager : MonoBehaviour
 		{
 			return;
 		}
-		OscMessage m = Osc.StringToOscMessage(payload.bsl(text));
+		OscMessage m = Osc.StringToOscMessage(payload.ToMessageString(text));
 		osc.Send(m);
 		return;
 	}
@@ -309,18 +309,18 @@ public class NetworkManager : MonoBehaviour
 	internal void StartServer()
 	{
 		this._isServer = true;
-		if (App.ServiceLocator<App.GameContext>.ServiceContainer.bwf.IsReachable)
+		if (App.ServiceLocator<App.GameContext>.ServiceContainer.NetworkStatus.IsReachable)
 		{
 			this._serverListener = new Osc();
-			this._serverListener = this.Connector.bsb(this._serverListener, string.Empty, 0, this.listeningPort);
-			this.Dispatcher.bpu(-1);
+			this._serverListener = this.Connector.Open(this._serverListener, string.Empty, 0, this.listeningPort);
+			this.Dispatcher.RegisterProtocolHandlers(-1);
 		}
 		return;
 	}
 	
 	internal void StartAdvertising()
 	{
-		if (App.ServiceLocator<App.GameContext>.ServiceContainer.bwf.IsReachable)
+		if (App.ServiceLocator<App.GameContext>.ServiceContainer.NetworkStatus.IsReachable)
 		{
 			this.StopAdvertising();
 			this._isAdvertising = true;
@@ -331,7 +331,7 @@ public class NetworkManager : MonoBehaviour
 	
 	internal void DisconnectIfConnected()
 	{
-		if (App.ServiceLocator<App.GameContext>.ServiceContainer.bwf.IsReachable)
+		if (App.ServiceLocator<App.GameContext>.ServiceContainer.NetworkStatus.IsReachable)
 		{
 			if (this._isConnected)
 			{
@@ -343,7 +343,7 @@ public class NetworkManager : MonoBehaviour
 	
 	internal void StopAdvertising()
 	{
-		if (App.ServiceLocator<App.GameContext>.ServiceContainer.bwf.IsReachable)
+		if (App.ServiceLocator<App.GameContext>.ServiceContainer.NetworkStatus.IsReachable)
 		{
 			this._isAdvertising = false;
 			OneTouchConnectInterface.UnregisterAService();
@@ -355,7 +355,7 @@ public class NetworkManager : MonoBehaviour
 	{
 		foreach (Osc current in this._clientsByIp.Values)
 		{
-			Osc osc = this.Connector.bsb(current);
+			Osc osc = this.Connector.Close(current);
 		}
 		this.ClientIps.Clear();
 		this._clientsByIp.Clear();
@@ -375,14 +375,14 @@ public class NetworkManager : MonoBehaviour
 			{
 				this._clientsByIp.Add(ip, osc);
 			}
-			this._clientsByIp[ip] = this.Connector.bsb(this._clientsByIp[ip], ip, this.listeningPort, this.listeningPort + num);
+			this._clientsByIp[ip] = this.Connector.Open(this._clientsByIp[ip], ip, this.listeningPort, this.listeningPort + 1 + num);
 			this._isConnected = true;
-			this.Dispatcher.bpu(num);
+			this.Dispatcher.RegisterProtocolHandlers(num);
 			if (this.ClientConnected != null)
 			{
 				this.ClientConnected.Invoke(num);
 			}
-			this.Dispatcher.bpy(num);
+			this.Dispatcher.SendConnectAccepted(num);
 		}
 		return;
 	}
@@ -419,7 +419,7 @@ public class NetworkManager : MonoBehaviour
 	internal void StartSearching()
 	{
 		this._isServer = false;
-		if (App.ServiceLocator<App.GameContext>.ServiceContainer.bwf.IsReachable)
+		if (App.ServiceLocator<App.GameContext>.ServiceContainer.NetworkStatus.IsReachable)
 		{
 			this.StopSearching();
 			OneTouchConnectInterface.BrowseForServices(this.serviceType);
@@ -430,7 +430,7 @@ public class NetworkManager : MonoBehaviour
 	
 	internal void StopSearching()
 	{
-		if (App.ServiceLocator<App.GameContext>.ServiceContainer.bwf.IsReachable)
+		if (App.ServiceLocator<App.GameContext>.ServiceContainer.NetworkStatus.IsReachable)
 		{
 			OneTouchConnectInterface.StopSearching();
 			this._isSearching = false;
@@ -459,9 +459,9 @@ public class NetworkManager : MonoBehaviour
 	{
 		if (!this._isConnected)
 		{
-			this._mainClient = this.Connector.bsb(this._mainClient, serviceInfo.ipAddress, serviceInfo.portNumber, this.listeningPort);
-			this.Dispatcher.bpu(-1);
-			this.Dispatcher.bpv();
+			this._mainClient = this.Connector.Open(this._mainClient, serviceInfo.ipAddress, serviceInfo.portNumber, this.listeningPort);
+			this.Dispatcher.RegisterProtocolHandlers(-1);
+			this.Dispatcher.SendConnectRequest();
 		}
 		return;
 	}
@@ -470,7 +470,7 @@ public class NetworkManager : MonoBehaviour
 	{
 		if (this._isConnected)
 		{
-			this._mainClient = this.Connector.bsb(this._mainClient);
+			this._mainClient = this.Connector.Close(this._mainClient);
 			this._isConnected = false;
 			if (this.ServerDisconnected != null)
 			{
@@ -511,7 +511,7 @@ public class NetworkManager : MonoBehaviour
 				}
 			}
 		}
-		this.Dispatcher.bpu();
+		this.Dispatcher.ProcessPendingMessages();
 		if (this._isConnected)
 		{
 			if (this.IsServer)
@@ -519,12 +519,12 @@ public class NetworkManager : MonoBehaviour
 				List<string> list = new List<string>();
 				foreach (KeyValuePair<string, Osc> current in this._clientsByIp)
 				{
-					if (current.Value.dvi())
+					if (current.Value.IsKeepAliveDue())
 					{
-						this.Dispatcher.bpw(this.FindClientId(current.Key));
-						current.Value.bru();
+						this.Dispatcher.SendKeepAlive(this.FindClientId(current.Key));
+						current.Value.ResetKeepAlive();
 					}
-					if (current.Value.dvh())
+					if (current.Value.IsTimedOut())
 					{
 						list.Add(current.Key);
 					}
@@ -537,12 +537,12 @@ public class NetworkManager : MonoBehaviour
 			}
 			else
 			{
-				if (this._mainClient.dvi())
+				if (this._mainClient.IsKeepAliveDue())
 				{
-					this.Dispatcher.bpw(-1);
-					this._mainClient.bru();
+					this.Dispatcher.SendKeepAlive(-1);
+					this._mainClient.ResetKeepAlive();
 				}
-				if (this._mainClient.dvh())
+				if (this._mainClient.IsTimedOut())
 				{
 					this.DisconnectFromServer();
 				}

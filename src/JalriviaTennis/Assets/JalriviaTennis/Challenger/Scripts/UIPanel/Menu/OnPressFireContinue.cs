@@ -6,7 +6,7 @@ public class OnPressFireContinue : UnityEngine.MonoBehaviour
     {
         if (isPressed)
         {
-            ServiceLocator<GameContext>.ServiceContainer.Events.PostEvent(BKEventType.Continue);
+            ServiceLocator<GameContext>.ServiceContainer.Events.TriggerEvent(BKEventType.Continue);
         }
     }
 }

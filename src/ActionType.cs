@@ -1,0 +1,7 @@
+// Side of a swing (racket side of the player) or of the court; NORMAL: no side (serve, neutral swing).
+internal enum ActionType
+{
+	NORMAL,
+	Forehand,
+	Backhand
+}

@@ -1,0 +1,7 @@
+namespace App
+{
+    // Filter settings of a GyroTracker.
+    internal class GyroFilter
+    {
+    }
+}

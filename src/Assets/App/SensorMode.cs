@@ -1,0 +1,13 @@
+namespace App
+{
+    internal enum SensorMode
+    {
+        Default,
+        Fixed,
+    }
+
+    internal enum SensorRate
+    {
+        Normal,
+    }
+}

@@ -1,0 +1,9 @@
+public enum EComparison
+{
+	Equals,
+	Greater,
+	GreaterEquals,
+	Lesser,
+	LesserEquals,
+	NotEquals,
+}

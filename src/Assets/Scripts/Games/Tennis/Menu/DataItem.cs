@@ -1,0 +1,7 @@
+namespace App
+{
+	// Base of the menu data records (rooms).
+	internal abstract class DataItem
+	{
+	}
+}

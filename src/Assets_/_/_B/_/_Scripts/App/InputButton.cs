@@ -1,0 +1,8 @@
+/// <summary>
+/// The navigation buttons of InputManager.
+/// </summary>
+internal enum InputButton
+{
+	Up,
+	Down
+}

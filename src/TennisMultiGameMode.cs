@@ -1,0 +1,6 @@
+/// <summary>
+/// Tennis match between the players of a room.
+/// </summary>
+internal class TennisMultiGameMode : TennisGameMode
+{
+}

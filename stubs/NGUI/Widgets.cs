@@ -1,0 +1,108 @@
+// Stand-in for NGUI's widgets (UIWidget, UIBasicSprite, UISprite, UITexture, UILabel), UIPanel, UISlider, UIScrollView,
+// UIButtonScale and UIStretch: plain holders of the values the game sets. A label prints its text on the screen log
+// ("[label] UI Root/ScorePanel/speed: 120") when it is set on an active object and differs from the last one printed.
+using UnityEngine;
+
+public class UIWidget : MonoBehaviour
+{
+	public Color color = Color.white;
+	public int width = 100;
+	public int height = 100;
+	public int depth;
+
+	public float alpha
+	{
+		get { return color.a; }
+		set { color.a = value; }
+	}
+}
+
+public class UIBasicSprite : UIWidget
+{
+	public enum Type
+	{
+		Simple,
+		Filled,
+	}
+
+	public enum FillDirection
+	{
+		Horizontal,
+		Radial360,
+	}
+
+	public Type type;
+	public FillDirection fillDirection;
+	public bool invert;
+	public float fillAmount = 1f;
+}
+
+public class UISprite : UIBasicSprite
+{
+	public string spriteName;
+	public Object atlas;
+}
+
+public class UITexture : UIBasicSprite
+{
+	public Texture mainTexture;
+}
+
+public class UILabel : UIWidget
+{
+	private string mText = "";
+	private string mPrinted;
+
+	public string text
+	{
+		get { return mText; }
+		set
+		{
+			mText = value ?? "";
+			if (gameObject.activeInHierarchy && mText != mPrinted)
+			{
+				mPrinted = mText;
+				ScreenLog.Write("[label] " + transform.Path + ": " + mText);
+			}
+		}
+	}
+}
+
+public class UIPanel : MonoBehaviour
+{
+	public float alpha = 1f;
+}
+
+public class UISlider : MonoBehaviour
+{
+	public UIWidget backgroundWidget;
+	public Transform thumb;
+
+	private float mValue;
+
+	public float value
+	{
+		get { return mValue; }
+		set { mValue = Mathf.Clamp01(value); }
+	}
+}
+
+public class UIScrollView : MonoBehaviour
+{
+	private const float scrollWheelFactor = 0.25f;
+
+	// Moves the content as a mouse wheel step would (positive delta scrolls up).
+	public void Scroll(float delta)
+	{
+		transform.localPosition += new Vector3(0f, -delta * scrollWheelFactor, 0f);
+	}
+}
+
+public class UIButtonScale : MonoBehaviour
+{
+}
+
+public class UIStretch : MonoBehaviour
+{
+	public Vector2 relativeSize = Vector2.one;
+}

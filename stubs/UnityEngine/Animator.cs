@@ -1,0 +1,251 @@
+// Stand-in for UnityEngine: Animator (parameters, states, clip events), AnimatorStateInfo, StateMachineBehaviour and
+// ScriptableObject. The states and the clips' events are art data held by the asset in Unity: the host declares them
+// (AddState, AddClipEvent, AddStateBehaviour) and the stand-in plays them over time.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class ScriptableObject : Object
+	{
+		public static T CreateInstance<T>() where T : ScriptableObject, new()
+		{
+			return new T();
+		}
+	}
+
+	public class StateMachineBehaviour : ScriptableObject
+	{
+		public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+		{
+		}
+
+		public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+		{
+		}
+
+		public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+		{
+		}
+	}
+
+	public struct AnimatorStateInfo
+	{
+		internal string stateName;
+		internal string stateTag;
+
+		public float normalizedTime { get; internal set; }
+		public float length { get; internal set; }
+		public float speed { get; internal set; }
+		public bool loop { get; internal set; }
+
+		public int shortNameHash { get { return Animator.StringToHash(stateName); } }
+		public int fullPathHash { get { return Animator.StringToHash("Base Layer." + stateName); } }
+		public int tagHash { get { return Animator.StringToHash(stateTag); } }
+
+		public bool IsName(string name)
+		{
+			return stateName != null && (name == stateName || name == "Base Layer." + stateName);
+		}
+
+		public bool IsTag(string tag)
+		{
+			return stateTag != null && tag == stateTag;
+		}
+	}
+
+	public class Animator : Behaviour
+	{
+		private sealed class State
+		{
+			internal string Name, Tag, Trigger, Next;
+			internal float Length;
+			internal bool Loop;
+			internal readonly List<StateMachineBehaviour> Behaviours = new List<StateMachineBehaviour>();
+		}
+
+		private sealed class ClipEvent
+		{
+			internal string Trigger, Message;
+			internal float Delay;
+		}
+
+		private sealed class PendingEvent
+		{
+			internal string Message;
+			internal float Remaining;
+		}
+
+		private List<State> states = new List<State>();
+		private List<ClipEvent> clipEvents = new List<ClipEvent>();
+		[NonSerialized] private readonly HashSet<string> triggers = new HashSet<string>();
+		[NonSerialized] private readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+		[NonSerialized] private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+		[NonSerialized] private readonly Dictionary<string, int> ints = new Dictionary<string, int>();
+		[NonSerialized] private readonly List<PendingEvent> pending = new List<PendingEvent>();
+		[NonSerialized] private State current;
+		[NonSerialized] private float stateTime;
+		public float speed = 1f;
+		public bool applyRootMotion;
+
+		// Host: a state of the controller. The first one declared is the default state. "trigger" enters it (from any
+		// state); when it has played "length" seconds (at speed 1) it goes on to "next", or loops if "next" is null and loop is set.
+		public void AddState(string name, string tag = "", float length = 1f, string trigger = null, string next = null, bool loop = false)
+		{
+			states.Add(new State { Name = name, Tag = tag, Length = length > 0f ? length : 1f, Trigger = trigger, Next = next, Loop = loop });
+			if (current == null)
+				EnterState(states[0]);
+		}
+
+		// Host: an animation event of a clip: "delay" seconds (animation time) after "trigger" is set, the animator's
+		// GameObject and its parents receive "message" (SendMessageUpwards, no receiver required).
+		public void AddClipEvent(string trigger, float delay, string message)
+		{
+			clipEvents.Add(new ClipEvent { Trigger = trigger, Delay = delay, Message = message });
+		}
+
+		// Host: a StateMachineBehaviour attached to a state.
+		public void AddStateBehaviour(string stateName, StateMachineBehaviour behaviour)
+		{
+			State s = states.Find(x => x.Name == stateName);
+			if (s == null)
+				throw new ArgumentException("No state " + stateName);
+			s.Behaviours.Add(behaviour);
+			if (s == current)
+				behaviour.OnStateEnter(this, GetCurrentAnimatorStateInfo(0), 0);
+		}
+
+		public static int StringToHash(string name)
+		{
+			if (name == null)
+				return 0;
+			unchecked
+			{
+				uint h = 2166136261;
+				foreach (char ch in name)
+					h = (h ^ ch) * 16777619;
+				return (int)h;
+			}
+		}
+
+		public void SetTrigger(string name)
+		{
+			foreach (ClipEvent e in clipEvents)
+				if (e.Trigger == name)
+					pending.Add(new PendingEvent { Message = e.Message, Remaining = e.Delay });
+			State s = states.Find(x => x.Trigger == name);
+			if (s != null)
+			{
+				triggers.Remove(name);
+				ChangeState(s);
+			}
+			else
+				triggers.Add(name);
+		}
+
+		public void ResetTrigger(string name)
+		{
+			triggers.Remove(name);
+		}
+
+		public void SetBool(string name, bool value) { bools[name] = value; }
+		public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
+		public void SetFloat(string name, float value) { floats[name] = value; }
+		public float GetFloat(string name) { return floats.TryGetValue(name, out float v) ? v : 0f; }
+		public void SetInteger(string name, int value) { ints[name] = value; }
+		public int GetInteger(string name) { return ints.TryGetValue(name, out int v) ? v : 0; }
+
+		public void Play(string stateName)
+		{
+			State s = states.Find(x => x.Name == stateName);
+			if (s != null)
+				ChangeState(s);
+		}
+
+		// Back to the default state with default parameters; pending events are dropped and the states' behaviours
+		// are made afresh (as Unity binds new instances from the controller asset).
+		public void Rebind()
+		{
+			foreach (State s in states)
+				for (int i = 0; i < s.Behaviours.Count; i++)
+					s.Behaviours[i] = (StateMachineBehaviour)Activator.CreateInstance(s.Behaviours[i].GetType(), true);
+			triggers.Clear();
+			bools.Clear();
+			floats.Clear();
+			ints.Clear();
+			pending.Clear();
+			current = null;
+			if (states.Count > 0)
+				EnterState(states[0]);
+		}
+
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+		{
+			var info = new AnimatorStateInfo { speed = 1f };
+			if (current != null)
+			{
+				info.stateName = current.Name;
+				info.stateTag = current.Tag;
+				info.length = current.Length;
+				info.loop = current.Loop;
+				info.normalizedTime = stateTime / current.Length;
+			}
+			return info;
+		}
+
+		public bool IsInTransition(int layerIndex)
+		{
+			return false;
+		}
+
+		// As Unity: an Animator that is enabled again starts over from its default state.
+		private void OnEnable()
+		{
+			Rebind();
+		}
+
+		private void ChangeState(State s)
+		{
+			if (current != null)
+			{
+				AnimatorStateInfo old = GetCurrentAnimatorStateInfo(0);
+				foreach (StateMachineBehaviour b in current.Behaviours.ToArray())
+					b.OnStateExit(this, old, 0);
+			}
+			EnterState(s);
+		}
+
+		private void EnterState(State s)
+		{
+			current = s;
+			stateTime = 0f;
+			AnimatorStateInfo info = GetCurrentAnimatorStateInfo(0);
+			foreach (StateMachineBehaviour b in s.Behaviours.ToArray())
+				b.OnStateEnter(this, info, 0);
+		}
+
+		internal override void EngineFrame(float deltaTime)
+		{
+			float dt = deltaTime * speed;
+			foreach (PendingEvent e in pending.ToArray())
+			{
+				e.Remaining -= dt;
+				if (e.Remaining <= 0f && pending.Remove(e))
+					gameObject.SendMessageUpwards(e.Message, SendMessageOptions.DontRequireReceiver);
+			}
+			if (current == null)
+				return;
+			stateTime += dt;
+			State s = current;
+			AnimatorStateInfo info = GetCurrentAnimatorStateInfo(0);
+			foreach (StateMachineBehaviour b in s.Behaviours.ToArray())
+				b.OnStateUpdate(this, info, 0);
+			if (current == s && stateTime >= s.Length && s.Next != null)
+			{
+				State next = states.Find(x => x.Name == s.Next);
+				if (next != null)
+					ChangeState(next);
+			}
+		}
+	}
+}

@@ -1,0 +1,301 @@
+// Stand-in for UnityEngine: renderers, materials, bounds, textures, shaders' globals, TextMesh and ParticleSystem.
+// Plain holders of their values (nothing is drawn); TextMesh prints its text on the screen log.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public struct Bounds
+	{
+		public Vector3 center;
+		public Vector3 extents;
+
+		public Bounds(Vector3 center, Vector3 size)
+		{
+			this.center = center;
+			extents = size * 0.5f;
+		}
+
+		public Vector3 size
+		{
+			get { return extents * 2f; }
+			set { extents = value * 0.5f; }
+		}
+
+		public Vector3 min { get { return center - extents; } }
+		public Vector3 max { get { return center + extents; } }
+
+		public bool Contains(Vector3 point)
+		{
+			Vector3 lo = min, hi = max;
+			return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
+		}
+	}
+
+	public class Shader : Object
+	{
+		private static readonly Dictionary<string, float> globalFloats = new Dictionary<string, float>();
+
+		public static void SetGlobalFloat(string propertyName, float value)
+		{
+			globalFloats[propertyName] = value;
+		}
+
+		public static float GetGlobalFloat(string propertyName)
+		{
+			return globalFloats.TryGetValue(propertyName, out float v) ? v : 0f;
+		}
+	}
+
+	public class Material : Object
+	{
+		private readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
+		private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+		public Texture mainTexture;
+
+		public Material()
+		{
+		}
+
+		public Material(Material source)
+		{
+			if (source == null)
+				return;
+			name = source.name;
+			mainTexture = source.mainTexture;
+			foreach (var c in source.colors)
+				colors[c.Key] = c.Value;
+			foreach (var f in source.floats)
+				floats[f.Key] = f.Value;
+		}
+
+		public Color color
+		{
+			get { return GetColor("_Color"); }
+			set { SetColor("_Color", value); }
+		}
+
+		public Color GetColor(string propertyName)
+		{
+			return colors.TryGetValue(propertyName, out Color c) ? c : Color.white;
+		}
+
+		public void SetColor(string propertyName, Color value)
+		{
+			colors[propertyName] = value;
+		}
+
+		public float GetFloat(string propertyName)
+		{
+			return floats.TryGetValue(propertyName, out float f) ? f : 0f;
+		}
+
+		public void SetFloat(string propertyName, float value)
+		{
+			floats[propertyName] = value;
+		}
+	}
+
+	public class Renderer : Component
+	{
+		private Material materialValue;
+		public bool enabled = true;
+		// Host: the size of the drawn mesh in its own units (a unit mesh by default, e.g. Unity's sphere).
+		public Vector3 meshSize = Vector3.one;
+		public Material sharedMaterial;
+
+		// The world box around the mesh: centred on the object, scaled as the object.
+		public Bounds bounds
+		{
+			get { return new Bounds(transform.position, Vector3.Scale(meshSize, transform.lossyScale)); }
+		}
+
+		// As Unity: reading it gives this renderer its own copy of the shared material.
+		public Material material
+		{
+			get
+			{
+				if (materialValue == null)
+					materialValue = new Material(sharedMaterial);
+				return materialValue;
+			}
+			set { materialValue = value; }
+		}
+
+		public bool isVisible
+		{
+			get { return enabled && gameObject.activeInHierarchy; }
+		}
+	}
+
+	public class MeshRenderer : Renderer
+	{
+	}
+
+	public class TrailRenderer : Renderer
+	{
+		public float time = 5f;
+
+		public void Clear()
+		{
+		}
+	}
+
+	public class SpriteRenderer : Renderer
+	{
+		public Color color = Color.white;
+	}
+
+	public class Texture : Object
+	{
+		public virtual int width { get; set; }
+		public virtual int height { get; set; }
+	}
+
+	public class Texture2D : Texture
+	{
+		public Texture2D(int width, int height)
+		{
+			this.width = width;
+			this.height = height;
+		}
+	}
+
+	public static class RenderSettings
+	{
+		public static Color ambientSkyColor { get; set; } = Color.grey;
+		public static Color ambientLight { get; set; } = Color.grey;
+	}
+
+	public class TextMesh : Component
+	{
+		private string textValue;
+		public float characterSize = 1f;
+		public int fontSize;
+		public Color color = Color.white;
+
+		// Setting a new text on an active object shows a screen line: "[label] path: text".
+		public string text
+		{
+			get { return textValue; }
+			set
+			{
+				if (textValue == value)
+					return;
+				textValue = value;
+				if (gameObject != null && gameObject.activeInHierarchy)
+					ScreenLog.Write("[label] " + transform.Path + ": " + value);
+			}
+		}
+	}
+
+	public class ParticleSystem : Component
+	{
+		public struct EmissionModule
+		{
+			private readonly ParticleSystem system;
+
+			internal EmissionModule(ParticleSystem system)
+			{
+				this.system = system;
+			}
+
+			public bool enabled
+			{
+				get { return system.emissionEnabled; }
+				set { system.emissionEnabled = value; }
+			}
+		}
+
+		public struct SubEmittersModule
+		{
+			private readonly ParticleSystem system;
+
+			internal SubEmittersModule(ParticleSystem system)
+			{
+				this.system = system;
+			}
+
+			public ParticleSystem birth0 { get { return system.subEmitterBirth0 ?? (system.subEmitterBirth0 = system.CreateSubEmitter("birth0")); } }
+			public ParticleSystem birth1 { get { return system.subEmitterBirth1 ?? (system.subEmitterBirth1 = system.CreateSubEmitter("birth1")); } }
+		}
+
+		internal bool emissionEnabled = true;
+		// The sub-emitters the asset holds: child systems made on first use unless the host sets them.
+		internal ParticleSystem subEmitterBirth0;
+		internal ParticleSystem subEmitterBirth1;
+
+		private ParticleSystem CreateSubEmitter(string childName)
+		{
+			var child = new GameObject(childName);
+			child.transform.SetParent(transform, false);
+			return child.AddComponent<ParticleSystem>();
+		}
+		public float startSize = 1f;
+		public Color startColor = Color.white;
+		public float startSpeed = 5f;
+		public float startLifetime = 5f;
+		public float duration = 1f;
+		public bool loop;
+		public bool playOnAwake;
+		public float time;
+		private bool playing;
+
+		public bool isPlaying
+		{
+			get { return playing; }
+		}
+
+		public bool isStopped
+		{
+			get { return !playing; }
+		}
+
+		public EmissionModule emission
+		{
+			get { return new EmissionModule(this); }
+		}
+
+		public SubEmittersModule subEmitters
+		{
+			get { return new SubEmittersModule(this); }
+		}
+
+		public void Play()
+		{
+			if (!playing)
+				time = 0f;
+			playing = true;
+		}
+
+		public void Stop()
+		{
+			playing = false;
+		}
+
+		public void Clear()
+		{
+		}
+
+		public void Emit(int count)
+		{
+		}
+
+		internal override void EngineFrame(float deltaTime)
+		{
+			if (!playing)
+				return;
+			time += deltaTime;
+			if (time >= duration)
+			{
+				if (loop)
+					time %= duration;
+				else
+				{
+					time = duration;
+					playing = false;
+				}
+			}
+		}
+	}
+}

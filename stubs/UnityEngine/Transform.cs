@@ -1,0 +1,243 @@
+// Stand-in for UnityEngine: Transform, the position/rotation/scale of a GameObject in its parent's space, and its children.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum Space
+	{
+		World,
+		Self
+	}
+
+	public class Transform : Component, IEnumerable
+	{
+		[NonSerialized] private Transform parentValue;
+		[NonSerialized] private readonly List<Transform> children = new List<Transform>();
+		public Vector3 localPosition;
+		public Quaternion localRotation = Quaternion.identity;
+		public Vector3 localScale = Vector3.one;
+
+		public Transform parent
+		{
+			get { return parentValue; }
+			set { SetParent(value, true); }
+		}
+
+		public Transform root
+		{
+			get { return parentValue == null ? this : parentValue.root; }
+		}
+
+		public int childCount
+		{
+			get { return children.Count; }
+		}
+
+		public Transform GetChild(int index)
+		{
+			return children[index];
+		}
+
+		public IEnumerator GetEnumerator()
+		{
+			return children.ToArray().GetEnumerator();
+		}
+
+		public void SetParent(Transform newParent)
+		{
+			SetParent(newParent, true);
+		}
+
+		public void SetParent(Transform newParent, bool worldPositionStays)
+		{
+			for (Transform t = newParent; t != null; t = t.parentValue)
+				if (t == this)
+					return;
+			Vector3 pos = position;
+			Quaternion rot = rotation;
+			Vector3 scale = lossyScale;
+			AttachSilently(newParent);
+			if (worldPositionStays)
+			{
+				position = pos;
+				rotation = rot;
+				Vector3 ps = newParent == null ? Vector3.one : newParent.lossyScale;
+				localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+			}
+			gameObject.RefreshLifecycle();
+		}
+
+		internal void AttachSilently(Transform newParent)
+		{
+			parentValue?.children.RemoveAll(x => ReferenceEquals(x, this));
+			parentValue = newParent;
+			newParent?.children.Add(this);
+		}
+
+		private static float Div(float a, float b)
+		{
+			return b == 0f ? 0f : a / b;
+		}
+
+		public Vector3 position
+		{
+			get { return parentValue == null ? localPosition : parentValue.TransformPoint(localPosition); }
+			set { localPosition = parentValue == null ? value : parentValue.InverseTransformPoint(value); }
+		}
+
+		public Quaternion rotation
+		{
+			get { return parentValue == null ? localRotation : parentValue.rotation * localRotation; }
+			set { localRotation = parentValue == null ? value : Quaternion.Inverse(parentValue.rotation) * value; }
+		}
+
+		public Vector3 lossyScale
+		{
+			get { return parentValue == null ? localScale : Vector3.Scale(parentValue.lossyScale, localScale); }
+		}
+
+		public Vector3 eulerAngles
+		{
+			get { return rotation.eulerAngles; }
+			set { rotation = Quaternion.Euler(value); }
+		}
+
+		public Vector3 localEulerAngles
+		{
+			get { return localRotation.eulerAngles; }
+			set { localRotation = Quaternion.Euler(value); }
+		}
+
+		public Vector3 forward
+		{
+			get { return rotation * Vector3.forward; }
+			set { rotation = Quaternion.LookRotation(value); }
+		}
+
+		public Vector3 right
+		{
+			get { return rotation * Vector3.right; }
+			set { rotation = Quaternion.FromToRotation(Vector3.right, value); }
+		}
+
+		public Vector3 up
+		{
+			get { return rotation * Vector3.up; }
+			set { rotation = Quaternion.FromToRotation(Vector3.up, value); }
+		}
+
+		public Vector3 TransformPoint(Vector3 p)
+		{
+			Vector3 inParent = localRotation * Vector3.Scale(localScale, p) + localPosition;
+			return parentValue == null ? inParent : parentValue.TransformPoint(inParent);
+		}
+
+		public Vector3 InverseTransformPoint(Vector3 p)
+		{
+			Vector3 inParent = parentValue == null ? p : parentValue.InverseTransformPoint(p);
+			Vector3 v = Quaternion.Inverse(localRotation) * (inParent - localPosition);
+			return new Vector3(Div(v.x, localScale.x), Div(v.y, localScale.y), Div(v.z, localScale.z));
+		}
+
+		public Vector3 TransformDirection(Vector3 d)
+		{
+			return rotation * d;
+		}
+
+		public Vector3 InverseTransformDirection(Vector3 d)
+		{
+			return Quaternion.Inverse(rotation) * d;
+		}
+
+		public void Translate(Vector3 translation, Space relativeTo = Space.Self)
+		{
+			position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
+		}
+
+		public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
+		{
+			Quaternion q = Quaternion.Euler(eulers);
+			if (relativeTo == Space.Self)
+				localRotation = localRotation * q;
+			else
+				rotation = q * rotation;
+		}
+
+		public void Rotate(float x, float y, float z)
+		{
+			Rotate(new Vector3(x, y, z));
+		}
+
+		public void RotateAround(Vector3 point, Vector3 axis, float angle)
+		{
+			Quaternion q = Quaternion.AngleAxis(angle, axis);
+			position = point + q * (position - point);
+			rotation = q * rotation;
+		}
+
+		public void LookAt(Transform target)
+		{
+			LookAt(target.position, Vector3.up);
+		}
+
+		public void LookAt(Vector3 worldPosition)
+		{
+			LookAt(worldPosition, Vector3.up);
+		}
+
+		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+		{
+			Vector3 dir = worldPosition - position;
+			if (dir.sqrMagnitude > 0f)
+				rotation = Quaternion.LookRotation(dir, worldUp);
+		}
+
+		public Transform Find(string path)
+		{
+			Transform t = this;
+			foreach (string part in path.Split('/'))
+			{
+				Transform next = null;
+				foreach (Transform c in t.children)
+					if (c.gameObject.name == part)
+					{
+						next = c;
+						break;
+					}
+				if (next == null)
+					return null;
+				t = next;
+			}
+			return t;
+		}
+
+		public bool IsChildOf(Transform other)
+		{
+			for (Transform t = this; t != null; t = t.parentValue)
+				if (t == other)
+					return true;
+			return false;
+		}
+
+		public int GetSiblingIndex()
+		{
+			return parentValue == null ? 0 : parentValue.children.FindIndex(x => ReferenceEquals(x, this));
+		}
+
+		public void SetAsLastSibling()
+		{
+			if (parentValue == null)
+				return;
+			parentValue.children.RemoveAll(x => ReferenceEquals(x, this));
+			parentValue.children.Add(this);
+		}
+
+		// The path from the root, e.g. "UI Root/ScorePanel/speed" (used by the screen lines).
+		internal string Path
+		{
+			get { return parentValue == null ? gameObject.name : parentValue.Path + "/" + gameObject.name; }
+		}
+	}
+}
