@@ -37,7 +37,7 @@ internal class Field
 	{
 		get
 		{
-			return this.botCenter - this.midCenter + (this.botCenter - this.midCenter) * 0.65f;
+			return this.midCenter + (this.midCenter - this.botCenter) * 0.65f;
 		}
 	}
 

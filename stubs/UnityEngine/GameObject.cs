@@ -10,6 +10,7 @@ namespace UnityEngine
 		[NonSerialized] private bool activeSelfValue = true;
 		[NonSerialized] private readonly Transform transformValue;
 		public string tag = "Untagged";
+		[NonSerialized] internal bool keepOnLoad;
 		public int layer;
 
 		public GameObject() : this("New Game Object")

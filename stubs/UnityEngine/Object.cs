@@ -123,9 +123,12 @@ namespace UnityEngine
 			Destroy(obj, delay);
 		}
 
+		// Marks the object's root to stay when the host loads another scene (PlayerLoop.UnloadScene).
 		public static void DontDestroyOnLoad(Object target)
 		{
-			// There is a single scene here: nothing is unloaded.
+			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
+			if (go != null)
+				go.transform.root.gameObject.keepOnLoad = true;
 		}
 
 		public static T FindObjectOfType<T>() where T : Object

@@ -228,6 +228,14 @@ namespace UnityEngine
 				}
 		}
 
+		// The host loads another scene: every root object not kept by DontDestroyOnLoad is destroyed, with its children.
+		public static void UnloadScene()
+		{
+			foreach (GameObject go in objects.ToArray())
+				if (!go.isDestroyed && go.transform.parent == null && !go.keepOnLoad)
+					Object.Destroy(go);
+		}
+
 		// Forgets every object, invoke and coroutine and resets the clock and input (a fresh player, for tests).
 		public static void Reset()
 		{

@@ -5,9 +5,6 @@ using App;
 // Drives one Player: decides when to hit ("Action" events) and where the ball goes.
 abstract class AController : MonoBehaviour
 {
-	[Tooltip("Shot and move tuning of a human player (the AI takes its own from its difficulty)")]
-	public PlayerData playerData;
-
 	protected TennisGameMode context;
 	protected Player player;
 	protected Ball ball;
@@ -26,9 +23,10 @@ abstract class AController : MonoBehaviour
 		ball = context.ball;
 	}
 
+	// A human plays with the tuning of the first difficulty (Player.InitializePlayer reads his tier there too).
 	internal virtual PlayerData ResolvePlayerData()
 	{
-		return playerData;
+		return ServiceLocator<GameContext>.ServiceContainer.GameManager.GetDifficulty(0).iaPlayerData;
 	}
 
 	internal virtual void ResetState()

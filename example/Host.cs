@@ -1,0 +1,149 @@
+// The host's part of the Unity player: loads a scene, runs the frames, delivers the input lines and switches scene
+// when the game loads another game mode (GameManager.LoadGameMode).
+using System;
+using UnityEngine;
+
+namespace InstantTennis.Example
+{
+	internal sealed class Host
+	{
+		// The other device of a networked game swings (side, power): set by the scene that plays it.
+		internal static Action<string, float> Swing;
+
+		private string _control = "swipe";
+		private string _pendingGameMode;
+
+		internal string Scene { get; private set; }
+
+		internal Host(string dataFolder)
+		{
+			Application.persistentDataPath = dataFolder;
+			GameManager.SceneLoader = name => _pendingGameMode = name;
+		}
+
+		// Builds the scene as the Unity scene holds it.
+		internal void Load(string scene, string control)
+		{
+			_control = control ?? _control;
+			Swing = null;
+			switch (scene)
+			{
+				case "menu":
+					MenuScene.Build(this);
+					break;
+				case "match":
+					if (Array.IndexOf(MatchScene.Controls, _control) < 0)
+						throw new ArgumentException("unknown control: " + _control);
+					MatchScene.Build(this, _control);
+					break;
+				case "device":
+					DeviceScene.Build(this);
+					break;
+				default:
+					throw new ArgumentException("unknown scene: " + scene);
+			}
+			Scene = scene;
+			Console.WriteLine("[scene] " + scene + (scene == "match" ? " (" + _control + ")" : ""));
+		}
+
+		// One frame of 1/60 s; a game mode asked for during the frame is loaded after it, as the player does.
+		internal void Frame()
+		{
+			MotionSkeleton.CaptureFrame();
+			PlayerLoop.Step(Program.FrameStep);
+			if (_pendingGameMode != null)
+			{
+				string name = _pendingGameMode;
+				_pendingGameMode = null;
+				PlayerLoop.UnloadScene();
+				LoadGameMode(name);
+			}
+		}
+
+		// The scene of a game mode: the menus, the phone's menu, or a match with the control it names.
+		private void LoadGameMode(string name)
+		{
+			if (name == "MenuDeviceGameMode")
+				Load("device", null);
+			else if (name.Contains("Menu"))
+				Load("menu", null);
+			else
+				Load("match", MatchScene.ControlOf(name) ?? _control);
+		}
+
+		internal void Wait(float seconds)
+		{
+			for (float t = 0f; t < seconds - 1e-4f; t += Program.FrameStep)
+				Frame();
+		}
+
+		internal void Command(string[] words)
+		{
+			switch (words[0])
+			{
+				case "wait":
+					Wait(Program.Number(words[1]));
+					break;
+				case "key":
+					KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), words[1], true);
+					Input.PressKey(key);
+					Frame();
+					Input.ReleaseKey(key);
+					Frame();
+					break;
+				case "click":
+					GameObject target = GameObject.Find(words[1]);
+					if (target == null)
+					{
+						Console.WriteLine("? nothing named " + words[1] + " is shown");
+						break;
+					}
+					UICamera.Tap(target);
+					Frame();
+					break;
+				case "swipe":
+					SwipeTouch(new Vector2(Program.Number(words[1]), Program.Number(words[2])), new Vector2(Program.Number(words[3]), Program.Number(words[4])));
+					break;
+				case "hand":
+					MotionSkeleton.SetHand(words[1] == "left", Program.Number(words[2]), Program.Number(words[3]), Program.Number(words[3]) < 0.5f);
+					Frame();
+					break;
+				case "tilt":
+					Vector3 tilt = new Vector3(Program.Number(words[1]), Program.Number(words[2]), Program.Number(words[3]));
+					Input.acceleration = tilt;
+					Input.gyro.gravity = tilt;
+					Frame();
+					break;
+				case "swing":
+					if (Swing == null)
+						Console.WriteLine("? no phone in this scene");
+					else
+						Swing(words[1], Program.Number(words[2]));
+					break;
+				default:
+					Console.WriteLine("? unknown command " + words[0]);
+					break;
+			}
+		}
+
+		// A finger down at from, moved to to over a few frames, then lifted.
+		private void SwipeTouch(Vector2 from, Vector2 to)
+		{
+			const int moves = 6;
+			Input.SetTouches(new Touch { fingerId = 0, position = from, phase = TouchPhase.Began });
+			Frame();
+			for (int i = 1; i <= moves; i++)
+			{
+				Input.SetTouches(new Touch { fingerId = 0, position = Vector2.Lerp(from, to, (float)i / moves), phase = TouchPhase.Moved });
+				Frame();
+			}
+			Input.SetTouches(new Touch { fingerId = 0, position = to, phase = TouchPhase.Ended });
+			Frame();
+		}
+
+		internal void Quit()
+		{
+			PlayerLoop.Quit();
+		}
+	}
+}

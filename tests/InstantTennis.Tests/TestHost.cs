@@ -1,0 +1,40 @@
+// A fresh player for each test: the engine's objects and clock, the game's services and a new data folder.
+using System;
+using System.IO;
+using System.Reflection;
+using App;
+using InstantTennis.Example;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace InstantTennis.Tests
+{
+	internal static class TestHost
+	{
+		// A new player with the scene loaded, as `dotnet run --project example -- SCENE CONTROL` starts it.
+		internal static Host Start(string scene, string control = "swipe", string dataFolder = null)
+		{
+			PlayerLoop.Reset();
+			PlayerLoop.RethrowExceptions = true;
+			typeof(ServiceLocator<GameContext>).GetField("serviceContainer", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+			Host host = new Host(dataFolder ?? NewDataFolder());
+			host.Load(scene, control);
+			host.Frame();
+			return host;
+		}
+
+		internal static string NewDataFolder()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "instanttennis-test-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			return folder;
+		}
+
+		internal static GameContext Context
+		{
+			get { return ServiceLocator<GameContext>.ServiceContainer; }
+		}
+	}
+}
