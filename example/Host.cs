@@ -10,6 +10,9 @@ namespace InstantTennis.Example
 		// The other device of a networked game swings (side, power): set by the scene that plays it.
 		internal static Action<string, float> Swing;
 
+		// Real time for PollingStatusMonitor (3 s interval) to read the network again after a change.
+		internal const int NetworkPollMilliseconds = 3100;
+
 		private string _control = "swipe";
 		private string _pendingGameMode;
 
@@ -87,6 +90,10 @@ namespace InstantTennis.Example
 				case "key":
 					KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), words[1], true);
 					Input.PressKey(key);
+					// NGUI's UICamera sends the key to the selected widget; the submit key presses it
+					UICamera.Key(key);
+					if (key == KeyCode.Return && UICamera.selectedObject != null)
+						UICamera.Tap(UICamera.selectedObject);
 					Frame();
 					Input.ReleaseKey(key);
 					Frame();
@@ -112,6 +119,12 @@ namespace InstantTennis.Example
 					Vector3 tilt = new Vector3(Program.Number(words[1]), Program.Number(words[2]), Program.Number(words[3]));
 					Input.acceleration = tilt;
 					Input.gyro.gravity = tilt;
+					Frame();
+					break;
+				case "network":
+					// The device's Wi-Fi goes on or off; the game polls it every few seconds of real time.
+					Application.internetReachability = words[1] == "on" ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
+					System.Threading.Thread.Sleep(NetworkPollMilliseconds);
 					Frame();
 					break;
 				case "swing":

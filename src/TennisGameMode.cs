@@ -150,6 +150,9 @@ internal class TennisGameMode : AGameMode
 
 		player.IsMirrored = false;
 		opponent.IsMirrored = true;
+		// the players' effect particles (stopped between points) are their character's power aura
+		player.EffectParticles = player.GetComponentInChildren<Character>().powerfullFx;
+		opponent.EffectParticles = opponent.GetComponentInChildren<Character>().powerfullFx;
 
 		Transform[] bounds = definitions.delimiteField;
 		if (bounds != null && bounds.Length >= 4)

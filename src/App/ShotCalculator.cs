@@ -45,7 +45,8 @@ namespace App
 			}
 			targetSide = side;
 			IsShotActive = true;
-			shootPending = !player.IsBallInReach;
+			// input while the ball is in reach: the hit is due at the impact frame even if the ball has passed by then
+			shootPending = player.IsBallInReach;
 
 			ActionType swing = (side == ActionType.NORMAL) ? player.CurrentSide : side;
 			if (ball.isAttachedToHand)

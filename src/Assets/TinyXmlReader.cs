@@ -41,7 +41,7 @@ public class TinyXmlReader
         if (temp.StartsWith(ProtectStringStarter))
         {
             temp = temp.Remove(0, ProtectStringStarter.Length);
-            byte[] bm = Encoding.UTF8.GetBytes(temp);
+            byte[] bm = Encoding.Latin1.GetBytes(temp);
             bm = App.DataCompressor.Decompress(bm);
             temp = Encoding.UTF8.GetString(bm);
         }

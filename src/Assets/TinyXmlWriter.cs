@@ -120,7 +120,7 @@ public class TinyXmlWriter
         {
             byte[] bm = Encoding.UTF8.GetBytes(mProtectString);
             bm = App.DataCompressor.Compress(bm);
-            mProtectString = ProtectStringStarter + Encoding.UTF8.GetString(bm);
+            mProtectString = ProtectStringStarter + Encoding.Latin1.GetString(bm);
         }
         
         mProtectString = App.TextCodec.Encode(mProtectString);

@@ -52,8 +52,12 @@ namespace App
             {
                 if (record.ReceiptId == package.StoreProductID)
                 {
+                    Package known;
+                    int count = package is ConsumablePackage ? ((ConsumablePackage)package).Amount : 1;
+                    if (!userPurchasesList.TryGetValue(record.ReceiptId, out known) || known != package)
+                        Debug.Log("[store] restored " + record.ReceiptId + ": " + package.UnlockableContent.Count + " item(s) unlocked, count " + count);
                     userPurchasesList[record.ReceiptId] = package;
-                    package.UnlockAll(1);
+                    package.UnlockAll(count);
                     return;
                 }
             }
@@ -83,7 +87,10 @@ namespace App
             {
                 Package package = Registry.Find(product.ProductID);
                 if (package != null)
+                {
                     package.InAppProductData = product;
+                    Debug.Log("[store] " + package.StoreName + ": " + package.StorePrice + ", " + package.GemCost + " gems, " + package.CoinsCost + " coins" + (package.IsAvailableForPurchase ? "" : " (not for sale)"));
+                }
             }
         }
 
@@ -101,6 +108,7 @@ namespace App
                 package.UnlockAll(consumable ? ((ConsumablePackage)package).Amount : 1);
             }
             SaveUserPurchases();
+            Debug.Log("[store] bought " + productId + (package != null ? ": " + package.UnlockableContent.Count + " item(s) unlocked, count " + (consumable ? ((ConsumablePackage)package).Amount : 1) : ""));
             TriggerStoreEvent(StoreEvent.PackageBought, productId);
             TriggerStoreEvent(StoreEvent.NativePopupHidden, productId);
         }
@@ -114,6 +122,7 @@ namespace App
 
         private void OnPurchaseError(string error)
         {
+            Debug.Log("[store] purchase refused: " + error);
             TriggerStoreEvent(StoreEvent.NativePopupHidden, string.Empty);
         }
 

@@ -18,10 +18,22 @@ internal class NetworkController : AHumanController
     internal override void Awake()
     {
         base.Awake();
+        ServiceLocator<GameContext>.ServiceContainer.Network.Dispatcher.SwingReceived += OnSwingReceived;
     }
 
     void OnDestroy()
     {
+        ServiceLocator<GameContext>.ServiceContainer.Network.Dispatcher.SwingReceived -= OnSwingReceived;
+    }
+
+    // A phone swung: the one in this player's room slot hits.
+    private void OnSwingReceived(int clientId, ActionType side, float power)
+    {
+        if (!enabled || ServiceLocator<GameContext>.ServiceContainer.PlayerContext.GetSlot(PlayerIndex) == null || clientId != RosterSlot)
+            return;
+        clientSwingSide = side;
+        powerRatio = power;
+        DidShoot();
     }
 
     internal override void Update()

@@ -98,7 +98,7 @@ public class TennisDisplayScoreState : AInstantTennisState
     override internal void OnInternalCleanup()
     {
         base.OnInternalCleanup();
-        ServiceLocator<GameContext>.ServiceContainer.UIManager.ShowPanel("DisplayScorePanel");
+        ServiceLocator<GameContext>.ServiceContainer.UIManager.GetPanel("DisplayScorePanel").Hide();
     }
 
     /// <summary>

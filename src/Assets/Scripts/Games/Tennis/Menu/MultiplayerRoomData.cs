@@ -92,6 +92,14 @@ namespace App
 			return Entries[i];
 		}
 		
+		// A device takes (slot non-null) or leaves (null) the player's slot i.
+		internal void SetSlot(int i, RoomSlot slot)
+		{
+			Entries[i] = slot;
+			if(Changed != null)
+				Changed();
+		}
+		
 		internal int GetPlayerForSlotIndex(int i)
 		{
 			RoomSlot slot = GetSlot(i);

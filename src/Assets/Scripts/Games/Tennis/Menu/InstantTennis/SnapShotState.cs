@@ -18,6 +18,8 @@ internal class SnapShotState : BKMenuState
 	internal override void OnEnter ()
 	{
 		base.OnEnter ();
+		m_show = false;
+		m_timer = 0;
 		
 		m_profile = (CharacterStats)ServiceLocator<GameContext>.ServiceContainer.ProfileManager.GetCurrentProfile();
 		
