@@ -88,6 +88,8 @@ namespace InstantTennis.Example
 			MotionGameplayPanel hud = gameplay.GetComponent<MotionGameplayPanel>();
 			hud.leftSpot = Spot(gameplay, "LeftSpot", 0.15f, 0.5f, 0.3f, 0.6f);
 			hud.rightSpot = Spot(gameplay, "RightSpot", 0.85f, 0.5f, 0.3f, 0.6f);
+			// a swing crosses the hit zones quickly
+			hud.leftSpot.WaitBeforeValidationInSecondN = hud.rightSpot.WaitBeforeValidationInSecondN = 0.1f;
 			hud.warningOverlay = SceneBuilder.Child(gameplay, "WarningOverlay");
 			hud.warningOverlay.SetActive(false);
 		}
