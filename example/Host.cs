@@ -76,7 +76,7 @@ namespace InstantTennis.Example
 
 		internal void Wait(float seconds)
 		{
-			for (float t = 0f; t < seconds - 1e-4f; t += Program.FrameStep)
+			for (int frames = Mathf.RoundToInt(seconds / Program.FrameStep); frames > 0; frames--)
 				Frame();
 		}
 

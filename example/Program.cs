@@ -16,11 +16,14 @@ namespace InstantTennis.Example
 			string scene = "menu";
 			string control = "swipe";
 			string data = null;
+			int seed = 1;
 			int positional = 0;
 			for (int i = 0; i < args.Length; i++)
 			{
 				if (args[i] == "--data" && i + 1 < args.Length)
 					data = args[++i];
+				else if (args[i] == "--seed" && i + 1 < args.Length)
+					seed = int.Parse(args[++i], CultureInfo.InvariantCulture);
 				else if (positional++ == 0)
 					scene = args[i];
 				else
@@ -30,6 +33,8 @@ namespace InstantTennis.Example
 				data = Path.Combine(Path.GetTempPath(), "instanttennis-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(data);
 
+			// The same input gives the same match: the game's random draws start from the seed.
+			UnityEngine.Random.InitState(seed);
 			Host host;
 			try
 			{
@@ -39,7 +44,7 @@ namespace InstantTennis.Example
 			catch (ArgumentException e)
 			{
 				Console.Error.WriteLine(e.Message);
-				Console.Error.WriteLine("usage: SCENE [CONTROL] [--data DIR]   SCENE: menu | match | device   CONTROL: swipe | drag | motion | accelero | network");
+				Console.Error.WriteLine("usage: SCENE [CONTROL] [--data DIR] [--seed N]   SCENE: menu | match | device   CONTROL: swipe | drag | motion | accelero | network");
 				return 2;
 			}
 			host.Frame();

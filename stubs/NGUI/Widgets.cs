@@ -79,11 +79,22 @@ public class UISlider : MonoBehaviour
 	public Transform thumb;
 
 	private float mValue;
+	private int mPrinted = -1;
 
+	// The bar is printed in tenths, when an active one reaches another tenth.
 	public float value
 	{
 		get { return mValue; }
-		set { mValue = Mathf.Clamp01(value); }
+		set
+		{
+			mValue = Mathf.Clamp01(value);
+			int tenths = Mathf.FloorToInt(mValue * 10f);
+			if (gameObject.activeInHierarchy && tenths != mPrinted)
+			{
+				mPrinted = tenths;
+				ScreenLog.Write("[bar] " + transform.Path + ": " + (tenths * 10) + "%");
+			}
+		}
 	}
 }
 
