@@ -42,6 +42,8 @@ namespace InstantTennis.Example
 			ball.directionTransitCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
 			ball.speedAccordingToDistance = AnimationCurve.Linear(0f, 0f, 100f, 100f);
 			ball.speedCurve = AnimationCurve.Linear(0f, 1f, 1f, 0.8f);
+			// the serve toss: up over the serve's duration, then down again if the server does not hit it
+			ball.animationCurve = new AnimationCurve(new Keyframe(0f, 0f, 0f, 1f), new Keyframe(1f, 1f, 1f, 0f), new Keyframe(2f, 0f, 0f, 0f));
 			ball.ballMarkPrefab = SceneBuilder.Child(prefabs, "BallMark", typeof(BallMarkGround), typeof(MeshRenderer));
 			ball.ballMarkHugePrefab = SceneBuilder.Child(prefabs, "BallMarkHuge", typeof(BallMarkGround), typeof(MeshRenderer));
 			ball.perfectPlane = Inactive(SceneBuilder.Child(ballGo, "perfectPlane", typeof(MeshRenderer))).GetComponent<MeshRenderer>();
@@ -75,6 +77,11 @@ namespace InstantTennis.Example
 			BuildPanels(b);
 			MatchControls.Add(b, human, control);
 			b.Finish();
+
+			// The panels of the states wait hidden until a state shows them (the controls' HUD stays).
+			foreach (BKPanel panel in StatePanels)
+				panel.gameObject.SetActive(false);
+			StatePanels.Clear();
 		}
 
 		// The control a match game mode stands for (by its name), or null for the one chosen at the start.
@@ -224,7 +231,9 @@ namespace InstantTennis.Example
 		{
 			bool motion = control == "motion";
 			AGameState intro = State<TennisIntroState>(modeGo);
+			intro.panelsToShow = new[] { "TennisIntroPanel" };
 			AGameState begin = State<TennisBeginState>(modeGo);
+			begin.panelsToShow = new[] { "BeginPanel" };
 			AGameState service = motion ? (AGameState)State<MotionServiceState>(modeGo)
 				: control == "accelero" ? State<AcceleroServiceState>(modeGo) : State<SoloServiceState>(modeGo);
 			TennisPlayState play = motion ? State<MotionPlayState>(modeGo) : State<SoloPlayState>(modeGo);
@@ -285,9 +294,13 @@ namespace InstantTennis.Example
 
 		}
 
+		private static readonly List<BKPanel> StatePanels = new List<BKPanel>();
+
 		private static T Panel<T>(SceneBuilder b, string name) where T : BKPanel
 		{
-			return b.Root(name, typeof(UIPanel), typeof(T)).GetComponent<T>();
+			T panel = b.Root(name, typeof(UIPanel), typeof(T)).GetComponent<T>();
+			StatePanels.Add(panel);
+			return panel;
 		}
 
 		private static void IntroWidgets(TennisIntroPanel panel)

@@ -78,6 +78,8 @@ internal abstract class ATennisResultState : AInstantTennisState
 	internal override void OnExit ()
 	{
 		base.OnExit ();
+		if (IsResultShown)
+			ResultPanel.Hide ();
 	}
 	
 	#region interface

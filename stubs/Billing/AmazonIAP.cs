@@ -1,6 +1,6 @@
 // Stand-in for Prime31's Amazon in-app purchasing plug-in (AmazonIAP, AmazonIAPManager, AmazonItem, AmazonReceipt).
 // No Amazon SDK is here: it never announces itself, item data finds every sku unavailable, every purchase is answered
-// as failed (not paid). Only a test's own call (TestApproveNextPurchase) makes one purchase succeed.
+// as failed (not paid).
 using System;
 using System.Collections.Generic;
 
@@ -15,7 +15,6 @@ public class AmazonItem
 public class AmazonReceipt
 {
 	public string sku;
-	public string token;
 }
 
 public static class AmazonIAPManager
@@ -31,11 +30,6 @@ public static class AmazonIAPManager
 		itemDataRequestFinishedEvent?.Invoke(unavailableSkus, items);
 	}
 
-	internal static void RaisePurchaseSuccessful(AmazonReceipt receipt)
-	{
-		purchaseSuccessfulEvent?.Invoke(receipt);
-	}
-
 	internal static void RaisePurchaseFailed(string reason)
 	{
 		purchaseFailedEvent?.Invoke(reason);
@@ -49,9 +43,6 @@ public static class AmazonIAPManager
 
 public static class AmazonIAP
 {
-	private static string approvedSku;
-	private static readonly List<AmazonReceipt> receipts = new List<AmazonReceipt>();
-
 	public static void initiateItemDataRequest(string[] skus)
 	{
 		AmazonIAPManager.RaiseItemDataRequestFinished(new List<string>(skus ?? new string[0]), new List<AmazonItem>());
@@ -59,25 +50,11 @@ public static class AmazonIAP
 
 	public static void initiatePurchaseRequest(string sku)
 	{
-		if (sku != null && sku == approvedSku)
-		{
-			approvedSku = null;
-			AmazonReceipt receipt = new AmazonReceipt { sku = sku, token = "test-" + receipts.Count };
-			receipts.Add(receipt);
-			AmazonIAPManager.RaisePurchaseSuccessful(receipt);
-			return;
-		}
 		AmazonIAPManager.RaisePurchaseFailed("FAILED: " + sku + " was not paid");
 	}
 
 	public static void initiatePurchaseUpdatesRequest()
 	{
-		AmazonIAPManager.RaisePurchaseUpdatesRequestSuccessful(new List<string>(), new List<AmazonReceipt>(receipts));
-	}
-
-	// Test only: the next purchase of this sku is answered as paid.
-	internal static void TestApproveNextPurchase(string sku)
-	{
-		approvedSku = sku;
+		AmazonIAPManager.RaisePurchaseUpdatesRequestSuccessful(new List<string>(), new List<AmazonReceipt>());
 	}
 }

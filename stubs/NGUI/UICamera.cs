@@ -1,5 +1,5 @@
-// Stand-in for NGUI's UICamera (the event system of the UI): the host's taps, presses, drags and keys are delivered
-// to GameObjects as NGUI does, by message name (OnPress(bool), OnClick(), OnDrag(Vector2), OnKey(KeyCode)); the
+// Stand-in for NGUI's UICamera (the event system of the UI): the host's taps, presses and keys are delivered
+// to GameObjects as NGUI does, by message name (OnPress(bool), OnClick(), OnKey(KeyCode)); the
 // selected object gets OnSelect(false) when it loses the selection and the new one OnSelect(true).
 using UnityEngine;
 
@@ -7,7 +7,6 @@ public class UICamera : MonoBehaviour
 {
 	public enum ControlScheme
 	{
-		Mouse,
 		Touch,
 		Controller,
 	}
@@ -51,12 +50,6 @@ public class UICamera : MonoBehaviour
 	internal static void Press(GameObject go, bool pressed)
 	{
 		Notify(go, "OnPress", pressed);
-	}
-
-	// Host: a drag over the object by delta screen pixels.
-	internal static void Drag(GameObject go, Vector2 delta)
-	{
-		Notify(go, "OnDrag", delta);
 	}
 
 	// Host: a key pressed while an object is selected (remote control navigation).

@@ -1,6 +1,6 @@
 // Stand-in for NGUI's widgets (UIWidget, UIBasicSprite, UISprite, UITexture, UILabel), UIPanel, UISlider, UIScrollView,
 // UIButtonScale and UIStretch: plain holders of the values the game sets. A label prints its text on the screen log
-// ("[label] UI Root/ScorePanel/speed: 120") when it is set on an active object and differs from the last one printed.
+// ("[label] UI Root/ScorePanel/speed: 120") when it is set on an active object, or appears, and differs from the last one printed.
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
@@ -21,14 +21,12 @@ public class UIBasicSprite : UIWidget
 {
 	public enum Type
 	{
-		Simple,
-		Filled,
+		Filled = 1,
 	}
 
 	public enum FillDirection
 	{
-		Horizontal,
-		Radial360,
+		Radial360 = 1,
 	}
 
 	public Type type;
@@ -66,6 +64,13 @@ public class UILabel : UIWidget
 			}
 		}
 	}
+
+	// A label that appears shows the text set while it was hidden.
+	private void OnEnable()
+	{
+		if (mText.Length > 0)
+			text = mText;
+	}
 }
 
 public class UIPanel : MonoBehaviour
@@ -95,6 +100,13 @@ public class UISlider : MonoBehaviour
 				ScreenLog.Write("[bar] " + transform.Path + ": " + (tenths * 10) + "%");
 			}
 		}
+	}
+
+	// A bar that appears shows the value set while it was hidden.
+	private void OnEnable()
+	{
+		if (mValue > 0f || mPrinted >= 0)
+			value = mValue;
 	}
 }
 

@@ -1,5 +1,5 @@
 // Stand-in for the MotionSkeleton camera plug-in (skeleton tracking by the device's camera). The host plays the camera:
-// it says whether a camera is present, sets the body, head and hand positions (viewport units, y down as in the image)
+// it says whether a camera is present, sets the hand positions (viewport units, y down as in the image)
 // and delivers a frame with CaptureFrame() each game frame; the activity values compare the newest frame with older ones.
 using System;
 using System.Collections.Generic;
@@ -28,13 +28,6 @@ public static class MotionSkeleton
 	internal static bool CameraPresent;
 	internal static float CaptureFPS = 30f;
 	internal static float BodyWidth = 0.2f;
-
-	// Host: the body centre and head height.
-	internal static void SetBody(float x, float headY)
-	{
-		live.bodyX = x;
-		live.headY = headY;
-	}
 
 	// Host: a hand's position; up tells whether the hand is raised (seen by the tracker).
 	internal static void SetHand(bool left, float x, float y, bool up)

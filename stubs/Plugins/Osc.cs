@@ -36,11 +36,6 @@ public class UDPPacketIO
 		remote = remotePort > 0 ? new IPEndPoint(IPAddress.Loopback, remotePort + offset) : null;
 	}
 
-	internal bool CanReceive
-	{
-		get { return socket != null; }
-	}
-
 	internal void SendPacket(byte[] packet)
 	{
 		if (socket != null && remote != null)

@@ -11,14 +11,6 @@ namespace UnityEngine
 		public float inTangent;
 		public float outTangent;
 
-		public Keyframe(float time, float value)
-		{
-			this.time = time;
-			this.value = value;
-			inTangent = 0f;
-			outTangent = 0f;
-		}
-
 		public Keyframe(float time, float value, float inTangent, float outTangent)
 		{
 			this.time = time;
@@ -54,32 +46,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int length
-		{
-			get { return keyList.Count; }
-		}
-
-		public Keyframe this[int index]
-		{
-			get { return keyList[index]; }
-		}
-
-		public int AddKey(float time, float value)
-		{
-			return AddKey(new Keyframe(time, value));
-		}
-
-		public int AddKey(Keyframe key)
-		{
-			int i = keyList.FindIndex(k => k.time >= key.time);
-			if (i >= 0 && keyList[i].time == key.time)
-				return -1;
-			if (i < 0)
-				i = keyList.Count;
-			keyList.Insert(i, key);
-			return i;
-		}
-
 		// Clamped before the first and after the last key; 0 for a curve without keys.
 		public float Evaluate(float time)
 		{
@@ -112,11 +78,6 @@ namespace UnityEngine
 		{
 			float tangent = (valueEnd - valueStart) / (timeEnd - timeStart);
 			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, tangent), new Keyframe(timeEnd, valueEnd, tangent, 0f));
-		}
-
-		public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-		{
-			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
 		}
 	}
 }

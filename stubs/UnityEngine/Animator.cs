@@ -1,20 +1,12 @@
-// Stand-in for UnityEngine: Animator (parameters, states, clip events), AnimatorStateInfo, StateMachineBehaviour and
-// ScriptableObject. The states and the clips' events are art data held by the asset in Unity: the host declares them
+// Stand-in for UnityEngine: Animator (parameters, states, clip events), AnimatorStateInfo and StateMachineBehaviour.
+// The states and the clips' events are art data held by the asset in Unity: the host declares them
 // (AddState, AddClipEvent, AddStateBehaviour) and the stand-in plays them over time.
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class ScriptableObject : Object
-	{
-		public static T CreateInstance<T>() where T : ScriptableObject, new()
-		{
-			return new T();
-		}
-	}
-
-	public class StateMachineBehaviour : ScriptableObject
+	public class StateMachineBehaviour : Object
 	{
 		public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
 		{
@@ -38,15 +30,6 @@ namespace UnityEngine
 		public float length { get; internal set; }
 		public float speed { get; internal set; }
 		public bool loop { get; internal set; }
-
-		public int shortNameHash { get { return Animator.StringToHash(stateName); } }
-		public int fullPathHash { get { return Animator.StringToHash("Base Layer." + stateName); } }
-		public int tagHash { get { return Animator.StringToHash(stateTag); } }
-
-		public bool IsName(string name)
-		{
-			return stateName != null && (name == stateName || name == "Base Layer." + stateName);
-		}
 
 		public bool IsTag(string tag)
 		{
@@ -79,14 +62,11 @@ namespace UnityEngine
 		private List<State> states = new List<State>();
 		private List<ClipEvent> clipEvents = new List<ClipEvent>();
 		[NonSerialized] private readonly HashSet<string> triggers = new HashSet<string>();
-		[NonSerialized] private readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-		[NonSerialized] private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 		[NonSerialized] private readonly Dictionary<string, int> ints = new Dictionary<string, int>();
 		[NonSerialized] private readonly List<PendingEvent> pending = new List<PendingEvent>();
 		[NonSerialized] private State current;
 		[NonSerialized] private float stateTime;
 		public float speed = 1f;
-		public bool applyRootMotion;
 
 		// Host: a state of the controller. The first one declared is the default state. "trigger" enters it (from any
 		// state); when it has played "length" seconds (at speed 1) it goes on to "next", or loops if "next" is null and loop is set.
@@ -115,19 +95,6 @@ namespace UnityEngine
 				behaviour.OnStateEnter(this, GetCurrentAnimatorStateInfo(0), 0);
 		}
 
-		public static int StringToHash(string name)
-		{
-			if (name == null)
-				return 0;
-			unchecked
-			{
-				uint h = 2166136261;
-				foreach (char ch in name)
-					h = (h ^ ch) * 16777619;
-				return (int)h;
-			}
-		}
-
 		public void SetTrigger(string name)
 		{
 			foreach (ClipEvent e in clipEvents)
@@ -143,24 +110,7 @@ namespace UnityEngine
 				triggers.Add(name);
 		}
 
-		public void ResetTrigger(string name)
-		{
-			triggers.Remove(name);
-		}
-
-		public void SetBool(string name, bool value) { bools[name] = value; }
-		public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
-		public void SetFloat(string name, float value) { floats[name] = value; }
-		public float GetFloat(string name) { return floats.TryGetValue(name, out float v) ? v : 0f; }
 		public void SetInteger(string name, int value) { ints[name] = value; }
-		public int GetInteger(string name) { return ints.TryGetValue(name, out int v) ? v : 0; }
-
-		public void Play(string stateName)
-		{
-			State s = states.Find(x => x.Name == stateName);
-			if (s != null)
-				ChangeState(s);
-		}
 
 		// Back to the default state with default parameters; pending events are dropped and the states' behaviours
 		// are made afresh (as Unity binds new instances from the controller asset).
@@ -170,8 +120,6 @@ namespace UnityEngine
 				for (int i = 0; i < s.Behaviours.Count; i++)
 					s.Behaviours[i] = (StateMachineBehaviour)Activator.CreateInstance(s.Behaviours[i].GetType(), true);
 			triggers.Clear();
-			bools.Clear();
-			floats.Clear();
 			ints.Clear();
 			pending.Clear();
 			current = null;
@@ -191,11 +139,6 @@ namespace UnityEngine
 				info.normalizedTime = stateTime / current.Length;
 			}
 			return info;
-		}
-
-		public bool IsInTransition(int layerIndex)
-		{
-			return false;
 		}
 
 		// As Unity: an Animator that is enabled again starts over from its default state.

@@ -27,35 +27,15 @@ namespace UnityEngine
 			set { if (gameObjectValue != null) gameObjectValue.name = value; }
 		}
 
-		public string tag
-		{
-			get { return gameObjectValue.tag; }
-			set { gameObjectValue.tag = value; }
-		}
-
-		public bool CompareTag(string value)
-		{
-			return gameObjectValue.tag == value;
-		}
-
-		public Component GetComponent(Type type) { return gameObjectValue.GetComponent(type); }
 		public T GetComponent<T>() { return gameObjectValue.GetComponent<T>(); }
-		public T[] GetComponents<T>() { return gameObjectValue.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return gameObjectValue.GetComponentInChildren<T>(false); }
 		public T GetComponentInChildren<T>(bool includeInactive) { return gameObjectValue.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>() { return gameObjectValue.GetComponentsInChildren<T>(false); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObjectValue.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return gameObjectValue.GetComponentInParent<T>(); }
-		public T[] GetComponentsInParent<T>(bool includeInactive = false) { return gameObjectValue.GetComponentsInParent<T>(includeInactive); }
 
-		public void SendMessage(string methodName) { gameObjectValue.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { gameObjectValue.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObjectValue.SendMessage(methodName, value, options); }
 		public void SendMessageUpwards(string methodName) { gameObjectValue.SendMessageUpwards(methodName); }
 		public void SendMessageUpwards(string methodName, object value) { gameObjectValue.SendMessageUpwards(methodName, value); }
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) { gameObjectValue.SendMessageUpwards(methodName, options); }
 		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { gameObjectValue.SendMessageUpwards(methodName, value, options); }
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObjectValue.BroadcastMessage(methodName, value, options); }
 
 		// Engine-side work of one frame for built-in components (Rigidbody, Animator, ParticleSystem).
 		internal virtual void EngineFrame(float deltaTime)
@@ -92,38 +72,13 @@ namespace UnityEngine
 					Lifecycle.RefreshComponent(this);
 			}
 		}
-
-		public bool isActiveAndEnabled
-		{
-			get { return enabledValue && gameObjectValue != null && gameObjectValue.activeInHierarchy; }
-		}
 	}
 
 	public class MonoBehaviour : Behaviour
 	{
 		public void Invoke(string methodName, float time)
 		{
-			PlayerLoop.AddInvoke(this, methodName, time, -1f);
-		}
-
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
-		{
-			PlayerLoop.AddInvoke(this, methodName, time, repeatRate);
-		}
-
-		public void CancelInvoke()
-		{
-			PlayerLoop.CancelInvoke(this, null);
-		}
-
-		public void CancelInvoke(string methodName)
-		{
-			PlayerLoop.CancelInvoke(this, methodName);
-		}
-
-		public bool IsInvoking(string methodName)
-		{
-			return PlayerLoop.IsInvoking(this, methodName);
+			PlayerLoop.AddInvoke(this, methodName, time);
 		}
 
 		public Coroutine StartCoroutine(IEnumerator routine)
@@ -131,19 +86,9 @@ namespace UnityEngine
 			return PlayerLoop.StartCoroutine(this, routine);
 		}
 
-		public void StopCoroutine(Coroutine routine)
-		{
-			PlayerLoop.StopCoroutines(this, routine);
-		}
-
 		public void StopAllCoroutines()
 		{
 			PlayerLoop.StopCoroutines(this, null);
-		}
-
-		public static void print(object message)
-		{
-			Debug.Log(message);
 		}
 	}
 }

@@ -16,25 +16,5 @@ namespace UnityEngine
 		{
 			ScreenLog.Write(message?.ToString() ?? "Null");
 		}
-
-		public static void LogFormat(string format, params object[] args)
-		{
-			Log(string.Format(format, args));
-		}
-
-		public static void LogWarning(object message)
-		{
-			Log(message);
-		}
-
-		public static void LogError(object message)
-		{
-			Log(message);
-		}
-
-		public static void LogException(Exception exception)
-		{
-			Console.Error.WriteLine(exception);
-		}
 	}
 }

@@ -9,7 +9,6 @@ namespace UnityEngine
 	{
 		public int width { get; set; }
 		public int height { get; set; }
-		public int refreshRate { get; set; }
 	}
 
 	public static class SleepTimeout
@@ -23,22 +22,16 @@ namespace UnityEngine
 		// Host: the screen size in pixels.
 		public static int width { get; set; } = 2048;
 		public static int height { get; set; } = 1536;
-		public static float dpi { get; set; } = 264f;
 		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
 
 		public static Resolution currentResolution
 		{
-			get { return new Resolution { width = width, height = height, refreshRate = 60 }; }
+			get { return new Resolution { width = width, height = height }; }
 		}
 	}
 
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0,
-		OSXPlayer = 1,
-		WindowsPlayer = 2,
-		WindowsEditor = 7,
-		IPhonePlayer = 8,
 		Android = 11,
 		LinuxPlayer = 13
 	}
@@ -46,7 +39,6 @@ namespace UnityEngine
 	public enum NetworkReachability
 	{
 		NotReachable,
-		ReachableViaCarrierDataNetwork,
 		ReachableViaLocalAreaNetwork
 	}
 
@@ -79,41 +71,12 @@ namespace UnityEngine
 
 		// Host: the network the device reports.
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
-
-		public static bool isEditor
-		{
-			get { return false; }
-		}
-
-		public static bool isMobilePlatform
-		{
-			get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; }
-		}
-
-		public static int targetFrameRate { get; set; } = -1;
-		public static bool runInBackground { get; set; }
-		public static string version { get; set; } = "1.0";
-
-		// Set by Quit: the host stops its frame loop.
-		public static bool quitRequested { get; private set; }
-
-		public static void Quit()
-		{
-			quitRequested = true;
-		}
-
-		public static void OpenURL(string url)
-		{
-			ScreenLog.Write("[url] " + url);
-		}
 	}
 
 	public static class SystemInfo
 	{
 		public static string deviceUniqueIdentifier { get; set; } = "standin-device-0001";
 		public static string deviceModel { get; set; } = "Stand-in device";
-		public static string deviceName { get; set; } = "standin";
-		public static string operatingSystem { get; set; } = Environment.OSVersion.ToString();
 	}
 
 	public struct NetworkPlayer
@@ -134,15 +97,6 @@ namespace UnityEngine
 
 	public class AsyncOperation : YieldInstruction
 	{
-		public bool isDone
-		{
-			get { return true; }
-		}
-
-		public float progress
-		{
-			get { return 1f; }
-		}
 	}
 
 	public static class Resources
@@ -170,27 +124,15 @@ namespace UnityEngine
 	}
 
 	// A download: there is no server to reach, so it ends at once with an error.
-	public class WWW : IDisposable
+	public class WWW
 	{
-		public string url { get; private set; }
 		public bool isDone { get { return true; } }
-		public float progress { get { return 1f; } }
 		public string error { get { return "Cannot connect to destination host"; } }
 		public AssetBundle assetBundle { get { return null; } }
-		public string text { get { return ""; } }
-
-		public WWW(string url)
-		{
-			this.url = url;
-		}
 
 		public static WWW LoadFromCacheOrDownload(string url, int version)
 		{
-			return new WWW(url);
-		}
-
-		public void Dispose()
-		{
+			return new WWW();
 		}
 	}
 

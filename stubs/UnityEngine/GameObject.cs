@@ -45,11 +45,6 @@ namespace UnityEngine
 			get { return transformValue; }
 		}
 
-		public GameObject gameObject
-		{
-			get { return this; }
-		}
-
 		public bool activeSelf
 		{
 			get { return activeSelfValue; }
@@ -81,11 +76,6 @@ namespace UnityEngine
 			activeSelfValue = value;
 		}
 
-		public bool CompareTag(string value)
-		{
-			return tag == value;
-		}
-
 		internal void AttachComponent(Component c)
 		{
 			c.gameObjectValue = this;
@@ -100,9 +90,8 @@ namespace UnityEngine
 		public Component AddComponent(Type componentType)
 		{
 			foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type needed in new[] { req.m_Type0, req.m_Type1 })
-					if (needed != null && GetComponent(needed) == null)
-						AddComponent(needed);
+				if (req.m_Type0 != null && GetComponent(req.m_Type0) == null)
+					AddComponent(req.m_Type0);
 			var c = (Component)Activator.CreateInstance(componentType, true);
 			AttachComponent(c);
 			RefreshLifecycle();
@@ -125,29 +114,10 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public T[] GetComponents<T>()
-		{
-			var list = new List<T>();
-			foreach (Component c in ComponentList)
-				if (!c.isDestroyed && c is T t)
-					list.Add(t);
-			return list.ToArray();
-		}
-
-		public T GetComponentInChildren<T>()
-		{
-			return GetComponentInChildren<T>(false);
-		}
-
 		public T GetComponentInChildren<T>(bool includeInactive)
 		{
 			T[] all = GetComponentsInChildren<T>(includeInactive);
 			return all.Length > 0 ? all[0] : default(T);
-		}
-
-		public T[] GetComponentsInChildren<T>()
-		{
-			return GetComponentsInChildren<T>(false);
 		}
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
@@ -180,31 +150,6 @@ namespace UnityEngine
 			}
 			return default(T);
 		}
-
-		public T[] GetComponentsInParent<T>(bool includeInactive = false)
-		{
-			var list = new List<T>();
-			for (Transform t = transformValue; t != null; t = t.parent)
-				if (includeInactive || t.gameObject.activeInHierarchy)
-					list.AddRange(t.gameObject.GetComponents<T>());
-			return list.ToArray();
-		}
-
-		public void SendMessage(string methodName)
-		{
-			SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessage(string methodName, SendMessageOptions options)
-		{
-			SendMessage(methodName, null, options);
-		}
-
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			Lifecycle.SendToObject(this, methodName, value);
@@ -229,13 +174,6 @@ namespace UnityEngine
 		{
 			for (Transform t = transformValue; t != null; t = t.parent)
 				Lifecycle.SendToObject(t.gameObject, methodName, value);
-		}
-
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			Lifecycle.SendToObject(this, methodName, value);
-			for (int i = 0; i < transformValue.childCount; i++)
-				transformValue.GetChild(i).gameObject.BroadcastMessage(methodName, value, options);
 		}
 
 		public static GameObject Find(string name)

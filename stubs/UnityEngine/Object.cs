@@ -118,11 +118,6 @@ namespace UnityEngine
 			Destroy(obj, 0f);
 		}
 
-		public static void DestroyObject(Object obj, float delay)
-		{
-			Destroy(obj, delay);
-		}
-
 		// Marks the object's root to stay when the host loads another scene (PlayerLoop.UnloadScene).
 		public static void DontDestroyOnLoad(Object target)
 		{

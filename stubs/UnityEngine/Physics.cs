@@ -8,26 +8,17 @@ namespace UnityEngine
 	public enum ForceMode
 	{
 		Force = 0,
-		Acceleration = 5,
-		Impulse = 1,
-		VelocityChange = 2
+		Impulse = 1
 	}
 
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public Vector3 angularVelocity;
 		public float mass = 1f;
 		public float drag;
 		public bool useGravity = true;
 		public bool isKinematic;
 		public bool detectCollisions = true;
-
-		public Vector3 position
-		{
-			get { return transform.position; }
-			set { transform.position = value; }
-		}
 
 		public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force)
 		{
@@ -41,15 +32,8 @@ namespace UnityEngine
 			switch (mode)
 			{
 				case ForceMode.Impulse: velocity += force / mass; break;
-				case ForceMode.VelocityChange: velocity += force; break;
-				case ForceMode.Acceleration: velocity += force * Time.fixedDeltaTime; break;
 				default: velocity += force / mass * Time.fixedDeltaTime; break;
 			}
-		}
-
-		public void MovePosition(Vector3 target)
-		{
-			transform.position = target;
 		}
 
 		internal override void EngineFrame(float deltaTime)
@@ -66,13 +50,6 @@ namespace UnityEngine
 
 	public class Collision
 	{
-		public GameObject gameObject { get; internal set; }
-		public Vector3 relativeVelocity { get; internal set; }
-
-		public Transform transform
-		{
-			get { return gameObject?.transform; }
-		}
 	}
 
 	public struct Ray
@@ -109,8 +86,6 @@ namespace UnityEngine
 	{
 		private static readonly List<string> names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "" };
 
-		public int value;
-
 		// A layer index by name; a name not seen before gets the next free user layer (8 and up).
 		public static int NameToLayer(string layerName)
 		{
@@ -120,26 +95,6 @@ namespace UnityEngine
 			names.Add(layerName);
 			return names.Count - 1;
 		}
-
-		public static string LayerToName(int layer)
-		{
-			return layer >= 0 && layer < names.Count ? names[layer] : "";
-		}
-
-		public static int GetMask(params string[] layerNames)
-		{
-			int mask = 0;
-			foreach (string n in layerNames)
-			{
-				int l = NameToLayer(n);
-				if (l >= 0)
-					mask |= 1 << l;
-			}
-			return mask;
-		}
-
-		public static implicit operator int(LayerMask mask) { return mask.value; }
-		public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }
 	}
 
 	public static class Physics
@@ -181,13 +136,8 @@ namespace UnityEngine
 	{
 		private static Camera mainValue;
 		public float fieldOfView = 60f;
-		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
 		public bool orthographic;
 		public float orthographicSize = 5f;
-		public Color backgroundColor = Color.black;
-		public int cullingMask = -1;
-		public float depth;
 
 		// The first enabled camera tagged "MainCamera" (the host may also set it).
 		public static Camera main
@@ -240,31 +190,6 @@ namespace UnityEngine
 				ny = local.y / (z * h);
 			}
 			return new Vector3((nx + 1f) * 0.5f * Screen.width, (ny + 1f) * 0.5f * Screen.height, local.z);
-		}
-
-		public Vector3 WorldToViewportPoint(Vector3 position)
-		{
-			Vector3 s = WorldToScreenPoint(position);
-			return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z);
-		}
-
-		public Vector3 ScreenToViewportPoint(Vector3 position)
-		{
-			return new Vector3(position.x / Screen.width, position.y / Screen.height, position.z);
-		}
-
-		public Vector3 ViewportToScreenPoint(Vector3 position)
-		{
-			return new Vector3(position.x * Screen.width, position.y * Screen.height, position.z);
-		}
-
-		public Vector3 ScreenToWorldPoint(Vector3 position)
-		{
-			Ray r = ScreenPointToRay(position);
-			if (orthographic)
-				return r.origin + r.direction * position.z;
-			Vector3 localDir = Quaternion.Inverse(transform.rotation) * r.direction;
-			return r.origin + r.direction * (position.z / Math.Max(localDir.z, 1e-6f));
 		}
 
 		private static Vector3 ScreenToCameraDirection(Vector3 position)

@@ -13,7 +13,6 @@ namespace UnityEngine
 			internal MonoBehaviour Owner;
 			internal string Method;
 			internal float Due;
-			internal float Repeat;
 		}
 
 		private static readonly List<GameObject> objects = new List<GameObject>();
@@ -56,7 +55,6 @@ namespace UnityEngine
 			Time.unscaledDeltaTime = deltaTime;
 			Time.deltaTime = deltaTime * Time.timeScale;
 			Time.time += Time.deltaTime;
-			Time.unscaledTime += deltaTime;
 			Time.frameCount++;
 
 			var behaviours = new List<Component>();
@@ -88,13 +86,6 @@ namespace UnityEngine
 			Input.EndFrame();
 		}
 
-		// Runs frames of step seconds until the given game time has passed.
-		public static void Run(float seconds, float step = 1f / 60f)
-		{
-			for (float t = 0f; t < seconds - 1e-6f; t += step)
-				Step(step);
-		}
-
 		// Sends OnApplicationQuit to every script, as the player does when it closes.
 		public static void Quit()
 		{
@@ -107,19 +98,14 @@ namespace UnityEngine
 			return !c.isDestroyed && c.lcEnabledNotified && c.gameObjectValue != null && c.gameObjectValue.activeInHierarchy;
 		}
 
-		internal static void AddInvoke(MonoBehaviour owner, string method, float delay, float repeat)
+		internal static void AddInvoke(MonoBehaviour owner, string method, float delay)
 		{
-			invokes.Add(new PendingInvoke { Owner = owner, Method = method, Due = Time.time + Math.Max(0f, delay), Repeat = repeat });
+			invokes.Add(new PendingInvoke { Owner = owner, Method = method, Due = Time.time + Math.Max(0f, delay) });
 		}
 
 		internal static void CancelInvoke(MonoBehaviour owner, string method)
 		{
 			invokes.RemoveAll(i => i.Owner == (object)owner && (method == null || i.Method == method));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return invokes.Exists(i => i.Owner == (object)owner && i.Method == method);
 		}
 
 		private static void RunInvokes()
@@ -128,10 +114,7 @@ namespace UnityEngine
 			{
 				if (i.Due > Time.time + 1e-5f || !invokes.Contains(i))
 					continue;
-				if (i.Repeat > 0f)
-					i.Due += i.Repeat;
-				else
-					invokes.Remove(i);
+				invokes.Remove(i);
 				if (!i.Owner.isDestroyed)
 					Lifecycle.Call(i.Owner, i.Method);
 			}
@@ -247,7 +230,6 @@ namespace UnityEngine
 			destroys.Clear();
 			Exceptions.Clear();
 			Time.time = 0f;
-			Time.unscaledTime = 0f;
 			Time.deltaTime = 0f;
 			Time.frameCount = 0;
 			Time.timeScale = 1f;
@@ -262,20 +244,9 @@ namespace UnityEngine
 		public static float deltaTime { get; internal set; }
 		public static float unscaledDeltaTime { get; internal set; }
 		public static float time { get; internal set; }
-		public static float unscaledTime { get; internal set; }
 		public static int frameCount { get; internal set; }
 		public static float timeScale { get; set; } = 1f;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
-
-		public static float realtimeSinceStartup
-		{
-			get { return unscaledTime; }
-		}
-
-		public static float timeSinceLevelLoad
-		{
-			get { return time; }
-		}
 	}
 
 	public class YieldInstruction
@@ -290,10 +261,6 @@ namespace UnityEngine
 		{
 			Seconds = seconds;
 		}
-	}
-
-	public sealed class WaitForEndOfFrame : YieldInstruction
-	{
 	}
 
 	public sealed class Coroutine : YieldInstruction

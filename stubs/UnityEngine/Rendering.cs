@@ -21,15 +21,6 @@ namespace UnityEngine
 			get { return extents * 2f; }
 			set { extents = value * 0.5f; }
 		}
-
-		public Vector3 min { get { return center - extents; } }
-		public Vector3 max { get { return center + extents; } }
-
-		public bool Contains(Vector3 point)
-		{
-			Vector3 lo = min, hi = max;
-			return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
-		}
 	}
 
 	public class Shader : Object
@@ -40,18 +31,11 @@ namespace UnityEngine
 		{
 			globalFloats[propertyName] = value;
 		}
-
-		public static float GetGlobalFloat(string propertyName)
-		{
-			return globalFloats.TryGetValue(propertyName, out float v) ? v : 0f;
-		}
 	}
 
 	public class Material : Object
 	{
 		private readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
-		private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-		public Texture mainTexture;
 
 		public Material()
 		{
@@ -62,17 +46,8 @@ namespace UnityEngine
 			if (source == null)
 				return;
 			name = source.name;
-			mainTexture = source.mainTexture;
 			foreach (var c in source.colors)
 				colors[c.Key] = c.Value;
-			foreach (var f in source.floats)
-				floats[f.Key] = f.Value;
-		}
-
-		public Color color
-		{
-			get { return GetColor("_Color"); }
-			set { SetColor("_Color", value); }
 		}
 
 		public Color GetColor(string propertyName)
@@ -84,22 +59,11 @@ namespace UnityEngine
 		{
 			colors[propertyName] = value;
 		}
-
-		public float GetFloat(string propertyName)
-		{
-			return floats.TryGetValue(propertyName, out float f) ? f : 0f;
-		}
-
-		public void SetFloat(string propertyName, float value)
-		{
-			floats[propertyName] = value;
-		}
 	}
 
 	public class Renderer : Component
 	{
 		private Material materialValue;
-		public bool enabled = true;
 		// Host: the size of the drawn mesh in its own units (a unit mesh by default, e.g. Unity's sphere).
 		public Vector3 meshSize = Vector3.one;
 		public Material sharedMaterial;
@@ -121,11 +85,6 @@ namespace UnityEngine
 			}
 			set { materialValue = value; }
 		}
-
-		public bool isVisible
-		{
-			get { return enabled && gameObject.activeInHierarchy; }
-		}
 	}
 
 	public class MeshRenderer : Renderer
@@ -134,11 +93,6 @@ namespace UnityEngine
 
 	public class TrailRenderer : Renderer
 	{
-		public float time = 5f;
-
-		public void Clear()
-		{
-		}
 	}
 
 	public class SpriteRenderer : Renderer
@@ -148,31 +102,24 @@ namespace UnityEngine
 
 	public class Texture : Object
 	{
-		public virtual int width { get; set; }
-		public virtual int height { get; set; }
 	}
 
 	public class Texture2D : Texture
 	{
 		public Texture2D(int width, int height)
 		{
-			this.width = width;
-			this.height = height;
 		}
 	}
 
 	public static class RenderSettings
 	{
 		public static Color ambientSkyColor { get; set; } = Color.grey;
-		public static Color ambientLight { get; set; } = Color.grey;
 	}
 
 	public class TextMesh : Component
 	{
 		private string textValue;
 		public float characterSize = 1f;
-		public int fontSize;
-		public Color color = Color.white;
 
 		// Setting a new text on an active object shows a screen line: "[label] path: text".
 		public string text
@@ -233,22 +180,14 @@ namespace UnityEngine
 		}
 		public float startSize = 1f;
 		public Color startColor = Color.white;
-		public float startSpeed = 5f;
-		public float startLifetime = 5f;
 		public float duration = 1f;
 		public bool loop;
-		public bool playOnAwake;
 		public float time;
 		private bool playing;
 
 		public bool isPlaying
 		{
 			get { return playing; }
-		}
-
-		public bool isStopped
-		{
-			get { return !playing; }
 		}
 
 		public EmissionModule emission
@@ -271,14 +210,6 @@ namespace UnityEngine
 		public void Stop()
 		{
 			playing = false;
-		}
-
-		public void Clear()
-		{
-		}
-
-		public void Emit(int count)
-		{
 		}
 
 		internal override void EngineFrame(float deltaTime)

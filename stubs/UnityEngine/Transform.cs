@@ -1,17 +1,10 @@
 // Stand-in for UnityEngine: Transform, the position/rotation/scale of a GameObject in its parent's space, and its children.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space
-	{
-		World,
-		Self
-	}
-
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		[NonSerialized] private Transform parentValue;
 		[NonSerialized] private readonly List<Transform> children = new List<Transform>();
@@ -38,16 +31,6 @@ namespace UnityEngine
 		public Transform GetChild(int index)
 		{
 			return children[index];
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return children.ToArray().GetEnumerator();
-		}
-
-		public void SetParent(Transform newParent)
-		{
-			SetParent(newParent, true);
 		}
 
 		public void SetParent(Transform newParent, bool worldPositionStays)
@@ -98,18 +81,6 @@ namespace UnityEngine
 			get { return parentValue == null ? localScale : Vector3.Scale(parentValue.lossyScale, localScale); }
 		}
 
-		public Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
-		}
-
-		public Vector3 localEulerAngles
-		{
-			get { return localRotation.eulerAngles; }
-			set { localRotation = Quaternion.Euler(value); }
-		}
-
 		public Vector3 forward
 		{
 			get { return rotation * Vector3.forward; }
@@ -141,35 +112,6 @@ namespace UnityEngine
 			return new Vector3(Div(v.x, localScale.x), Div(v.y, localScale.y), Div(v.z, localScale.z));
 		}
 
-		public Vector3 TransformDirection(Vector3 d)
-		{
-			return rotation * d;
-		}
-
-		public Vector3 InverseTransformDirection(Vector3 d)
-		{
-			return Quaternion.Inverse(rotation) * d;
-		}
-
-		public void Translate(Vector3 translation, Space relativeTo = Space.Self)
-		{
-			position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
-		}
-
-		public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
-		{
-			Quaternion q = Quaternion.Euler(eulers);
-			if (relativeTo == Space.Self)
-				localRotation = localRotation * q;
-			else
-				rotation = q * rotation;
-		}
-
-		public void Rotate(float x, float y, float z)
-		{
-			Rotate(new Vector3(x, y, z));
-		}
-
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
 		{
 			Quaternion q = Quaternion.AngleAxis(angle, axis);
@@ -192,46 +134,6 @@ namespace UnityEngine
 			Vector3 dir = worldPosition - position;
 			if (dir.sqrMagnitude > 0f)
 				rotation = Quaternion.LookRotation(dir, worldUp);
-		}
-
-		public Transform Find(string path)
-		{
-			Transform t = this;
-			foreach (string part in path.Split('/'))
-			{
-				Transform next = null;
-				foreach (Transform c in t.children)
-					if (c.gameObject.name == part)
-					{
-						next = c;
-						break;
-					}
-				if (next == null)
-					return null;
-				t = next;
-			}
-			return t;
-		}
-
-		public bool IsChildOf(Transform other)
-		{
-			for (Transform t = this; t != null; t = t.parentValue)
-				if (t == other)
-					return true;
-			return false;
-		}
-
-		public int GetSiblingIndex()
-		{
-			return parentValue == null ? 0 : parentValue.children.FindIndex(x => ReferenceEquals(x, this));
-		}
-
-		public void SetAsLastSibling()
-		{
-			if (parentValue == null)
-				return;
-			parentValue.children.RemoveAll(x => ReferenceEquals(x, this));
-			parentValue.children.Add(this);
 		}
 
 		// The path from the root, e.g. "UI Root/ScorePanel/speed" (used by the screen lines).

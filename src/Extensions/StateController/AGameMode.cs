@@ -163,8 +163,30 @@ public abstract class AGameMode : MonoBehaviour
 		previous.OnExit();
 		previous.OnInternalCleanup();
 
+		HidePanelsLeft(previous, next);
 		OnStateSwitched(previous, next);
 		EnterState(next);
+	}
+
+	// The panels of the state left go, except those the next state shows too.
+	private static void HidePanelsLeft(AGameState previous, AGameState next)
+	{
+		if (previous.panelsToShow == null)
+		{
+			return;
+		}
+		foreach (string panelName in previous.panelsToShow)
+		{
+			if (next.panelsToShow != null && System.Array.IndexOf(next.panelsToShow, panelName) >= 0)
+			{
+				continue;
+			}
+			BKPanel panel = ServiceLocator<GameContext>.ServiceContainer.UIManager.GetPanel(panelName);
+			if (panel && panel.gameObject.activeSelf)
+			{
+				panel.Hide();
+			}
+		}
 	}
 
 	private void EnterState(AGameState next)

@@ -167,7 +167,9 @@ internal abstract class ATennisServiceState : AInstantTennisState
 
     private void InitPlayers()
     {
-        server.IsLocked = !server.IsLocked;
+        // the second serve after a fault is played from the same side
+        if (server.Faults == 0)
+            server.IsLocked = !server.IsLocked;
 
         InitServer();
         InitOtherPlayer();

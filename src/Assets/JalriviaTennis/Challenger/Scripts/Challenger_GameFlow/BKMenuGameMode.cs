@@ -33,7 +33,6 @@ internal class BKMenuGameMode : AGameMode
 	protected override void OnStateSwitched(AGameState previous, AGameState next)
 	{
 		base.OnStateSwitched(previous, next);
-		HidePanelsLeft(previous, next);
 
 		if (_isGoingBack)
 		{
@@ -42,27 +41,6 @@ internal class BKMenuGameMode : AGameMode
 		else
 		{
 			_history.Push(previous.StateId);
-		}
-	}
-
-	// The panels of the state left go, except those the next state shows too.
-	private void HidePanelsLeft(AGameState previous, AGameState next)
-	{
-		if (previous.panelsToShow == null)
-		{
-			return;
-		}
-		foreach (string panelName in previous.panelsToShow)
-		{
-			if (next.panelsToShow != null && System.Array.IndexOf(next.panelsToShow, panelName) >= 0)
-			{
-				continue;
-			}
-			BKPanel panel = ServiceLocator<GameContext>.ServiceContainer.UIManager.GetPanel(panelName);
-			if (panel && panel.gameObject.activeSelf)
-			{
-				panel.Hide();
-			}
 		}
 	}
 
