@@ -26,14 +26,6 @@ namespace InstantTennis.Tests
 		public void Dispose()
 		{
 			ScreenLog.Write = _write;
-			NetworkManager network = TestHost.Context.Network;
-			network.MainClientConnection.Cancel();
-			if (network.IsServer && network.GetClient(-1) != null)
-				network.GetClient(-1).Cancel();
-			foreach (int id in network.ClientIps.Keys.ToList())
-				network.GetClient(id)?.Cancel();
-			// the next player's network service alone must hear the services found (OnDestroy unsubscribes)
-			UnityEngine.Object.DestroyImmediate(network);
 			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		}
 
@@ -148,7 +140,7 @@ namespace InstantTennis.Tests
 			if (!inSlot)
 				TestHost.Context.PlayerContext.Slots.SetSlot(human.playerIndex, null);
 			List<BKEventParameter> actions = new List<BKEventParameter>();
-			TestHost.Context.Events.RegisterListener("Action", p => { if (p.Sender == human) actions.Add(p); });
+			TestHost.Context.Events.RegisterListener("Action", p => { if (p.Sender == (object)human) actions.Add(p); });
 			_host.Wait(0.5f);
 
 			_host.Command(new[] { "swing", "backhand", "0.8" });

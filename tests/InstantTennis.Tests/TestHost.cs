@@ -1,6 +1,7 @@
 // A fresh player for each test: the engine's objects and clock, the game's services and a new data folder.
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using App;
 using InstantTennis.Example;
@@ -16,13 +17,30 @@ namespace InstantTennis.Tests
 		// A new player with the scene loaded, as `dotnet run --project example -- SCENE CONTROL` starts it.
 		internal static Host Start(string scene, string control = "swipe", string dataFolder = null)
 		{
+			FieldInfo container = typeof(ServiceLocator<GameContext>).GetField("serviceContainer", BindingFlags.Static | BindingFlags.NonPublic);
+			CloseNetwork(container.GetValue(null) as GameContext);
 			PlayerLoop.Reset();
 			PlayerLoop.RethrowExceptions = true;
-			typeof(ServiceLocator<GameContext>).GetField("serviceContainer", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+			container.SetValue(null, null);
 			Host host = new Host(dataFolder ?? NewDataFolder());
 			host.Load(scene, control);
 			host.Frame();
 			return host;
+		}
+
+		// The last player's links are closed and its network service stops hearing the services found, as when the
+		// program quits: the next player binds the same ports.
+		private static void CloseNetwork(GameContext last)
+		{
+			NetworkManager network = last == null ? null : (NetworkManager)typeof(GameContext).GetField("network", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(last);
+			if (network == null)
+				return;
+			network.MainClientConnection.Cancel();
+			if (network.IsServer && network.GetClient(-1) != null)
+				network.GetClient(-1).Cancel();
+			foreach (int id in network.ClientIps.Keys.ToList())
+				network.GetClient(id)?.Cancel();
+			UnityEngine.Object.DestroyImmediate(network);
 		}
 
 		internal static string NewDataFolder()
