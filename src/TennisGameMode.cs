@@ -273,7 +273,7 @@ internal class TennisGameMode : AGameMode
 		}
 	}
 
-	private static int CountSets(SequenceTracker tracker)
+	internal static int CountSets(SequenceTracker tracker)
 	{
 		int count = 0;
 		if (tracker.Flags != null)
@@ -307,31 +307,20 @@ internal class TennisGameMode : AGameMode
 		int points1 = int.Parse(score1);
 		int points2 = int.Parse(score2);
 
-		if (points1 >= 3 && points2 >= 3)
-		{
-			score1 = points1 == points2 ? "40" : (points1 > points2 ? "AD" : "40");
-			score2 = points1 == points2 ? "40" : (points2 > points1 ? "AD" : "40");
-		}
-		else
-		{
-			score1 = PointName(points1);
-			score2 = PointName(points2);
-		}
+		score1 = PointName(points1, points2);
+		score2 = PointName(points2, points1);
 	}
 
-	private static string PointName(int points)
+	private static readonly string[] PointNames = { "0", "15", "30", "40" };
+
+	// Deuce and advantage once both reached 40
+	internal static string PointName(int points, int otherPoints)
 	{
-		switch (points)
+		if (points >= 3 && otherPoints >= 3)
 		{
-			case 0:
-				return "0";
-			case 1:
-				return "15";
-			case 2:
-				return "30";
-			default:
-				return "40";
+			return points > otherPoints ? "AD" : PointNames[3];
 		}
+		return PointNames[Mathf.Clamp(points, 0, 3)];
 	}
 	#endregion
 }

@@ -21,8 +21,6 @@ internal class ScorePanel : BKPanel
 	public GameObject playerServing;
 	public GameObject opponentServing;
 
-	private static readonly string[] PointNames = { "0", "15", "30", "40" };
-
 	internal void SetSpeed(int kmh)
 	{
 		speedLabel.text = kmh.ToString();
@@ -42,10 +40,10 @@ internal class ScorePanel : BKPanel
 
 	internal void SetWidgetsScore(SequenceTracker p1, SequenceTracker p2)
 	{
-		playerPoints.text = PointName(p1.Index, p2.Index);
-		opponentPoints.text = PointName(p2.Index, p1.Index);
-		playerSets.text = CountSets(p1).ToString();
-		opponentSets.text = CountSets(p2).ToString();
+		playerPoints.text = TennisGameMode.PointName(p1.Index, p2.Index);
+		opponentPoints.text = TennisGameMode.PointName(p2.Index, p1.Index);
+		playerSets.text = TennisGameMode.CountSets(p1).ToString();
+		opponentSets.text = TennisGameMode.CountSets(p2).ToString();
 	}
 
 	internal void SetWidgetsPicture(Texture2D picture, int widgetIndex)
@@ -57,29 +55,5 @@ internal class ScorePanel : BKPanel
 	internal void UpdateScorePanel(int collectedPoints, int currentObjectif)
 	{
 		objectiveLabel.text = collectedPoints + "/" + currentObjectif;
-	}
-
-	// Deuce and advantage once both reached 40
-	private static string PointName(int mine, int other)
-	{
-		if (mine >= 3 && other >= 3)
-		{
-			return mine > other ? "AD" : PointNames[3];
-		}
-		return PointNames[Mathf.Clamp(mine, 0, 3)];
-	}
-
-	private static int CountSets(SequenceTracker tracker)
-	{
-		int count = 0;
-		if (tracker.Flags != null)
-		{
-			foreach (bool won in tracker.Flags)
-			{
-				if (won)
-					count++;
-			}
-		}
-		return count;
 	}
 }
