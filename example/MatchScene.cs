@@ -59,7 +59,9 @@ namespace InstantTennis.Example
 
 			// Game mode and its states
 			bool accelero = control == "accelero";
-			GameObject modeGo = b.Root(accelero ? "TennisAcceleroGameMode" : "TennisGameMode", accelero ? typeof(TennisAcceleroGameMode) : typeof(TennisGameMode));
+			// a phone as the player's racket: the TV hosts a room, its match is the multiplayer one
+			GameObject modeGo = control == "network" ? b.Root("TennisMultiGameMode", typeof(TennisMultiGameMode))
+				: b.Root(accelero ? "TennisAcceleroGameMode" : "TennisGameMode", accelero ? typeof(TennisAcceleroGameMode) : typeof(TennisGameMode));
 			TennisGameMode mode = modeGo.GetComponent<TennisGameMode>();
 			mode.player = human.GetComponent<Player>();
 			mode.opponent = ai.GetComponent<Player>();
@@ -75,6 +77,8 @@ namespace InstantTennis.Example
 			BuildStates(modeGo, mode, control);
 
 			BuildPanels(b);
+			if (control == "network")
+				MultiPanels(b);
 			MatchControls.Add(b, human, control);
 			b.Finish();
 
@@ -89,6 +93,8 @@ namespace InstantTennis.Example
 		{
 			if (string.IsNullOrEmpty(gameModeName))
 				return null;
+			if (gameModeName == "TennisMultiGameMode")
+				return "network";
 			foreach (string control in Controls)
 				if (gameModeName.ToLowerInvariant().Contains(control))
 					return control;
@@ -230,16 +236,17 @@ namespace InstantTennis.Example
 		private static void BuildStates(GameObject modeGo, TennisGameMode mode, string control)
 		{
 			bool motion = control == "motion";
+			bool multi = control == "network";
 			AGameState intro = State<TennisIntroState>(modeGo);
 			intro.panelsToShow = new[] { "TennisIntroPanel" };
-			AGameState begin = State<TennisBeginState>(modeGo);
+			AGameState begin = multi ? State<MultiCountdownState>(modeGo) : State<TennisBeginState>(modeGo);
 			begin.panelsToShow = new[] { "BeginPanel" };
-			AGameState service = motion ? (AGameState)State<MotionServiceState>(modeGo)
+			AGameState service = multi ? State<MultiServiceState>(modeGo) : motion ? (AGameState)State<MotionServiceState>(modeGo)
 				: control == "accelero" ? State<AcceleroServiceState>(modeGo) : State<SoloServiceState>(modeGo);
 			TennisPlayState play = motion ? State<MotionPlayState>(modeGo) : State<SoloPlayState>(modeGo);
 			play.faultArrow = Inactive(SceneBuilder.Child(play.gameObject, "FaultArrow"));
 			AGameState score = State<TennisDisplayScoreState>(modeGo);
-			AGameState result = State<SoloResultState>(modeGo);
+			AGameState result = multi ? State<MultiResultState>(modeGo) : State<SoloResultState>(modeGo);
 			ExitState exit = State<ExitState>(modeGo);
 			exit.GameModeName = "InstantTennisMenuGameMode";
 
@@ -292,6 +299,16 @@ namespace InstantTennis.Example
 			result.levelUpGo = Inactive(SceneBuilder.Child(result.gameObject, "levelUp"));
 			result.newContentGo = Inactive(SceneBuilder.Child(result.gameObject, "newContent"));
 
+		}
+
+		// The networked match's service instruction and result (the room's players go on or back from the TV).
+		private static void MultiPanels(SceneBuilder b)
+		{
+			Panel<MultiServicePanel>(b, "MultiServicePanel");
+			AResultPanel result = Panel<AResultPanel>(b, "MultiResultPanel");
+			result.backButtonGroup = SceneBuilder.Child(result.gameObject, "backButtonGroup");
+			MenuScene.Button(result.backButtonGroup, "BackButton", BKEventType.Back);
+			MenuScene.Button(result.gameObject, "PlayAgainButton", BKEventType.PlayAgain);
 		}
 
 		private static readonly List<BKPanel> StatePanels = new List<BKPanel>();

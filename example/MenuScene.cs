@@ -223,7 +223,7 @@ namespace InstantTennis.Example
 		}
 
 		// A button that fires an event (its key generated from the type unless a custom key is given).
-		private static SimpleButton Button(GameObject parent, string name, BKEventType type, string strArg = "", string eventKey = null, string sound = "")
+		internal static SimpleButton Button(GameObject parent, string name, BKEventType type, string strArg = "", string eventKey = null, string sound = "")
 		{
 			SimpleButton button = SceneBuilder.Child<SimpleButton>(parent, name);
 			button.type = type;

@@ -24,6 +24,8 @@ namespace InstantTennis.Example
 			Peer phone = builder.Root("Peer", typeof(Peer)).GetComponent<Peer>();
 			phone.role = PeerRole.Phone;
 			phone.port = network.listeningPort;
+			// another device: it outlives the TV's scene (and hears the TV's last messages, e.g. /event BackToMenu)
+			UnityEngine.Object.DontDestroyOnLoad(phone.gameObject);
 			Host.Swing = (side, power) => phone.Swing((int)Enum.Parse<ActionType>(side, true), power);
 		}
 	}

@@ -79,7 +79,7 @@ public class Peer : MonoBehaviour
 					break;
 				m = received.Dequeue();
 			}
-			Answer(m.Address);
+			Answer(m);
 		}
 		if (tvReadyAt >= 0f && Time.time >= tvReadyAt)
 		{
@@ -88,10 +88,11 @@ public class Peer : MonoBehaviour
 		}
 	}
 
-	private void Answer(string address)
+	private void Answer(OscMessage m)
 	{
+		string address = m.Address;
 		if (address != "/ping")
-			ScreenLog.Write("[peer] " + (role == PeerRole.Tv ? "tv" : "phone") + " got " + address);
+			ScreenLog.Write("[peer] " + (role == PeerRole.Tv ? "tv" : "phone") + " got " + address + Arguments(m));
 		switch (address)
 		{
 			case "/ping":
@@ -110,6 +111,15 @@ public class Peer : MonoBehaviour
 				tvReadyAt = Time.time + tvReadyDelay;
 				break;
 		}
+	}
+
+	// The message's values after the sender's address, as printed ("/event BackToMenu").
+	private static string Arguments(OscMessage m)
+	{
+		string text = "";
+		for (int i = 1; i < m.Values.Count; i++)
+			text += " " + m.Values[i];
+		return text.TrimEnd();
 	}
 
 	// Phone: a swing of the racket (side: the game's stroke side value, power 0..1).

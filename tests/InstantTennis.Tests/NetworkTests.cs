@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using App;
 using InstantTennis.Example;
@@ -108,26 +109,33 @@ namespace InstantTennis.Tests
 			return human;
 		}
 
-		// job 37: the TV's server tells the phone in a room slot what to do (countdown/service select, ready check, events)
+		// job 37: the TV hosting the room's match tells the phone in its slot what to do: select at the countdown and at
+		// each service, the ready check when the result is ready, BackToMenu when the TV goes back
 		[Fact]
-		public void TvServerSendsItsMessagesToTheJoinedPhone()
+		public void MultiplayerStatesSendTheirMessagesToTheJoinedPhone()
 		{
-			Player human = JoinedNetworkMatch();
-			int client = TestHost.Context.PlayerContext.GetSlot(human.playerIndex).Index;
-			Assert.Contains(client, TestHost.Context.Network.ClientIps.Keys);
-
-			OscDispatcher dispatcher = TestHost.Context.Network.Dispatcher;
-			foreach (RoomSlot slot in TestHost.Context.PlayerContext.Slots)
-			{
-				dispatcher.SelectDeviceByID(slot.Index);
-				dispatcher.SetReady(slot.Index);
-				dispatcher.SendEvent(BKEventType.BackToMenu.ToString(), string.Empty, slot.Index);
-			}
-			RunUntil(() => Printed("phone got /event"));
-
+			JoinedNetworkMatch();
+			TennisMultiGameMode mode = TestHost.Context.GameManager.GetCurrentGameMode<TennisMultiGameMode>();
+			RunUntil(() => mode.GetCurrentState() is MultiCountdownState && Printed("phone got /select"));
 			Assert.True(Printed("phone got /select"));
+			lock (_lines) _lines.Clear();
+			RunUntil(() => mode.GetCurrentState() is MultiServiceState && Printed("phone got /select"));
+			Assert.True(Printed("phone got /select"));
+
+			// the phone does not return the AI's serve; then the AI takes the match
+			RunUntil(() => mode.GetCurrentState() is TennisDisplayScoreState);
+			MethodInfo addPoint = typeof(TennisGameMode).GetMethod("AddPoint", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(bool) }, null);
+			for (int i = 0; i < 8; i++)
+				addPoint.Invoke(mode, new object[] { false });
+			RunUntil(() => Printed("[panel] MultiResultPanel shown"));
+			Assert.IsType<MultiResultState>(mode.GetCurrentState());
 			Assert.True(Printed("phone got /readycheck"));
-			Assert.True(Printed("phone got /event"));
+			Assert.False(Printed("phone got /event"));
+
+			_host.Command(new[] { "click", "BackButton" });
+			RunUntil(() => Printed("phone got /event BackToMenu") && TestHost.Context.GameManager.GetCurrentGameModeName() != "");
+			Assert.True(Printed("phone got /event BackToMenu"));
+			Assert.Equal("InstantTennisMenuGameMode", TestHost.Context.GameManager.GetCurrentGameModeName());
 		}
 
 		// job 17, and a phone outside the player's slot does not hit
