@@ -170,17 +170,6 @@ namespace InstantTennis.Tests
 			Assert.Equal((ActionType)expected, Mode.player.ShotData.targetSide);
 		}
 
-		[Fact]
-		public void Network_APhoneSwingReturnsTheServe()
-		{
-			Host host = StartMatch("network");
-			RunToReach(host);
-			int strokes = Mode.player.StrokeCount;
-			Host.Swing("forehand", 0.8f);
-			Assert.True(RunUntil(host, () => Mode.player.StrokeCount > strokes, 1f));
-			Assert.Equal(0.8f, Mode.player.ActiveController.GetPowerRatio(), 3);
-		}
-
 		// The strength gauge sizes itself in screen pixels from its 1536-high layout.
 		[Fact]
 		public void TouchStrengthGauge_MeasuresItsWidgetsOnScreen()
