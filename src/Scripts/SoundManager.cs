@@ -27,11 +27,11 @@ internal class SoundManager
 		if (loop)
 		{
 			loopingSounds[id] = name;
-			Console.WriteLine("[sound] " + name + " (loop)");
+			Debug.Log("[sound] " + name + " (loop)");
 		}
 		else
 		{
-			Console.WriteLine("[sound] " + name);
+			Debug.Log("[sound] " + name);
 		}
 		return id;
 	}
@@ -53,7 +53,7 @@ internal class SoundManager
 		if (loopingSounds.TryGetValue(id, out name))
 		{
 			loopingSounds.Remove(id);
-			Console.WriteLine("[sound] " + name + " stopped");
+			Debug.Log("[sound] " + name + " stopped");
 		}
 	}
 
@@ -72,7 +72,7 @@ internal class SoundManager
 		}
 		StopMusic();
 		currentMusic = alias;
-		Console.WriteLine("[music] " + alias);
+		Debug.Log("[music] " + alias);
 		return nextId++;
 	}
 
@@ -80,7 +80,7 @@ internal class SoundManager
 	{
 		if (currentMusic != null)
 		{
-			Console.WriteLine("[music] " + currentMusic + " stopped");
+			Debug.Log("[music] " + currentMusic + " stopped");
 			currentMusic = null;
 		}
 	}
