@@ -124,10 +124,11 @@ namespace InstantTennis.Example
 			field.GetComponent<CarouselKeyNavigation>().carousel = field;
 			Button(field.gameObject, "FieldPreviousButton", BKEventType.CarouselPrevious);
 			Button(field.gameObject, "FieldNextButton", BKEventType.CarouselNext);
-			Button(field.gameObject, "FieldPlayButton", BKEventType.Continue);
-			Button(field.gameObject, "SettingsButton", BKEventType.Next, "settings", sound: "SFX_Click");
-			Button(field.gameObject, "MoreGamesButton", BKEventType.Next, "moreGames", sound: "SFX_Click");
-			Button(field.gameObject, "CreditsButton", BKEventType.Next, "credits", sound: "SFX_Click");
+			Button(field.gameObject, "FieldPlayButton", BKEventType.Continue, caption: "MENU_PLAY");
+			Button(field.gameObject, "SettingsButton", BKEventType.Next, "settings", sound: "SFX_Click", caption: "MENU_SETTINGS");
+			Button(field.gameObject, "MoreGamesButton", BKEventType.Next, "moreGames", sound: "SFX_Click", caption: "MENU_MORE_GAMES");
+			Button(field.gameObject, "CreditsButton", BKEventType.Next, "credits", sound: "SFX_Click", caption: "MENU_CREDITS");
+			Caption(field.gameObject, "FieldTitle", "MENU_CHOOSE_COURT");
 
 			Panel<XpPanel>(b, "XpPanel");
 
@@ -135,7 +136,8 @@ namespace InstantTennis.Example
 			CharacSelectPanel charac = Panel<CharacSelectPanel>(b, "CharacSelectPanel");
 			Button(charac.gameObject, "CharacPreviousButton", BKEventType.CarouselPrevious);
 			Button(charac.gameObject, "CharacNextButton", BKEventType.CarouselNext);
-			charac.nextButton = Button(charac.gameObject, "CharacPlayButton", BKEventType.Continue).gameObject;
+			charac.nextButton = Button(charac.gameObject, "CharacPlayButton", BKEventType.Continue, caption: "MENU_PLAY").gameObject;
+			Caption(charac.gameObject, "CharacTitle", "MENU_CHOOSE_CHARACTER");
 			Button(charac.gameObject, "PhotoButton", BKEventType.Next, "snapShot", sound: "SFX_Click");
 			CharacSelect3DPanel charac3D = Panel<CharacSelect3DPanel>(b, "CharacSelect3DPanel");
 			GameObject carousel = SceneBuilder.Child(charac3D.gameObject, "Carousel3D", typeof(Carousel3D));
@@ -160,7 +162,8 @@ namespace InstantTennis.Example
 			settings.GetComponent<CarouselKeyNavigation>().carousel = settings;
 			Button(settings.gameObject, "LanguagePreviousButton", BKEventType.CarouselPrevious);
 			Button(settings.gameObject, "LanguageNextButton", BKEventType.CarouselNext);
-			Button(settings.gameObject, "TermsButton", BKEventType.Custom, eventKey: "TosSelected", sound: "SFX_Click");
+			Button(settings.gameObject, "TermsButton", BKEventType.Custom, eventKey: "TosSelected", sound: "SFX_Click", caption: "MENU_TERMS");
+			Caption(settings.gameObject, "SettingsTitle", "MENU_SETTINGS");
 			Button(settings.gameObject, "SettingsOkButton", BKEventType.Next, sound: "SFX_Click");
 
 			MoreGamePanel more = Panel<MoreGamePanel>(b, "MoreGamePanel");
@@ -222,8 +225,14 @@ namespace InstantTennis.Example
 			return buttons;
 		}
 
-		// A button that fires an event (its key generated from the type unless a custom key is given).
-		internal static SimpleButton Button(GameObject parent, string name, BKEventType type, string strArg = "", string eventKey = null, string sound = "")
+		// A static caption: a label showing its key's text in the current language (UILocalize).
+		private static void Caption(GameObject parent, string name, string key)
+		{
+			SceneBuilder.Child(parent, name, typeof(UILocalize), typeof(UILabel)).GetComponent<UILocalize>().key = key;
+		}
+
+		// A button that fires an event (its key generated from the type unless a custom key is given), with its caption.
+		internal static SimpleButton Button(GameObject parent, string name, BKEventType type, string strArg = "", string eventKey = null, string sound = "", string caption = null)
 		{
 			SimpleButton button = SceneBuilder.Child<SimpleButton>(parent, name);
 			button.type = type;
@@ -235,6 +244,8 @@ namespace InstantTennis.Example
 			button.behavioursToSwitchOff = new List<MonoBehaviour>();
 			button.gameObjectsToActivate = new List<GameObject>();
 			button.gameObjectsToDisable = new List<GameObject>();
+			if (caption != null)
+				Caption(button.gameObject, "Label", caption);
 			return button;
 		}
 	}

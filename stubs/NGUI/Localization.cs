@@ -20,15 +20,20 @@ public static class Localization
 		}
 	}
 
-	// The current language; setting an unknown language keeps the current one.
+	// The current language; setting an unknown language keeps the current one. A change is told to every active object
+	// ("OnLocalize", as NGUI's UIRoot.Broadcast does), so that the labels on screen follow (UILocalize).
 	public static string language
 	{
 		get { return knownLanguages.Length > 0 ? mLanguages[mIndex] : ""; }
 		set
 		{
 			int index = Array.IndexOf(knownLanguages, value);
-			if (index >= 0)
-				mIndex = index;
+			if (index < 0 || index == mIndex)
+				return;
+			mIndex = index;
+			foreach (UnityEngine.GameObject go in UnityEngine.PlayerLoop.LiveObjects())
+				if (go.activeInHierarchy)
+					go.SendMessage("OnLocalize", null, UnityEngine.SendMessageOptions.DontRequireReceiver);
 		}
 	}
 

@@ -163,6 +163,7 @@ namespace InstantTennis.Tests
 			{
 				Walk(host, "LanguageNextButton");
 				Assert.Equal("French", Localization.language);
+				Assert.Equal("Réglages", GameObject.Find("SettingsTitle").GetComponent<UILabel>().text);
 
 				Walk(host, "SettingsOkButton");
 				Assert.Equal(0, StateId);
