@@ -32,6 +32,8 @@ namespace InstantTennis.Example
 			switch (scene)
 			{
 				case "menu":
+					// the device has a camera when the player controls by motion
+					MotionSkeleton.CameraPresent = _control == "motion";
 					MenuScene.Build(this);
 					break;
 				case "match":

@@ -18,8 +18,13 @@ namespace InstantTennis.Example
 			GameContext context = ServiceLocator<GameContext>.ServiceContainer;
 			// A remote or keyboard drives the menus too (arrows, Return), with the focus glow.
 			context.LoginManager.SettingsUseKeyNavigation = true;
+			// The device's settings: with a camera (the host's), the eye tracker, buttons pressed by a hand, motion input.
+			context.Input.HasEyeTracker = MotionSkeleton.CameraPresent;
+			context.LoginManager.SettingsAllowMotion = MotionSkeleton.CameraPresent;
+			context.LoginManager.SettingsInput = MotionSkeleton.CameraPresent ? InputType.Motion : InputType.Touch;
 			SetDatabase(context.PlayerContext);
-			bool firstStart = context.PlayerContext.SecondsInMainMenus <= 0f;
+			// The boot pages play when the program starts with the menu, not when a match comes back to it.
+			bool firstStart = host.Scene == null;
 
 			SceneBuilder b = new SceneBuilder();
 			GameObject scene = b.Root("MenuScene");
@@ -129,6 +134,8 @@ namespace InstantTennis.Example
 			Button(field.gameObject, "MoreGamesButton", BKEventType.Next, "moreGames", sound: "SFX_Click", caption: "MENU_MORE_GAMES");
 			Button(field.gameObject, "CreditsButton", BKEventType.Next, "credits", sound: "SFX_Click", caption: "MENU_CREDITS");
 			Caption(field.gameObject, "FieldTitle", "MENU_CHOOSE_COURT");
+			// The area behind the courts: a finger dragged on it turns the carousel.
+			SceneBuilder.Child(field.gameObject, "FieldDragArea", typeof(CarouselInputPanel));
 
 			Panel<XpPanel>(b, "XpPanel");
 
@@ -147,7 +154,18 @@ namespace InstantTennis.Example
 			// Input choice: Play leads to the match.
 			InputSelectionPanel input = Panel<InputSelectionPanel>(b, "InputSelectionPanel");
 			Focus(input.gameObject, typeof(OnPressFireContinue));
-			Button(input.gameObject, "InputPlayButton", BKEventType.Continue, sound: "SFX_Valid");
+			// Play: also pressed by a hand held over it (top right of the camera picture) when the device has a camera.
+			BKButton play = SceneBuilder.Child<BKButton>(input.gameObject, "InputPlayButton");
+			play.behaviour = BKButton.EButtonBehaviour.ClickAndRumble;
+			play.type = BKEventType.Continue;
+			play.eventKey = play.type.ToString();
+			play.soundToPlay = "SFX_Valid";
+			play.triggerOnlyOnce = false;
+			play.hotspot = SceneBuilder.Child<HotSpot>(play.gameObject, "HotSpot");
+			play.hotspot.position2D = new Vector2(0.85f, 0.2f);
+			// The hint follows the device's input: a hand for the camera, a finger for touch.
+			InputHint(input.gameObject, "HandHint", InputType.Motion);
+			InputHint(input.gameObject, "FingerHint", InputType.Touch);
 
 			// Profile photo.
 			SnapShotPanel snap = Panel<SnapShotPanel>(b, "SnapShotPanel");
@@ -215,6 +233,14 @@ namespace InstantTennis.Example
 			panel.AddComponent<NavigationFeedback>();
 			panel.AddComponent<NavigationFocus>().selectOnEnable = true;
 			panel.GetComponent<BKPanel>().preferedSelectedWidget = panel.GetComponent<NavigationFocus>();
+		}
+
+		private static void InputHint(GameObject panel, string name, InputType input)
+		{
+			GameObject hint = SceneBuilder.Child(panel, name, typeof(UISprite), typeof(InputDependentBehaviours));
+			InputDependentBehaviours behaviours = hint.GetComponent<InputDependentBehaviours>();
+			behaviours.targetInputs = new List<InputType> { input };
+			behaviours.scriptsToHandle = new MonoBehaviour[] { hint.GetComponent<UISprite>() };
 		}
 
 		private static CarouselButton[] CarouselButtons<T>(GameObject panel, string prefix) where T : CarouselButton

@@ -1,5 +1,5 @@
 // Stand-in for NGUI's UICamera (the event system of the UI): the host's taps, presses and keys are delivered
-// to GameObjects as NGUI does, by message name (OnPress(bool), OnClick(), OnKey(KeyCode)); the
+// to GameObjects as NGUI does, by message name (OnPress(bool), OnDrag(Vector2), OnClick(), OnKey(KeyCode)); the
 // selected object gets OnSelect(false) when it loses the selection and the new one OnSelect(true).
 using UnityEngine;
 
@@ -50,6 +50,12 @@ public class UICamera : MonoBehaviour
 	internal static void Press(GameObject go, bool pressed)
 	{
 		Notify(go, "OnPress", pressed);
+	}
+
+	// Host: the finger held on the object moved by delta (screen pixels) since the last frame.
+	internal static void Drag(GameObject go, Vector2 delta)
+	{
+		Notify(go, "OnDrag", delta);
 	}
 
 	// Host: a key pressed while an object is selected (remote control navigation).

@@ -12,9 +12,9 @@ namespace InstantTennis.Tests
 	public class MenuTests
 	{
 		// A menu past the boot pages (each skipped by a click), on the terms of service.
-		private static Host StartMenu()
+		private static Host StartMenu(string control = "swipe")
 		{
-			Host host = TestHost.Start("menu");
+			Host host = TestHost.Start("menu", control);
 			host.Wait(0.5f);
 			Click(host, "BumperPanel");
 			host.Wait(0.6f);
@@ -272,6 +272,58 @@ namespace InstantTennis.Tests
 			host.Wait(0.5f);
 			Assert.Equal(2, StateId);
 			Assert.Equal(1, TestHost.Context.PlayerContext.SelectedCharacterIndex);
+		}
+
+		// A finger dragged left over more than half a court's width (then lifted) turns the carousel to the next court.
+		[Fact]
+		public void CourtCarousel_FingerDraggedLeft_TurnsToTheNextCourt()
+		{
+			Host host = StartMenu();
+			Walk(host, "TosAcceptButton");
+			GameObject area = GameObject.Find("FieldDragArea");
+			UICamera.Press(area, true);
+			for (int i = 0; i < 6; i++)
+			{
+				UICamera.Drag(area, new Vector2(-80f, 0f));
+				host.Frame();
+			}
+			UICamera.Press(area, false);
+			host.Wait(1f);
+
+			Walk(host, "FieldPlayButton");
+			Assert.Equal(1, StateId);
+			Assert.Equal("Court_Clay", TestHost.Context.PlayerContext.CurrentField.previewSpriteName);
+		}
+
+		// A device with a camera: the eye tracker runs in the menus, the hint shows a hand, not a finger; leaving stops it.
+		[Fact]
+		public void Camera_TrackerOnInTheMenus_HandHintShown_StoppedOnLeaving()
+		{
+			Host host = StartMenu("motion");
+			Walk(host, "TosAcceptButton", "FieldPlayButton", "CharacPlayButton");
+			Assert.True(MotionSkeleton.isActive());
+			Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
+			Assert.True(GameObject.Find("HandHint").GetComponent<UISprite>().enabled);
+			Assert.False(GameObject.Find("FingerHint").GetComponent<UISprite>().enabled);
+
+			Walk(host, "InputPlayButton");
+			Assert.Equal("match", host.Scene);
+			Assert.Equal(SleepTimeout.SystemSetting, Screen.sleepTimeout);
+		}
+
+		// With a camera, a hand held over Play's zone of the picture fills its charge, then presses it.
+		[Fact]
+		public void RumbleButton_HandHeldOverItsHotspot_PressesIt()
+		{
+			Host host = StartMenu("motion");
+			Walk(host, "TosAcceptButton", "FieldPlayButton", "CharacPlayButton");
+			host.Command(new[] { "hand", "right", "0.85", "0.2" });
+			host.Wait(1f);
+			Assert.Equal(2, StateId);
+
+			host.Wait(1f);
+			host.Command(new[] { "hand", "right", "0.6", "0.6" });
+			Assert.Equal("match", host.Scene);
 		}
 
 		[Fact]
