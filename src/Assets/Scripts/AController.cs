@@ -9,7 +9,6 @@ abstract class AController : MonoBehaviour
 	protected Player player;
 	protected Ball ball;
 	protected float _strongShootCoeff;
-	protected bool isRallyLive;
 
 	internal bool sensorCaptured;
 	internal bool HasAimed;
@@ -34,7 +33,6 @@ abstract class AController : MonoBehaviour
 		_strongShootCoeff = 0.0f;
 		HasAimed = false;
 		sensorCaptured = false;
-		isRallyLive = false;
 		_inShootRange = false;
 	}
 
@@ -166,7 +164,6 @@ abstract class AController : MonoBehaviour
 	// First bounce of a rally shot: the rally goes on only if it landed in.
 	internal void SetPlaying(Player shooter, bool isPlaying)
 	{
-		isRallyLive = isPlaying;
 		if (!isPlaying)
 		{
 			ExitShootRange();
@@ -175,7 +172,6 @@ abstract class AController : MonoBehaviour
 
 	internal void Deactivate()
 	{
-		isRallyLive = false;
 		ExitShootRange();
 		OnDeactivate();
 	}
@@ -189,7 +185,6 @@ abstract class AController : MonoBehaviour
 		_strongShootCoeff = 0.0f;
 		HasAimed = false;
 		sensorCaptured = false;
-		isRallyLive = false;
 		ExitShootRange();
 		OnDeactivate();
 	}

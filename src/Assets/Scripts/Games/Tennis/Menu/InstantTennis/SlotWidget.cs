@@ -8,12 +8,8 @@ internal class SlotWidget : MonoBehaviour
 	public UILabel slotLabel;
 	public GameObject occupiedGroup;
 
-	private int m_slotIndex = -1;
-
 	internal void SetSlotIndex(int a_index)
 	{
-		m_slotIndex = a_index;
-
 		if (occupiedGroup)
 			occupiedGroup.SetActive(a_index >= 0);
 

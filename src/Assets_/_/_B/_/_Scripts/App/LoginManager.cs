@@ -6,9 +6,7 @@ namespace App
 	internal enum InputType
 	{
 		Touch,
-		Motion,
-		Accelerometer,
-		Network
+		Motion
 	}
 
 	/// <summary>

@@ -10,15 +10,10 @@ namespace App
 
 	internal enum MovementKind
 	{
-		None,
-		Swing,
 	}
 
 	internal enum DirectionKind
 	{
-		None,
-		Left,
-		Right,
 	}
 
 	// One received OSC message as seen by an address handler: Values[0] is the sender's IP.
