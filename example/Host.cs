@@ -12,6 +12,8 @@ namespace InstantTennis.Example
 
 		// Real time for PollingStatusMonitor (3 s interval) to read the network again after a change.
 		internal const int NetworkPollMilliseconds = 3100;
+		// Real time for a phone's swing to reach the game over the Osc link on 127.0.0.1.
+		internal const int SwingDeliveryMilliseconds = 50;
 
 		private string _control = "swipe";
 		private string _pendingGameMode;
@@ -133,7 +135,11 @@ namespace InstantTennis.Example
 					if (Swing == null)
 						Console.WriteLine("? no phone in this scene");
 					else
+					{
 						Swing(words[1], Program.Number(words[2]));
+						// the phone's message crosses the link before the next frame, so a replay hits on the same frame
+						System.Threading.Thread.Sleep(SwingDeliveryMilliseconds);
+					}
 					break;
 				default:
 					Console.WriteLine("? unknown command " + words[0]);

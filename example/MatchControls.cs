@@ -119,6 +119,7 @@ namespace InstantTennis.Example
 				new CalibrationStep { type = CalibrationSprite.Left, LocalizationKey = "CALIBRATION_LEFT" },
 				new CalibrationStep { type = CalibrationSprite.Right, LocalizationKey = "CALIBRATION_RIGHT" },
 			};
+			calibration.panelsToShow = new[] { "TennisCalibrationPanel" };
 			intro.OutState = calibration;
 			calibration.OutState = mode.firstState;
 			mode.firstState = intro;
