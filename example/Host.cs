@@ -1,6 +1,7 @@
 // The host's part of the Unity player: loads a scene, runs the frames, delivers the input lines and switches scene
 // when the game loads another game mode (GameManager.LoadGameMode).
 using System;
+using App;
 using UnityEngine;
 
 namespace InstantTennis.Example
@@ -20,14 +21,17 @@ namespace InstantTennis.Example
 
 		internal string Scene { get; private set; }
 
-		internal Host(string dataFolder)
+		// A deep link, when the platform starts the game with one, is handed to the game at start.
+		internal Host(string dataFolder, string link = null)
 		{
 			Application.persistentDataPath = dataFolder;
 			GameManager.SceneLoader = name => _pendingGameMode = name;
+			if (link != null)
+				ServiceLocator<GameContext>.ServiceContainer.PlayerContext.DeepLink = link;
 		}
 
 		// Builds the scene as the Unity scene holds it.
-		internal void Load(string scene, string control)
+		internal void Load(string scene, string control, string gameMode = null)
 		{
 			_control = control ?? _control;
 			Swing = null;
@@ -36,7 +40,7 @@ namespace InstantTennis.Example
 				case "menu":
 					// the device has a camera when the player controls by motion
 					MotionSkeleton.CameraPresent = _control == "motion";
-					MenuScene.Build(this);
+					MenuScene.Build(this, gameMode);
 					break;
 				case "match":
 					if (Array.IndexOf(MatchScene.Controls, _control) < 0)
@@ -73,7 +77,7 @@ namespace InstantTennis.Example
 			if (name == "MenuDeviceGameMode")
 				Load("device", null);
 			else if (name.Contains("Menu"))
-				Load("menu", null);
+				Load("menu", null, name);
 			else
 				Load("match", MatchScene.ControlOf(name) ?? _control);
 		}
@@ -103,14 +107,16 @@ namespace InstantTennis.Example
 					Frame();
 					break;
 				case "click":
-					GameObject target = GameObject.Find(words[1]);
+					GameObject target = Shown(words[1]);
 					if (target == null)
-					{
-						Console.WriteLine("? nothing named " + words[1] + " is shown");
 						break;
-					}
 					UICamera.Tap(target);
 					Frame();
+					break;
+				case "drag":
+					GameObject dragged = Shown(words[1]);
+					if (dragged != null)
+						FingerDrag(dragged, new Vector2(Program.Number(words[2]), Program.Number(words[3])));
 					break;
 				case "swipe":
 					SwipeTouch(new Vector2(Program.Number(words[1]), Program.Number(words[2])), new Vector2(Program.Number(words[3]), Program.Number(words[4])));
@@ -145,6 +151,28 @@ namespace InstantTennis.Example
 					Console.WriteLine("? unknown command " + words[0]);
 					break;
 			}
+		}
+
+		private static GameObject Shown(string name)
+		{
+			GameObject target = GameObject.Find(name);
+			if (target == null)
+				Console.WriteLine("? nothing named " + name + " is shown");
+			return target;
+		}
+
+		// NGUI's part for a finger on a widget: pressed on it, moved by delta over a few frames (OnDrag), lifted.
+		private void FingerDrag(GameObject target, Vector2 delta)
+		{
+			const int moves = 6;
+			UICamera.Press(target, true);
+			for (int i = 0; i < moves; i++)
+			{
+				UICamera.Drag(target, delta / moves);
+				Frame();
+			}
+			UICamera.Press(target, false);
+			Frame();
 		}
 
 		// A finger down at from, moved to to over a few frames, then lifted.

@@ -13,7 +13,8 @@ namespace InstantTennis.Example
 		// The game mode the input choice leads to (the host plays it as a match with the current control).
 		internal const string MatchGameMode = "TennisGameMode";
 
-		internal static void Build(Host host)
+		// gameMode: the menu game mode the game asked for (MenuTvGameMode after a deep link), else the main menu's.
+		internal static void Build(Host host, string gameMode)
 		{
 			GameContext context = ServiceLocator<GameContext>.ServiceContainer;
 			// A remote or keyboard drives the menus too (arrows, Return), with the focus glow.
@@ -28,7 +29,7 @@ namespace InstantTennis.Example
 
 			SceneBuilder b = new SceneBuilder();
 			GameObject scene = b.Root("MenuScene");
-			GameObject mode = BuildGameMode(scene);
+			GameObject mode = BuildGameMode(scene, gameMode == "MenuTvGameMode" ? typeof(MenuTvGameMode) : typeof(InstantTennisMenuGameMode));
 			BuildPanels(b);
 			StoreSetup.Add(b);
 			if (firstStart)
@@ -82,9 +83,9 @@ namespace InstantTennis.Example
 		}
 
 		// The menu game mode and its states (ids and OutState links: states.md §6).
-		private static GameObject BuildGameMode(GameObject scene)
+		private static GameObject BuildGameMode(GameObject scene, Type gameMode)
 		{
-			GameObject go = SceneBuilder.Child(scene, "InstantTennisMenuGameMode", typeof(InstantTennisMenuGameMode));
+			GameObject go = SceneBuilder.Child(scene, gameMode.Name, gameMode);
 			InstantTennisMenuGameMode mode = go.GetComponent<InstantTennisMenuGameMode>();
 			mode.ambientColor = new Color(0.5f, 0.5f, 0.55f, 1f);
 

@@ -16,12 +16,15 @@ namespace InstantTennis.Example
 			string scene = "menu";
 			string control = "swipe";
 			string data = null;
+			string link = null;
 			int seed = 1;
 			int positional = 0;
 			for (int i = 0; i < args.Length; i++)
 			{
 				if (args[i] == "--data" && i + 1 < args.Length)
 					data = args[++i];
+				else if (args[i] == "--link" && i + 1 < args.Length)
+					link = args[++i];
 				else if (args[i] == "--seed" && i + 1 < args.Length)
 					seed = int.Parse(args[++i], CultureInfo.InvariantCulture);
 				else if (positional++ == 0)
@@ -38,13 +41,13 @@ namespace InstantTennis.Example
 			Host host;
 			try
 			{
-				host = new Host(data);
+				host = new Host(data, link);
 				host.Load(scene, control);
 			}
 			catch (ArgumentException e)
 			{
 				Console.Error.WriteLine(e.Message);
-				Console.Error.WriteLine("usage: SCENE [CONTROL] [--data DIR] [--seed N]   SCENE: menu | match | device   CONTROL: swipe | drag | motion | accelero | network");
+				Console.Error.WriteLine("usage: SCENE [CONTROL] [--data DIR] [--seed N] [--link URL]   SCENE: menu | match | device   CONTROL: swipe | drag | motion | accelero | network");
 				return 2;
 			}
 			host.Frame();

@@ -1,6 +1,7 @@
 // Stand-in for NGUI's widgets (UIWidget, UIBasicSprite, UISprite, UITexture, UILabel), UIPanel, UISlider, UIScrollView,
 // UIButtonScale and UIStretch: plain holders of the values the game sets. A label prints its text on the screen log
-// ("[label] UI Root/ScorePanel/speed: 120") when it is set on an active object, or appears, and differs from the last one printed.
+// ("[label] UI Root/ScorePanel/speed: 120") when it is set on an active object, or appears, and differs from the last one printed;
+// a texture prints its picture's name ("[picture] UI Root/ScorePanel/playerPicture: SnapShot") when an active one gets one.
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
@@ -43,7 +44,18 @@ public class UISprite : UIBasicSprite
 
 public class UITexture : UIBasicSprite
 {
-	public Texture mainTexture;
+	private Texture mTexture;
+
+	public Texture mainTexture
+	{
+		get { return mTexture; }
+		set
+		{
+			mTexture = value;
+			if (value != null && gameObject.activeInHierarchy)
+				ScreenLog.Write("[picture] " + transform.Path + ": " + value.name);
+		}
+	}
 }
 
 public class UILabel : UIWidget

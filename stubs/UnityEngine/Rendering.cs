@@ -104,10 +104,24 @@ namespace UnityEngine
 	{
 	}
 
+	// A picture's pixels (4 bytes each, blank when made); it keeps the bytes it is given.
 	public class Texture2D : Texture
 	{
+		private byte[] data;
+
 		public Texture2D(int width, int height)
 		{
+			data = new byte[width * height * 4];
+		}
+
+		public byte[] GetRawTextureData()
+		{
+			return data;
+		}
+
+		public void LoadRawTextureData(byte[] bytes)
+		{
+			data = bytes;
 		}
 	}
 

@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 // The player's profile: level, XP toward the next level and the snapshot photo.
@@ -61,6 +62,14 @@ internal class CharacterStats : Saveable
 		float xp;
 		if (reader.ReadFloat("EarnedXP", out xp))
 			EarnedXP = xp;
+		string snapShot;
+		if (reader.ReadString("SnapShot", out snapShot))
+		{
+			SnapShotCapturer size = new SnapShotCapturer();
+			capture = new Texture2D(size.width, size.height);
+			capture.name = "SnapShot";
+			capture.LoadRawTextureData(Convert.FromBase64String(snapShot));
+		}
 		reader.ReachedEnd("Profile");
 	}
 
@@ -69,6 +78,8 @@ internal class CharacterStats : Saveable
 		writer.WriteOpenTag("Profile");
 		writer.WriteInt("Level", level);
 		writer.WriteFloat("EarnedXP", EarnedXP);
+		if (capture)
+			writer.WriteString("SnapShot", Convert.ToBase64String(capture.GetRawTextureData()));
 		writer.WriteCloseTag("Profile");
 	}
 }
