@@ -5,11 +5,11 @@ using System.Collections.Generic;
 [Serializable]
 internal class IAData
 {
-	// speed coefficients of consecutive strong shots
-	public List<float> strongShootCoeff = new List<float>();
-	// the AI may strong-shoot when it has less than this left to run
-	public float distanceStrongShoot;
-	// distance from the human player of the AI's targets
-	public float targetRangeMin;
-	public float targetRangeMax;
+    // speed coefficients of consecutive strong shots
+    public List<float> strongShootCoeff = new List<float>();
+    // the AI may strong-shoot when it has less than this left to run
+    public float distanceStrongShoot;
+    // distance from the human player of the AI's targets
+    public float targetRangeMin;
+    public float targetRangeMax;
 }

@@ -4,7 +4,7 @@ using System;
 [Serializable]
 internal class IADifficulty
 {
-	public int tier;
-	public IAData iaData;
-	public PlayerData iaPlayerData;
+    public int tier;
+    public IAData iaData;
+    public PlayerData iaPlayerData;
 }

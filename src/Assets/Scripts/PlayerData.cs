@@ -4,12 +4,12 @@ using System;
 [Serializable]
 internal class PlayerData
 {
-	public float speedShootFactor;
-	public float speedShootFlat;
-	public float speedServiceFactor;
-	public float speedServiceFlat;
-	public float verticalForce;
-	public float verticalForceService;
-	public float speed;
-	public float speedReturnMid;
+    public float speedShootFactor;
+    public float speedShootFlat;
+    public float speedServiceFactor;
+    public float speedServiceFlat;
+    public float verticalForce;
+    public float verticalForceService;
+    public float speed;
+    public float speedReturnMid;
 }

@@ -1,7 +1,7 @@
 // Swing caught by a HotSpot (MotionController.OnSpotHit).
 internal enum SwingType
 {
-	BOTTOM,
-	LEFT,
-	RIGHT
+    BOTTOM,
+    LEFT,
+    RIGHT
 }

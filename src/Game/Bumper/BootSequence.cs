@@ -6,26 +6,26 @@ using UnityEngine;
 /// </summary>
 internal class BootSequence : MonoBehaviour
 {
-	public GameObject[] nextScene;
-	public BKLoadingScreen loadingScreen;
-	public float loadingDuration = 0.5f;
+    public GameObject[] nextScene;
+    public BKLoadingScreen loadingScreen;
+    public float loadingDuration = 0.5f;
 
-	private void NotifyNextBootScene()
-	{
-		if (loadingScreen)
-			loadingScreen.gameObject.SetActive(true);
+    private void NotifyNextBootScene()
+    {
+        if (loadingScreen)
+            loadingScreen.gameObject.SetActive(true);
 
-		foreach (GameObject go in nextScene)
-			go.SetActive(true);
+        foreach (GameObject go in nextScene)
+            go.SetActive(true);
 
-		Invoke("FinishBoot", loadingDuration);
-	}
+        Invoke("FinishBoot", loadingDuration);
+    }
 
-	private void FinishBoot()
-	{
-		if (loadingScreen)
-			loadingScreen.DestroyLoadingScreen();
+    private void FinishBoot()
+    {
+        if (loadingScreen)
+            loadingScreen.DestroyLoadingScreen();
 
-		Destroy(gameObject);
-	}
+        Destroy(gameObject);
+    }
 }

@@ -1,8 +1,8 @@
 // Grade of a timed action (TrackAction).
 public enum EScore
 {
-	Miss,
-	Nice,
-	Hot,
-	Mellatro
+    Miss,
+    Nice,
+    Hot,
+    Mellatro
 }

@@ -5,7 +5,7 @@ using UnityEngine;
  **/
 internal class MainCanvasManager
 {
-	internal UIFloatingTextManager uiFloatingTextManager = new UIFloatingTextManager();
+    internal UIFloatingTextManager uiFloatingTextManager = new UIFloatingTextManager();
 }
 
 /**
@@ -13,21 +13,21 @@ internal class MainCanvasManager
  **/
 internal class UIFloatingTextManager
 {
-	internal Transform parent;
-	internal float lifeTime = 1.5f;
-	private int _lastId;
+    internal Transform parent;
+    internal float lifeTime = 1.5f;
+    private int _lastId;
 
-	internal int DisplayFloatingText(string text, Vector2 viewportPos)
-	{
-		_lastId++;
-		GameObject go = new GameObject("FloatingText" + _lastId);
-		go.transform.parent = parent;
-		go.transform.localPosition = new Vector3((viewportPos.x - 0.5f) * Screen.width, (viewportPos.y - 0.5f) * Screen.height, 0f);
-		UILabel label = go.AddComponent<UILabel>();
-		label.text = text;
-		Object.Destroy(go, lifeTime);
-		return _lastId;
-	}
+    internal int DisplayFloatingText(string text, Vector2 viewportPos)
+    {
+        _lastId++;
+        GameObject go = new GameObject("FloatingText" + _lastId);
+        go.transform.parent = parent;
+        go.transform.localPosition = new Vector3((viewportPos.x - 0.5f) * Screen.width, (viewportPos.y - 0.5f) * Screen.height, 0f);
+        UILabel label = go.AddComponent<UILabel>();
+        label.text = text;
+        Object.Destroy(go, lifeTime);
+        return _lastId;
+    }
 }
 
 /**
@@ -35,19 +35,19 @@ internal class UIFloatingTextManager
  **/
 internal class WorldCanvas
 {
-	internal WorldFloatingTextManager worldFloatingTextManager = new WorldFloatingTextManager();
+    internal WorldFloatingTextManager worldFloatingTextManager = new WorldFloatingTextManager();
 }
 
 internal class WorldFloatingTextManager
 {
-	internal float lifeTime = 1.5f;
+    internal float lifeTime = 1.5f;
 
-	internal GameObject AddFloatingText(string text, Vector3 worldPos, GameObject prefab)
-	{
-		GameObject go = prefab ? (GameObject)Object.Instantiate(prefab) : new GameObject("FloatingText", typeof(TextMesh));
-		go.transform.position = worldPos;
-		go.GetComponent<TextMesh>().text = text;
-		Object.Destroy(go, lifeTime);
-		return go;
-	}
+    internal GameObject AddFloatingText(string text, Vector3 worldPos, GameObject prefab)
+    {
+        GameObject go = prefab ? (GameObject)Object.Instantiate(prefab) : new GameObject("FloatingText", typeof(TextMesh));
+        go.transform.position = worldPos;
+        go.GetComponent<TextMesh>().text = text;
+        Object.Destroy(go, lifeTime);
+        return go;
+    }
 }

@@ -3,7 +3,7 @@
  **/
 internal enum PanelTransitionType
 {
-	TransitionDefault,
-	TransitionInOut,
-	Instant
+    TransitionDefault,
+    TransitionInOut,
+    Instant
 }

@@ -6,50 +6,50 @@ using App;
 /// </summary>
 internal class BKMenuGameMode : AGameMode
 {
-	private readonly Stack<int> _history = new Stack<int>();
+    private readonly Stack<int> _history = new Stack<int>();
 
-	private bool _isGoingBack;
+    private bool _isGoingBack;
 
-	internal virtual int MaxPlayers
-	{
-		get { return 1; }
-	}
+    internal virtual int MaxPlayers
+    {
+        get { return 1; }
+    }
 
-	internal override void OnEnter()
-	{
-		base.OnEnter();
+    internal override void OnEnter()
+    {
+        base.OnEnter();
 
-		_history.Clear();
-		ServiceLocator<GameContext>.ServiceContainer.Events.RegisterListener(BKEventType.Back, OnBack);
-	}
+        _history.Clear();
+        ServiceLocator<GameContext>.ServiceContainer.Events.RegisterListener(BKEventType.Back, OnBack);
+    }
 
-	internal override void OnExit()
-	{
-		base.OnExit();
+    internal override void OnExit()
+    {
+        base.OnExit();
 
-		ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterListener(BKEventType.Back, OnBack);
-	}
+        ServiceLocator<GameContext>.ServiceContainer.Events.UnregisterListener(BKEventType.Back, OnBack);
+    }
 
-	protected override void OnStateSwitched(AGameState previous, AGameState next)
-	{
-		base.OnStateSwitched(previous, next);
+    protected override void OnStateSwitched(AGameState previous, AGameState next)
+    {
+        base.OnStateSwitched(previous, next);
 
-		if (_isGoingBack)
-		{
-			_isGoingBack = false;
-		}
-		else
-		{
-			_history.Push(previous.StateId);
-		}
-	}
+        if (_isGoingBack)
+        {
+            _isGoingBack = false;
+        }
+        else
+        {
+            _history.Push(previous.StateId);
+        }
+    }
 
-	private void OnBack(BKEventParameter args)
-	{
-		if (!_isGoingBack && _history.Count > 0)
-		{
-			_isGoingBack = true;
-			RequestState(_history.Pop());
-		}
-	}
+    private void OnBack(BKEventParameter args)
+    {
+        if (!_isGoingBack && _history.Count > 0)
+        {
+            _isGoingBack = true;
+            RequestState(_history.Pop());
+        }
+    }
 }

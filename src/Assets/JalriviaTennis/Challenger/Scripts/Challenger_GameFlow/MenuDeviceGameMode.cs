@@ -3,13 +3,13 @@
 /// </summary>
 internal class MenuDeviceGameMode : BKMenuGameMode
 {
-	/// <summary>
-	/// The character given by the TV when joining its room.
-	/// </summary>
-	internal int CharacterIndex;
+    /// <summary>
+    /// The character given by the TV when joining its room.
+    /// </summary>
+    internal int CharacterIndex;
 
-	/// <summary>
-	/// Set when the device calibration is left, to rejoin the waiting room.
-	/// </summary>
-	internal bool ShouldComeBackFromCalibration;
+    /// <summary>
+    /// Set when the device calibration is left, to rejoin the waiting room.
+    /// </summary>
+    internal bool ShouldComeBackFromCalibration;
 }

@@ -3,13 +3,13 @@
 /// </summary>
 internal abstract class BKMenuState : AGameState
 {
-	internal virtual bool IsNetworkAvailable
-	{
-		get { return true; }
-	}
+    internal virtual bool IsNetworkAvailable
+    {
+        get { return true; }
+    }
 
-	internal virtual int NextStateId
-	{
-		get { return OutState != null ? OutState.StateId : StateId; }
-	}
+    internal virtual int NextStateId
+    {
+        get { return OutState != null ? OutState.StateId : StateId; }
+    }
 }

@@ -5,18 +5,18 @@ using App;
 /// </summary>
 internal class CreditsState : BKMenuState
 {
-	internal override int StateId
-	{
-		get { return 1002; }
-	}
+    internal override int StateId
+    {
+        get { return 1002; }
+    }
 
-	internal override void OnEnter()
-	{
-		base.OnEnter();
+    internal override void OnEnter()
+    {
+        base.OnEnter();
 
-		foreach (BKCreditsPanel creditsPanel in ServiceLocator<GameContext>.ServiceContainer.UIManager.GetPanels<BKCreditsPanel>())
-		{
-			creditsPanel.ResetCredits();
-		}
-	}
+        foreach (BKCreditsPanel creditsPanel in ServiceLocator<GameContext>.ServiceContainer.UIManager.GetPanels<BKCreditsPanel>())
+        {
+            creditsPanel.ResetCredits();
+        }
+    }
 }

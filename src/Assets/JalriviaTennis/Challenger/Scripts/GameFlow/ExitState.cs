@@ -5,20 +5,20 @@ using App;
 /// </summary>
 public class ExitState : AGameState
 {
-	/// <summary>
-	/// The game mode to load (inspector; set by the deep link).
-	/// </summary>
-	public string GameModeName;
+    /// <summary>
+    /// The game mode to load (inspector; set by the deep link).
+    /// </summary>
+    public string GameModeName;
 
-	internal override int StateId
-	{
-		get { return 2011; }
-	}
+    internal override int StateId
+    {
+        get { return 2011; }
+    }
 
-	internal override void OnEnter()
-	{
-		base.OnEnter();
+    internal override void OnEnter()
+    {
+        base.OnEnter();
 
-		ServiceLocator<GameContext>.ServiceContainer.GameManager.LoadGameMode(GameModeName);
-	}
+        ServiceLocator<GameContext>.ServiceContainer.GameManager.LoadGameMode(GameModeName);
+    }
 }

@@ -5,15 +5,15 @@ using App;
 /// </summary>
 internal abstract class ADeviceRoomState : BKMenuState
 {
-	protected MenuDeviceGameMode DeviceGameMode;
+    protected MenuDeviceGameMode DeviceGameMode;
 
-	protected CharacSelectPanel localCharacSelectPanel;
+    protected CharacSelectPanel localCharacSelectPanel;
 
-	internal override void OnEnter()
-	{
-		base.OnEnter();
+    internal override void OnEnter()
+    {
+        base.OnEnter();
 
-		DeviceGameMode = _gameMode as MenuDeviceGameMode;
-		localCharacSelectPanel = ServiceLocator<GameContext>.ServiceContainer.UIManager.GetPanel("CharacSelectPanel") as CharacSelectPanel;
-	}
+        DeviceGameMode = _gameMode as MenuDeviceGameMode;
+        localCharacSelectPanel = ServiceLocator<GameContext>.ServiceContainer.UIManager.GetPanel("CharacSelectPanel") as CharacSelectPanel;
+    }
 }
