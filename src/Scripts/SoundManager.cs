@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Plays the sound effects and the music by name (or alias). The screen shows each one as a line.
+/// Plays the sound effects and the music by name (or alias).
 /// </summary>
 internal class SoundManager
 {
@@ -15,7 +15,7 @@ internal class SoundManager
 
     /// <summary>
     /// Plays a sound; a looped one lasts until StopSfx. Returns its id, -1 when there is nothing to play.
-    /// extra1 / extra2: mixing options of the original; a text screen does not render them.
+    /// extra1 / extra2: mixing options; they change nothing.
     /// </summary>
     internal int PlaySfx(string name, bool loop = false, bool extra1 = false, bool extra2 = false)
     {

@@ -8,8 +8,8 @@ using UnityEngine;
 internal class GameManager
 {
 	/// <summary>
-	/// Loads the scene of the named game mode (set by the host, as the player loads a level:
-	/// the objects of the scene left go, the persistent ones stay).
+	/// Loads the scene of the named game mode (set at start): the objects of the scene left go,
+	/// the persistent ones stay.
 	/// </summary>
 	internal static Action<string> SceneLoader;
 

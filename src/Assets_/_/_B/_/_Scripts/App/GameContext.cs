@@ -69,7 +69,7 @@ namespace App
 		}
 
 		/// <summary>
-		/// The network service, a component of the persistent host (added on first use).
+		/// The network service, a component of the persistent GameContext object (added on first use).
 		/// </summary>
 		internal NetworkManager Network
 		{

@@ -34,7 +34,7 @@ namespace App
 		internal readonly Dictionary<InputButton, Button> Buttons = new Dictionary<InputButton, Button>();
 
 		/// <summary>
-		/// True when the device has the camera skeleton tracker (set at start by the platform / host).
+		/// True when the device has the camera skeleton tracker (set at start by the platform).
 		/// </summary>
 		internal bool HasEyeTracker { get; set; }
 
