@@ -178,7 +178,7 @@ namespace InstantTennis.Example
 			GameObject introCam = Inactive(SceneBuilder.Child(go, "IntroCamera", typeof(Camera), typeof(Animator)));
 			Animator intro = introCam.GetComponent<Animator>();
 			intro.AddState("CourtFlyOver", "", 4f, null, "FollowPlayers");
-			intro.AddState("FollowPlayers", "", 1f, null, null, true);
+			intro.AddState("FollowPlayers", "", 1f);
 			intro.AddStateBehaviour("CourtFlyOver", new CourtIntroCamFinish());
 			court.introCamAnimator = intro;
 			return court;
@@ -215,16 +215,16 @@ namespace InstantTennis.Example
 			model.GetComponent<Character>().leftHand = hand;
 			model.GetComponent<Character>().head = SceneBuilder.Child(model, "Head").transform;
 			Animator animator = model.GetComponent<Animator>();
-			animator.AddState("Idle", "", 1f, null, null, true);
+			animator.AddState("Idle", "", 1f);
 			animator.AddState("Ready", "", 0.3f, "Ready", "Idle");
-			animator.AddState("Inactive", "", 1f, "Inactive", null, true);
+			animator.AddState("Inactive", "", 1f, "Inactive");
 			animator.AddState("ServiceToss", "", 0.6f, "ServeLaunched", "Idle");
 			animator.AddState("GrabBall", "", 0.3f, "ProjectBall", "Idle");
 			animator.AddState("Forehand", "Shoot", 0.6f, "Forehand", "Idle");
 			animator.AddState("Backhand", "Shoot", 0.6f, "Backhand", "Idle");
 			animator.AddState("Service", "Shoot", 0.7f, "Service", "Idle");
-			animator.AddState("Win", "", 2f, "Win", null, true);
-			animator.AddState("Lose", "", 2f, "Lose", null, true);
+			animator.AddState("Win", "", 2f, "Win");
+			animator.AddState("Lose", "", 2f, "Lose");
 			// the racket meets the ball a little after the swing starts
 			animator.AddClipEvent("Forehand", 0.2f, "OnShoot");
 			animator.AddClipEvent("Backhand", 0.2f, "OnShoot");

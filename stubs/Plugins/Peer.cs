@@ -14,20 +14,21 @@ public enum PeerRole
 
 public class Peer : MonoBehaviour
 {
-	public const string TvAddress = "peer-tv.local";
-	public const string PhoneAddress = "peer-phone.local";
-	public const int PortOffset = 100;
+	private const string TvAddress = "peer-tv.local";
+	private const string PhoneAddress = "peer-phone.local";
+	private const int PortOffset = 100;
+	private const string ServiceName = "BF Game";
+	private const string ServiceType = "_bfgame._tcp.";
+	// TV: the time before the TV is ready after the start.
+	private const float TvReadyDelay = 2f;
 
 	private static Peer current;
 
 	public PeerRole role = PeerRole.Tv;
-	public string serviceName = "BF Game";
-	public string serviceType = "_bfgame._tcp.";
 	// The port every device of the game listens on (the game's NetworkManager.listeningPort).
 	public int port = 10000;
-	// TV: the character given to the joining phone; the time before the TV is ready after the start.
+	// TV: the character given to the joining phone.
 	public int characterIndex;
-	public float tvReadyDelay = 2f;
 
 	private readonly Queue<OscMessage> received = new Queue<OscMessage>();
 	private Osc osc;
@@ -54,8 +55,8 @@ public class Peer : MonoBehaviour
 		osc.init(io);
 		if (role == PeerRole.Tv)
 		{
-			service = new ServiceInfo { name = serviceName, ipAddress = TvAddress, portNumber = port };
-			OneTouchConnectInterface.Publish(serviceType, service);
+			service = new ServiceInfo { name = ServiceName, ipAddress = TvAddress, portNumber = port };
+			OneTouchConnectInterface.Publish(ServiceType, service);
 		}
 		else
 			Send("/connect");
@@ -108,7 +109,7 @@ public class Peer : MonoBehaviour
 			case "/rejoin":
 				// the room is full: the match starts; the TV is ready a moment later
 				Send("/start");
-				tvReadyAt = Time.time + tvReadyDelay;
+				tvReadyAt = Time.time + TvReadyDelay;
 				break;
 		}
 	}

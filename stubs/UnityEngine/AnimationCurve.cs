@@ -30,10 +30,6 @@ namespace UnityEngine
 			this.keys = keys;
 		}
 
-		public AnimationCurve() : this(new Keyframe[0])
-		{
-		}
-
 		public Keyframe[] keys
 		{
 			get { return keyList.ToArray(); }

@@ -15,21 +15,13 @@ namespace UnityEngine
 		public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
 		{
 		}
-
-		public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
-		{
-		}
 	}
 
 	public struct AnimatorStateInfo
 	{
-		internal string stateName;
 		internal string stateTag;
 
 		public float normalizedTime { get; internal set; }
-		public float length { get; internal set; }
-		public float speed { get; internal set; }
-		public bool loop { get; internal set; }
 
 		public bool IsTag(string tag)
 		{
@@ -43,7 +35,6 @@ namespace UnityEngine
 		{
 			internal string Name, Tag, Trigger, Next;
 			internal float Length;
-			internal bool Loop;
 			internal readonly List<StateMachineBehaviour> Behaviours = new List<StateMachineBehaviour>();
 		}
 
@@ -69,10 +60,10 @@ namespace UnityEngine
 		public float speed = 1f;
 
 		// Host: a state of the controller. The first one declared is the default state. "trigger" enters it (from any
-		// state); when it has played "length" seconds (at speed 1) it goes on to "next", or loops if "next" is null and loop is set.
-		public void AddState(string name, string tag = "", float length = 1f, string trigger = null, string next = null, bool loop = false)
+		// state); when it has played "length" seconds (at speed 1) it goes on to "next", if any.
+		public void AddState(string name, string tag = "", float length = 1f, string trigger = null, string next = null)
 		{
-			states.Add(new State { Name = name, Tag = tag, Length = length > 0f ? length : 1f, Trigger = trigger, Next = next, Loop = loop });
+			states.Add(new State { Name = name, Tag = tag, Length = length > 0f ? length : 1f, Trigger = trigger, Next = next });
 			if (current == null)
 				EnterState(states[0]);
 		}
@@ -104,7 +95,7 @@ namespace UnityEngine
 			if (s != null)
 			{
 				triggers.Remove(name);
-				ChangeState(s);
+				EnterState(s);
 			}
 			else
 				triggers.Add(name);
@@ -129,13 +120,10 @@ namespace UnityEngine
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
-			var info = new AnimatorStateInfo { speed = 1f };
+			var info = new AnimatorStateInfo();
 			if (current != null)
 			{
-				info.stateName = current.Name;
 				info.stateTag = current.Tag;
-				info.length = current.Length;
-				info.loop = current.Loop;
 				info.normalizedTime = stateTime / current.Length;
 			}
 			return info;
@@ -145,17 +133,6 @@ namespace UnityEngine
 		private void OnEnable()
 		{
 			Rebind();
-		}
-
-		private void ChangeState(State s)
-		{
-			if (current != null)
-			{
-				AnimatorStateInfo old = GetCurrentAnimatorStateInfo(0);
-				foreach (StateMachineBehaviour b in current.Behaviours.ToArray())
-					b.OnStateExit(this, old, 0);
-			}
-			EnterState(s);
 		}
 
 		private void EnterState(State s)
@@ -187,7 +164,7 @@ namespace UnityEngine
 			{
 				State next = states.Find(x => x.Name == s.Next);
 				if (next != null)
-					ChangeState(next);
+					EnterState(next);
 			}
 		}
 	}

@@ -86,12 +86,12 @@ namespace UnityEngine
 
 	public static class Network
 	{
-		// Host: this device's address on the local network.
-		public static string localAddress { get; set; } = "127.0.0.1";
+		// This device's address on the local network.
+		private const string LocalAddress = "127.0.0.1";
 
 		public static NetworkPlayer player
 		{
-			get { return new NetworkPlayer { ipAddress = localAddress }; }
+			get { return new NetworkPlayer { ipAddress = LocalAddress }; }
 		}
 	}
 

@@ -17,27 +17,18 @@ namespace UnityEngine
 		{
 		}
 
-		public GameObject(string name) : this(name, false)
+		public GameObject(string name)
 		{
-			Register();
+			this.name = name;
+			transformValue = new Transform();
+			AttachComponent(transformValue);
+			PlayerLoop.Register(this);
 		}
 
 		public GameObject(string name, params Type[] components) : this(name)
 		{
 			foreach (Type t in components)
 				AddComponent(t);
-		}
-
-		internal GameObject(string name, bool register)
-		{
-			this.name = name;
-			transformValue = new Transform();
-			AttachComponent(transformValue);
-		}
-
-		internal void Register()
-		{
-			PlayerLoop.Register(this);
 		}
 
 		public Transform transform

@@ -147,7 +147,7 @@ namespace UnityEngine
 	{
 		internal static GameObject CloneTree(GameObject source, Transform parent, Dictionary<Object, Object> map)
 		{
-			var go = new GameObject(source.name, false);
+			var go = new GameObject(source.name);
 			go.tag = source.tag;
 			go.layer = source.layer;
 			go.SetActiveSilently(source.activeSelf);
@@ -168,7 +168,6 @@ namespace UnityEngine
 			}
 			for (int i = 0; i < source.transform.childCount; i++)
 				CloneTree(source.transform.GetChild(i).gameObject, go.transform, map);
-			go.Register();
 			return go;
 		}
 

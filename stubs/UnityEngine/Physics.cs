@@ -7,43 +7,27 @@ namespace UnityEngine
 {
 	public enum ForceMode
 	{
-		Force = 0,
 		Impulse = 1
 	}
 
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public float mass = 1f;
-		public float drag;
-		public bool useGravity = true;
 		public bool isKinematic;
 		public bool detectCollisions = true;
 
-		public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force)
+		// An impulse on a body of mass 1: the velocity changes at once.
+		public void AddForce(float x, float y, float z, ForceMode mode)
 		{
-			AddForce(new Vector3(x, y, z), mode);
-		}
-
-		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
-		{
-			if (isKinematic)
-				return;
-			switch (mode)
-			{
-				case ForceMode.Impulse: velocity += force / mass; break;
-				default: velocity += force / mass * Time.fixedDeltaTime; break;
-			}
+			if (!isKinematic)
+				velocity += new Vector3(x, y, z);
 		}
 
 		internal override void EngineFrame(float deltaTime)
 		{
 			if (isKinematic)
 				return;
-			if (useGravity)
-				velocity += Physics.gravity * deltaTime;
-			if (drag > 0f)
-				velocity *= Math.Max(0f, 1f - drag * deltaTime);
+			velocity += Physics.gravity * deltaTime;
 			transform.position += velocity * deltaTime;
 		}
 	}
@@ -78,7 +62,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point { get; set; }
-		public Vector3 normal { get; set; }
 		public float distance { get; set; }
 	}
 
@@ -125,7 +108,7 @@ namespace UnityEngine
 				float d = (plane.Value - ray.origin.y) / ray.direction.y;
 				if (d < 0f || d > maxDistance || (hit && d >= hitInfo.distance))
 					continue;
-				hitInfo = new RaycastHit { point = ray.GetPoint(d), normal = ray.direction.y < 0f ? Vector3.up : Vector3.down, distance = d };
+				hitInfo = new RaycastHit { point = ray.GetPoint(d), distance = d };
 				hit = true;
 			}
 			return hit;
@@ -134,10 +117,8 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
+		private const float FieldOfView = 60f;
 		private static Camera mainValue;
-		public float fieldOfView = 60f;
-		public bool orthographic;
-		public float orthographicSize = 5f;
 
 		// The first enabled camera tagged "MainCamera" (the host may also set it).
 		public static Camera main
@@ -166,9 +147,7 @@ namespace UnityEngine
 		public Ray ScreenPointToRay(Vector3 position)
 		{
 			Vector3 v = ScreenToCameraDirection(position);
-			if (orthographic)
-				return new Ray(transform.TransformPoint(new Vector3(v.x * orthographicSize * aspect, v.y * orthographicSize, 0f)), transform.forward);
-			float h = (float)Math.Tan(fieldOfView * Mathf.Deg2Rad * 0.5f);
+			float h = (float)Math.Tan(FieldOfView * Mathf.Deg2Rad * 0.5f);
 			return new Ray(transform.position, transform.rotation * new Vector3(v.x * h * aspect, v.y * h, 1f));
 		}
 
@@ -176,19 +155,10 @@ namespace UnityEngine
 		public Vector3 WorldToScreenPoint(Vector3 position)
 		{
 			Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-			float nx, ny;
-			if (orthographic)
-			{
-				nx = local.x / (orthographicSize * aspect);
-				ny = local.y / orthographicSize;
-			}
-			else
-			{
-				float h = (float)Math.Tan(fieldOfView * Mathf.Deg2Rad * 0.5f);
-				float z = Math.Abs(local.z) < 1e-6f ? 1e-6f : local.z;
-				nx = local.x / (z * h * aspect);
-				ny = local.y / (z * h);
-			}
+			float h = (float)Math.Tan(FieldOfView * Mathf.Deg2Rad * 0.5f);
+			float z = Math.Abs(local.z) < 1e-6f ? 1e-6f : local.z;
+			float nx = local.x / (z * h * aspect);
+			float ny = local.y / (z * h);
 			return new Vector3((nx + 1f) * 0.5f * Screen.width, (ny + 1f) * 0.5f * Screen.height, local.z);
 		}
 

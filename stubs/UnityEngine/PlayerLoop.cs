@@ -23,9 +23,6 @@ namespace UnityEngine
 		// When true, an exception thrown by a script stops the step; otherwise it is logged (as Unity does) and the frame goes on.
 		public static bool RethrowExceptions;
 
-		// Every exception a script threw, for tests to inspect.
-		public static readonly List<Exception> Exceptions = new List<Exception>();
-
 		internal static void Register(GameObject go)
 		{
 			objects.Add(go);
@@ -43,7 +40,6 @@ namespace UnityEngine
 
 		internal static void ReportException(Exception e)
 		{
-			Exceptions.Add(e);
 			if (RethrowExceptions)
 				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e).Throw();
 			Console.Error.WriteLine(e);
@@ -228,7 +224,6 @@ namespace UnityEngine
 			invokes.Clear();
 			coroutines.Clear();
 			destroys.Clear();
-			Exceptions.Clear();
 			Time.time = 0f;
 			Time.deltaTime = 0f;
 			Time.frameCount = 0;
@@ -246,21 +241,10 @@ namespace UnityEngine
 		public static float time { get; internal set; }
 		public static int frameCount { get; internal set; }
 		public static float timeScale { get; set; } = 1f;
-		public static float fixedDeltaTime { get; set; } = 0.02f;
 	}
 
 	public class YieldInstruction
 	{
-	}
-
-	public sealed class WaitForSeconds : YieldInstruction
-	{
-		internal readonly float Seconds;
-
-		public WaitForSeconds(float seconds)
-		{
-			Seconds = seconds;
-		}
 	}
 
 	public sealed class Coroutine : YieldInstruction
@@ -268,7 +252,6 @@ namespace UnityEngine
 		internal readonly MonoBehaviour Owner;
 		internal readonly Stack<IEnumerator> Stack = new Stack<IEnumerator>();
 		internal bool Done;
-		private float resumeAt;
 		private Coroutine waitFor;
 		private WWW waitForDownload;
 		private int waitFrame;
@@ -282,7 +265,6 @@ namespace UnityEngine
 		internal void Wait(object yielded)
 		{
 			waitFrame = Time.frameCount;
-			resumeAt = yielded is WaitForSeconds w ? Time.time + w.Seconds : 0f;
 			waitFor = yielded as Coroutine;
 			waitForDownload = yielded as WWW;
 		}
@@ -294,9 +276,7 @@ namespace UnityEngine
 				return true;
 			if (waitFor != null && !waitFor.Done)
 				return true;
-			if (waitForDownload != null && !waitForDownload.isDone)
-				return true;
-			return resumeAt > Time.time + 1e-5f;
+			return waitForDownload != null && !waitForDownload.isDone;
 		}
 	}
 }

@@ -37,19 +37,6 @@ namespace UnityEngine
 	{
 		private readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
 
-		public Material()
-		{
-		}
-
-		public Material(Material source)
-		{
-			if (source == null)
-				return;
-			name = source.name;
-			foreach (var c in source.colors)
-				colors[c.Key] = c.Value;
-		}
-
 		public Color GetColor(string propertyName)
 		{
 			return colors.TryGetValue(propertyName, out Color c) ? c : Color.white;
@@ -66,7 +53,6 @@ namespace UnityEngine
 		private Material materialValue;
 		// Host: the size of the drawn mesh in its own units (a unit mesh by default, e.g. Unity's sphere).
 		public Vector3 meshSize = Vector3.one;
-		public Material sharedMaterial;
 
 		// The world box around the mesh: centred on the object, scaled as the object.
 		public Bounds bounds
@@ -74,13 +60,13 @@ namespace UnityEngine
 			get { return new Bounds(transform.position, Vector3.Scale(meshSize, transform.lossyScale)); }
 		}
 
-		// As Unity: reading it gives this renderer its own copy of the shared material.
+		// As Unity: reading it gives this renderer its own material.
 		public Material material
 		{
 			get
 			{
 				if (materialValue == null)
-					materialValue = new Material(sharedMaterial);
+					materialValue = new Material();
 				return materialValue;
 			}
 			set { materialValue = value; }
@@ -181,7 +167,6 @@ namespace UnityEngine
 		public float startSize = 1f;
 		public Color startColor = Color.white;
 		public float duration = 1f;
-		public bool loop;
 		public float time;
 		private bool playing;
 
@@ -219,13 +204,8 @@ namespace UnityEngine
 			time += deltaTime;
 			if (time >= duration)
 			{
-				if (loop)
-					time %= duration;
-				else
-				{
-					time = duration;
-					playing = false;
-				}
+				time = duration;
+				playing = false;
 			}
 		}
 	}

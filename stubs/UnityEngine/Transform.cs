@@ -81,12 +81,6 @@ namespace UnityEngine
 			get { return parentValue == null ? localScale : Vector3.Scale(parentValue.lossyScale, localScale); }
 		}
 
-		public Vector3 forward
-		{
-			get { return rotation * Vector3.forward; }
-			set { rotation = Quaternion.LookRotation(value); }
-		}
-
 		public Vector3 right
 		{
 			get { return rotation * Vector3.right; }
