@@ -21,13 +21,12 @@ public static class MotionSkeleton
 	private static readonly List<Frame> history = new List<Frame>();
 	private static Frame live = new Frame { bodyX = 0.5f, headY = 0.2f, lHandX = 0.4f, lHandY = 0.6f, rHandX = 0.6f, rHandY = 0.6f };
 	private static bool active;
-	private static Mode mode;
-	private static bool highPreview;
+	// The camera's capture rate and the body's width (viewport units).
+	private const float CaptureFPS = 30f;
+	private const float BodyWidth = 0.2f;
 
-	// Host: the camera's presence, capture rate and body width.
+	// Host: the camera's presence.
 	internal static bool CameraPresent;
-	internal static float CaptureFPS = 30f;
-	internal static float BodyWidth = 0.2f;
 
 	// Host: a hand's position; up tells whether the hand is raised (seen by the tracker).
 	internal static void SetHand(bool left, float x, float y, bool up)
@@ -56,9 +55,9 @@ public static class MotionSkeleton
 			history.RemoveAt(0);
 	}
 
+	// The camera tracks hands only.
 	public static void setMode(Mode m)
 	{
-		mode = m;
 	}
 
 	public static bool Start()
@@ -80,9 +79,9 @@ public static class MotionSkeleton
 	{
 	}
 
+	// There is no preview to show.
 	public static void EnableHighPreview(bool enable)
 	{
-		highPreview = enable;
 	}
 
 	public static bool isActive()

@@ -19,9 +19,9 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		// Host: the screen size in pixels.
-		public static int width { get; set; } = 2048;
-		public static int height { get; set; } = 1536;
+		// The screen size in pixels.
+		public static int width { get; } = 2048;
+		public static int height { get; } = 1536;
 		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
 
 		public static Resolution currentResolution
@@ -75,8 +75,8 @@ namespace UnityEngine
 
 	public static class SystemInfo
 	{
-		public static string deviceUniqueIdentifier { get; set; } = "standin-device-0001";
-		public static string deviceModel { get; set; } = "Stand-in device";
+		public static string deviceUniqueIdentifier { get; } = "standin-device-0001";
+		public static string deviceModel { get; } = "Stand-in device";
 	}
 
 	public struct NetworkPlayer

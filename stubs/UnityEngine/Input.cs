@@ -23,7 +23,7 @@ namespace UnityEngine
 	{
 		public bool enabled { get; set; }
 		public Vector3 gravity { get; set; } = new Vector3(0f, -1f, 0f);
-		public Vector3 rotationRate { get; set; }
+		public Vector3 rotationRate { get; }
 	}
 
 	public static class Input
@@ -81,7 +81,6 @@ namespace UnityEngine
 			acceleration = new Vector3(0f, 0f, -1f);
 			gyro.enabled = false;
 			gyro.gravity = new Vector3(0f, -1f, 0f);
-			gyro.rotationRate = Vector3.zero;
 		}
 	}
 

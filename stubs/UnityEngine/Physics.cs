@@ -38,24 +38,18 @@ namespace UnityEngine
 
 	public struct Ray
 	{
-		private Vector3 directionValue;
-		public Vector3 origin { get; set; }
+		public Vector3 origin { get; }
+		public Vector3 direction { get; }
 
 		public Ray(Vector3 origin, Vector3 direction)
 		{
 			this.origin = origin;
-			directionValue = direction.normalized;
-		}
-
-		public Vector3 direction
-		{
-			get { return directionValue; }
-			set { directionValue = value.normalized; }
+			this.direction = direction.normalized;
 		}
 
 		public Vector3 GetPoint(float distance)
 		{
-			return origin + directionValue * distance;
+			return origin + direction * distance;
 		}
 	}
 

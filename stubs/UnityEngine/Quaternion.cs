@@ -66,7 +66,6 @@ namespace UnityEngine
 				}
 				return new Vector3(Wrap(ex * Mathf.Rad2Deg), Wrap(ey * Mathf.Rad2Deg), Wrap(ez * Mathf.Rad2Deg));
 			}
-			set { this = Euler(value); }
 		}
 
 		private static float Wrap(float degrees)
@@ -136,21 +135,6 @@ namespace UnityEngine
 				q = new Quaternion((m02 + m20) / s, (m12 + m21) / s, 0.25f * s, (m10 - m01) / s);
 			}
 			return Normalize(q);
-		}
-
-		public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
-		{
-			Vector3 a = fromDirection.normalized, b = toDirection.normalized;
-			float d = Vector3.Dot(a, b);
-			if (d < -0.999999f)
-			{
-				Vector3 axis = Vector3.Cross(Vector3.right, a);
-				if (axis.sqrMagnitude < 1e-6f)
-					axis = Vector3.Cross(Vector3.up, a);
-				return AngleAxis(180f, axis);
-			}
-			Vector3 c = Vector3.Cross(a, b);
-			return Normalize(new Quaternion(c.x, c.y, c.z, 1f + d));
 		}
 
 		public static Quaternion operator *(Quaternion a, Quaternion b)

@@ -19,17 +19,14 @@ namespace UnityEngine
 		public Vector3 size
 		{
 			get { return extents * 2f; }
-			set { extents = value * 0.5f; }
 		}
 	}
 
 	public class Shader : Object
 	{
-		private static readonly Dictionary<string, float> globalFloats = new Dictionary<string, float>();
-
+		// Nothing is drawn, so no shader reads it.
 		public static void SetGlobalFloat(string propertyName, float value)
 		{
-			globalFloats[propertyName] = value;
 		}
 	}
 
@@ -69,7 +66,6 @@ namespace UnityEngine
 					materialValue = new Material();
 				return materialValue;
 			}
-			set { materialValue = value; }
 		}
 	}
 
