@@ -15,11 +15,7 @@ namespace InstantTennis.Example
 		{
 			// The phone starts with its Wi-Fi off: the `network on` command brings it back.
 			Application.internetReachability = NetworkReachability.NotReachable;
-			ServiceLocator<GameContext>.ServiceContainer.PlayerContext.SetDatabase(null, new List<CharacterData>
-			{
-				new CharacterData { characterName = "Ace", spriteFaceName = "face_ace" },
-				new CharacterData { characterName = "Lob", spriteFaceName = "face_lob" },
-			});
+			MenuScene.SetDatabase(ServiceLocator<GameContext>.ServiceContainer.PlayerContext);
 
 			SceneBuilder b = new SceneBuilder();
 			GameObject mode = b.Root("MenuDeviceGameMode", typeof(MenuDeviceGameMode));

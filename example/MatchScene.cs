@@ -101,10 +101,9 @@ namespace InstantTennis.Example
 			return null;
 		}
 
-		// App data held by the scenes: AI difficulties, XP table, courts and characters (unless the menu set them).
+		// App data held by the scenes: AI difficulties, courts and characters (unless the menu set them).
 		private static void FillAppData(GameContext context)
 		{
-			CharacterStats.LevelXpTable = new[] { 100f, 150f, 200f, 300f, 400f, 500f };
 			if (context.GameManager.Difficulties.Count == 0)
 			{
 				context.GameManager.Difficulties.Add(Difficulty(0, 9f, 6f, 4f, 12f));
@@ -112,22 +111,7 @@ namespace InstantTennis.Example
 				context.GameManager.Difficulties.Add(Difficulty(2, 13f, 3f, 7f, 14f));
 			}
 			if (context.PlayerContext.GetCharacterDatabase().Count == 0)
-			{
-				context.PlayerContext.SetDatabase(
-					new List<FieldData>
-					{
-						new FieldData { associatedDifficulty = 0, previewSpriteName = "court_hard", levelRequiredToUnlock = 1 },
-						new FieldData { associatedDifficulty = 1, previewSpriteName = "court_clay", levelRequiredToUnlock = 2 },
-						new FieldData { associatedDifficulty = 2, previewSpriteName = "court_grass", levelRequiredToUnlock = 3 },
-					},
-					new List<CharacterData>
-					{
-						Character("Alex", 1, "face_alex", new Color(0.2f, 0.4f, 0.9f)),
-						Character("Maya", 1, "face_maya", new Color(0.9f, 0.3f, 0.3f)),
-						Character("Kenji", 2, "face_kenji", new Color(0.2f, 0.8f, 0.3f)),
-						Character("Lina", 3, "face_lina", new Color(0.9f, 0.8f, 0.2f)),
-					});
-			}
+				MenuScene.SetDatabase(context.PlayerContext);
 		}
 
 		private static IADifficulty Difficulty(int tier, float speed, float distanceStrongShoot, float rangeMin, float rangeMax)
@@ -144,11 +128,6 @@ namespace InstantTennis.Example
 					speed = speed, speedReturnMid = speed * 0.7f,
 				},
 			};
-		}
-
-		private static CharacterData Character(string name, int level, string face, Color color)
-		{
-			return new CharacterData { characterName = name, levelRequiredToUnlock = level, spriteFaceName = face, color = color, shootFxColor = color };
 		}
 
 		// The court chosen in the menu: corners (TopLeftIn / BotRightIn / BotRightOut / TopLeftOut / Center), the serve

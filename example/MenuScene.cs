@@ -40,7 +40,7 @@ namespace InstantTennis.Example
 				panel.gameObject.SetActive(false);
 		}
 
-		// The courts and characters the player can choose, with the level that unlocks each (app data).
+		// The courts and characters the player can choose in every scene, with the level that unlocks each (app data).
 		internal static void SetDatabase(GameSetup playerContext)
 		{
 			List<FieldData> fields = new List<FieldData>

@@ -255,7 +255,7 @@ namespace InstantTennis.Tests
 			ScorePanel hud = (ScorePanel)TestHost.Context.UIManager.GetPanel("ScorePanel");
 			Assert.False(hud.playerServing.activeSelf);
 			Assert.True(hud.opponentServing.activeSelf);
-			Assert.Equal("face_alex", hud.playerFace.spriteName);
+			Assert.Equal("Face_Alex", hud.playerFace.spriteName);
 		}
 	}
 }

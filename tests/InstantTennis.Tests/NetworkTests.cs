@@ -79,7 +79,7 @@ namespace InstantTennis.Tests
 			Assert.Equal(DeviceScene.TvCharacterIndex, DeviceMode.CharacterIndex);
 			Assert.True(TestHost.Context.Network.IsConnected);
 			CharacSelectPanel panel = (CharacSelectPanel)TestHost.Context.UIManager.GetPanel("CharacSelectPanel");
-			Assert.Equal("face_lob", panel.charHeadSprite.spriteName);
+			Assert.Equal("Face_Bianca", panel.charHeadSprite.spriteName);
 			string[] steps = { "tv got /connect", "tv got /join", "Waiting for other players.", "tv got /ready", "Waiting for TV.", "Play on the TV." };
 			List<int> order = steps.Select(s => _lines.FindIndex(l => l.Contains(s))).ToList();
 			Assert.DoesNotContain(-1, order);
