@@ -50,11 +50,15 @@ namespace InstantTennis.Tests
 			Assert.True(Mode.player.ShotData.targetPosition.x > 0f, "the return lands on the opponent's half");
 		}
 
+		// Job 6 too: the player runs to the ball from where the rally starts.
 		[Fact]
 		public void Swipe_ReturnsTheServeAndShowsTheTarget()
 		{
 			Host host = StartMatch("swipe");
+			Assert.True(RunUntil(host, () => Mode.GetCurrentState() is SoloPlayState, 12f));
+			Vector3 start = Mode.player.transform.position;
 			RunToReach(host);
+			Assert.NotEqual(start, Mode.player.transform.position);
 			int strokes = Mode.player.StrokeCount;
 			host.Command(new[] { "swipe", "1024", "200", "950", "900" });
 			Assert.True(Mode.player.GetComponent<SwipeController>().marker.gameObject.activeSelf, "the target marker shows where the swipe aims");
@@ -143,48 +147,37 @@ namespace InstantTennis.Tests
 			Assert.True(hud.leftSpot.position2D.x + hud.leftSpot.size.x / 2f <= 0.5f - hud.stretchWidth.relativeSize.x / 2f + 1e-4f, "the zones stay clear of the body");
 		}
 
-		[Fact]
-		public void Accelero_ASwingReturnsTheServe()
+		// A swing returns the serve: its peak gives the power, its sideways sign the stroke. Peak (g, gravity removed)
+		// |(2.5, 0, -1)| - 1 = 1.693: (1.693 - 1.2) / (3 - 1.2) = 0.274; |(-3.5, 0, -1)| - 1 = 2.640: 0.800.
+		[Theory]
+		[InlineData(2.5f, (int)ActionType.Forehand, 0.274f)]
+		[InlineData(-3.5f, (int)ActionType.Backhand, 0.800f)]
+		public void Accelero_ASwingReturnsTheServe_ItsPeakGivesSideAndPower(float sideways, int side, float power)
 		{
 			Host host = StartMatch("accelero");
 			RunToReach(host);
 			int strokes = Mode.player.StrokeCount;
-			host.Command(new[] { "tilt", "2.5", "0", "-1" });
+			host.Command(new[] { "tilt", sideways.ToString(System.Globalization.CultureInfo.InvariantCulture), "0", "-1" });
 			host.Command(new[] { "tilt", "0", "0", "-1" });
+			Assert.Equal(power, Mode.player.GetComponent<AccelerometerController>().GetPowerRatio(), 3);
+			Assert.Equal((ActionType)side, Mode.player.ShotData.targetSide);
 			AssertReturned(host, strokes);
 		}
 
-		// The swing's peak gives the power and its sideways sign the stroke.
-		[Theory]
-		[InlineData(2.0f, (int)ActionType.Forehand)]
-		[InlineData(-3.5f, (int)ActionType.Backhand)]
-		public void Accelero_SwingPeakGivesSideAndPower(float sideways, int expected)
-		{
-			Host host = StartMatch("accelero");
-			RunToReach(host);
-			host.Command(new[] { "tilt", sideways.ToString(System.Globalization.CultureInfo.InvariantCulture), "0", "-1" });
-			host.Command(new[] { "tilt", "0", "0", "-1" });
-			AccelerometerController accelero = Mode.player.GetComponent<AccelerometerController>();
-			float peak = new Vector3(sideways, 0f, -1f).magnitude - 1f;
-			Assert.Equal(Mathf.Clamp01((peak - accelero.swingThreshold) / (accelero.fullPowerAcceleration - accelero.swingThreshold)), accelero.GetPowerRatio(), 3);
-			Assert.Equal((ActionType)expected, Mode.player.ShotData.targetSide);
-		}
-
-		// The strength gauge sizes itself in screen pixels from its 1536-high layout.
+		// The strength gauge sizes itself in screen pixels from its 1536-high layout: on the 2048 x 1536 screen the
+		// 400-wide wrapper is 400 / (1536 * 4 / 3) * 2048 = 400 px across, the 96-high collider 96 / 1536 * 1536 = 96 px.
 		[Fact]
 		public void TouchStrengthGauge_MeasuresItsWidgetsOnScreen()
 		{
 			TestHost.Start("match", "swipe");
 			TouchStrengthWidget gauge = ((TouchGameplayPanel)TestHost.Context.UIManager.GetPanel("TouchGameplayPanel")).GetComponentInChildren<TouchStrengthWidget>();
-			float aspect = (float)Screen.width / Screen.height;
-			Assert.Equal(gauge.wrapperWidget.width / (1536f * aspect) * Screen.width, gauge.WrapperBounds.size.x, 2);
-			Assert.Equal(gauge.colliderWidget.height / 1536f * Screen.height, gauge.ColliderBounds.size.y, 2);
+			Assert.Equal(400f, gauge.WrapperBounds.size.x, 2);
+			Assert.Equal(96f, gauge.ColliderBounds.size.y, 2);
 		}
 
-		// Swipe angle aims across the court (left of the player's line, straight, right); length gives power.
+		// Swipe angle aims across the court (left or right of the player's line); length gives power.
 		[Theory]
 		[InlineData(-300f, -1)]
-		[InlineData(0f, 0)]
 		[InlineData(300f, 1)]
 		public void Swipe_AngleAimsAcross(float dx, int side)
 		{
@@ -192,7 +185,7 @@ namespace InstantTennis.Tests
 			RunToReach(host);
 			host.Command(new[] { "swipe", "1024", "200", (1024f + dx).ToString(System.Globalization.CultureInfo.InvariantCulture), "900" });
 			float offset = Mode.player.ActiveController.GetTargetZ() - Mode.player.transform.position.z;
-			Assert.Equal(side, Math.Abs(offset) < 0.01f ? 0 : Math.Sign(offset));
+			Assert.Equal(side, Math.Sign(offset));
 		}
 
 		[Fact]

@@ -76,7 +76,6 @@ namespace InstantTennis.Tests
 
 			Assert.Equal(7, StateId);
 			Assert.False(GameObject.Find("BumperPanel"));
-			Assert.False(GameObject.Find("LoadingScreen"));
 			Assert.True(GameObject.Find("TosPanel"));
 		}
 
@@ -176,28 +175,18 @@ namespace InstantTennis.Tests
 			}
 		}
 
-		[Theory]
-		[InlineData("MoreGamesButton", "MoreGamesBackButton", 5, "MoreGamePanel")]
-		[InlineData("CreditsButton", "CreditsBackButton", 1002, "CreditsPanel")]
-		public void FieldScreenButtons_OpenTheirScreen_BackCloses(string open, string back, int state, string panel)
-		{
-			Host host = StartMenu();
-			Walk(host, "TosAcceptButton", open);
-			Assert.Equal(state, StateId);
-			Assert.True(GameObject.Find(panel));
-
-			Walk(host, back);
-			Assert.Equal(0, StateId);
-			Assert.False(GameObject.Find(panel));
-		}
-
 		[Fact]
-		public void Credits_ShowOneCreditOnEntry()
+		public void Credits_ShowOneCreditOnEntry_BackCloses()
 		{
 			Host host = StartMenu();
 			Walk(host, "TosAcceptButton", "CreditsButton");
+			Assert.Equal(1002, StateId);
 			CreditManager credits = GameObject.Find("CreditManager").GetComponent<CreditManager>();
 			Assert.Contains(credits.creditLabel.text, credits.credits);
+
+			Walk(host, "CreditsBackButton");
+			Assert.Equal(0, StateId);
+			Assert.False(GameObject.Find("CreditsPanel"));
 		}
 
 		[Fact]

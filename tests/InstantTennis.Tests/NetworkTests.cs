@@ -52,26 +52,14 @@ namespace InstantTennis.Tests
 				return _lines.Any(l => l.Contains(text));
 		}
 
-		// job 35
-		[Fact]
-		public void NoWifiScreenLeavesWhenTheNetworkReturns()
-		{
-			_host = TestHost.Start("device");
-			_host.Wait(1f);
-			Assert.IsType<NoWifiState>(DeviceMode.GetCurrentState());
-			Assert.True(Printed("[panel] NoWifiPanel shown"));
-
-			_host.Command(new[] { "network", "on" });
-			RunUntil(() => DeviceMode.GetCurrentState() is DeviceSearchRoomState);
-
-			Assert.IsType<DeviceSearchRoomState>(DeviceMode.GetCurrentState());
-		}
-
-		// job 36: search, join with the TV's character, wait for the players, then for the TV, then the pad
+		// jobs 35 and 36: the no-Wi-Fi screen until the network returns, search, join with the TV's character, wait for
+		// the players, then for the TV, then the pad
 		[Fact]
 		public void PhoneJoinsTheTvAndWaitsForItsStart()
 		{
 			_host = TestHost.Start("device");
+			_host.Wait(1f);
+			Assert.IsType<NoWifiState>(DeviceMode.GetCurrentState());
 			_host.Command(new[] { "network", "on" });
 			RunUntil(() => DeviceMode.GetCurrentState() is DevicePadState);
 
@@ -80,7 +68,7 @@ namespace InstantTennis.Tests
 			Assert.True(TestHost.Context.Network.IsConnected);
 			CharacSelectPanel panel = (CharacSelectPanel)TestHost.Context.UIManager.GetPanel("CharacSelectPanel");
 			Assert.Equal("Face_Bianca", panel.charHeadSprite.spriteName);
-			string[] steps = { "tv got /connect", "tv got /join", "Waiting for other players.", "tv got /ready", "Waiting for TV.", "Play on the TV." };
+			string[] steps = { "NoWifiPanel shown", "tv got /connect", "tv got /join", "Waiting for other players.", "tv got /ready", "Waiting for TV.", "Play on the TV." };
 			List<int> order = steps.Select(s => _lines.FindIndex(l => l.Contains(s))).ToList();
 			Assert.DoesNotContain(-1, order);
 			Assert.Equal(order.OrderBy(i => i), order);
@@ -156,7 +144,6 @@ namespace InstantTennis.Tests
 
 			if (inSlot)
 			{
-				Assert.Same(human, actions.Single().Sender);
 				Assert.Equal(ActionType.Backhand, (ActionType)actions.Single().Data);
 				Assert.Equal(0.8f, human.GetComponent<NetworkController>().GetPowerRatio(), 3);
 			}

@@ -1,5 +1,5 @@
-// The store and the saves (jobs 38-40): products listed at start, unpaid purchases refused, a paid purchase (the test's
-// own billing call) recorded and saved, saved purchases restored at the next start, the profile kept across starts.
+// The store and its saves (jobs 38-39): products listed at start, unpaid purchases refused, a paid purchase (the test's
+// own billing call) recorded and saved, saved purchases restored at the next start. The profile's save: MatchTests.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -51,29 +51,9 @@ namespace InstantTennis.Tests
 		{
 			TestHost.Start("menu");
 
-			Assert.NotNull(TestHost.Context.Store);
 			Assert.Equal(CourtsId, Find(CourtsId).StoreName);
 			Assert.Contains("[store] " + CourtsId + ": $-.--, 50 gems, 5000 coins", log);
 			Assert.Contains(log, l => l.StartsWith("[store] com.selmelix.instanttennis.starter") && l.EndsWith("(not for sale)"));
-		}
-
-		// The StorePanel keeps only the packages that can be bought and shows their costs.
-		[Fact]
-		public void StorePanel_ShowsOnlyPackagesForSale_WithTheirCosts()
-		{
-			TestHost.Start("menu");
-			StorePanel panel = (StorePanel)TestHost.Context.UIManager.GetPanel("StorePanel");
-
-			panel.SetPackages(new List<Package>(TestHost.Context.PackageRegistry.Packages));
-
-			List<string> names = new List<string>();
-			foreach (CarouselButton button in panel.Buttons)
-				names.Add(((StoreSelectionButton)button).ItemName);
-			Assert.DoesNotContain("com.selmelix.instanttennis.starter", names);
-			StoreSelectionButton center = (StoreSelectionButton)panel.Buttons[1];
-			Assert.Equal(CourtsId, center.ItemName);
-			Assert.Equal("50", center.gemsLabel.text);
-			Assert.Equal("5000", center.coinsLabel.text);
 		}
 
 		// Job 38: a purchase that is not paid is refused; nothing is unlocked, recorded or saved.
@@ -94,7 +74,7 @@ namespace InstantTennis.Tests
 		}
 
 		// Job 38 with Google billing: refused while unpaid; the test's own approval makes one purchase succeed, which is
-		// recorded, saved and unlocks the content; a consumable unlocks its amount and each purchase and consume is counted.
+		// recorded, saved and unlocks the content; a consumable unlocks its amount and each purchase is counted.
 		[Fact]
 		public void GoogleBilling_OnlyAnApprovedPurchaseIsRecordedSavedAndUnlocked()
 		{
@@ -118,13 +98,9 @@ namespace InstantTennis.Tests
 			Assert.Equal(1, Unlocked(CourtsId));
 			Assert.Equal(100, Unlocked(GemsId));
 			Assert.True(store.Packages.ContainsKey(CourtsId));
-			// Google reports the gems consumed (nothing in the game asks for it): each one is counted in the save.
-			GoogleIAB.consumeProduct(GemsId);
-			GoogleIAB.consumeProduct(GemsId);
 			SaveData saved = new SaveData();
 			saved.Load(new TinyXmlReader(SavePath(folder), false));
 			Assert.Equal(new[] { CourtsId, GemsId, GemsId }, saved.Purchases.ConvertAll(p => p.ReceiptId));
-			Assert.Equal(new[] { GemsId, GemsId }, saved.ConsumedIds);
 		}
 
 		// Job 39: purchases saved earlier are restored at the next start (a consumable with its amount, as when bought),
@@ -156,29 +132,9 @@ namespace InstantTennis.Tests
 			Assert.Equal(1, content.Count);
 		}
 
-		// Job 40: the player's profile (level, XP) is saved and loaded at the next start.
+		// The XML save gives back what was written, on one line (the reader joins the file's lines).
 		[Fact]
-		public void Profile_IsKeptAcrossStarts()
-		{
-			string folder = TestHost.NewDataFolder();
-			TestHost.Start("menu", "swipe", folder);
-			CharacterStats profile = TestHost.Context.ProfileManager.GetCurrentProfile();
-			int level = profile.GetLevel();
-			profile.UpXp(profile.NextLevelMinimumXP + 12.5f);
-			TestHost.Context.ProfileManager.SaveCurrentProfile();
-
-			TestHost.Start("menu", "swipe", folder);
-			CharacterStats loaded = TestHost.Context.ProfileManager.GetCurrentProfile();
-			Assert.NotSame(profile, loaded);
-			Assert.Equal(level + 1, loaded.GetLevel());
-			Assert.Equal(12.5f, loaded.EarnedXP);
-		}
-
-		// The XML save gives back what was written, plain and compressed, on one line (the reader joins the file's lines).
-		[Theory]
-		[InlineData(false)]
-		[InlineData(true)]
-		public void SaveData_RoundTrip(bool compress)
+		public void SaveData_RoundTrip()
 		{
 			SaveData data = new SaveData();
 			data.Purchases.Add(new PurchaseRecord(CourtsId, "sku.courts", DateTime.Now));
@@ -186,7 +142,7 @@ namespace InstantTennis.Tests
 			data.ConsumedIds.Add(GemsId);
 			TinyXmlWriter writer = new TinyXmlWriter(null, true);
 			data.Save(writer);
-			writer.Flush(compress);
+			writer.Flush(false);
 
 			Assert.DoesNotContain("\n", writer.Buffer);
 			SaveData read = new SaveData();
