@@ -12,9 +12,9 @@ namespace InstantTennis.Tests
 	public class MenuTests
 	{
 		// A menu past the boot pages (each skipped by a click), on the terms of service.
-		private static Host StartMenu(string control = "swipe")
+		private static Host StartMenu(string control = "swipe", string dataFolder = null, string link = null)
 		{
-			Host host = TestHost.Start("menu", control);
+			Host host = TestHost.Start("menu", control, dataFolder, link);
 			host.Wait(0.5f);
 			Click(host, "BumperPanel");
 			host.Wait(0.6f);
@@ -232,16 +232,30 @@ namespace InstantTennis.Tests
 			Assert.Equal(1, StateId);
 		}
 
+		// The photo is saved with the profile: a later run's match shows it on the score panel.
 		[Fact]
-		public void Photo_ShowsOnTheMatchScorePanel()
+		public void Photo_KeptWithTheProfile_ShowsOnALaterMatchScorePanel()
 		{
-			Host host = StartMenu();
-			Walk(host, "TosAcceptButton", "FieldPlayButton", "PhotoButton", "TakePhotoButton", "CharacPlayButton", "InputPlayButton");
-			Texture2D photo = TestHost.Context.ProfileManager.GetCurrentProfile().GetCapture();
-			host.Wait(12f);
+			string data = TestHost.NewDataFolder();
+			Host host = StartMenu("motion", data);
+			Walk(host, "TosAcceptButton", "FieldPlayButton", "PhotoButton", "TakePhotoButton");
+			byte[] photo = TestHost.Context.ProfileManager.GetCurrentProfile().GetCapture().GetRawTextureData();
+
+			TestHost.Start("match", "swipe", data).Wait(12f);
 
 			ScorePanel score = (ScorePanel)TestHost.Context.UIManager.GetPanel("ScorePanel");
-			Assert.Same(photo, score.playerPicture.mainTexture);
+			Assert.Equal(photo, ((Texture2D)score.playerPicture.mainTexture).GetRawTextureData());
+		}
+
+		// Started by a deep link: the character's Play leaves for the TV menu without the input screen.
+		[Fact]
+		public void DeepLink_CharacterPlayGoesStraightOn()
+		{
+			Host host = StartMenu(link: "instanttennis://play");
+			string screen = Capture(() => Walk(host, "TosAcceptButton", "FieldPlayButton", "CharacPlayButton"));
+
+			Assert.NotNull(TestHost.Context.GameManager.GetCurrentGameMode<MenuTvGameMode>());
+			Assert.DoesNotContain("InputSelectionPanel shown", screen);
 		}
 
 		[Fact]
@@ -269,14 +283,7 @@ namespace InstantTennis.Tests
 		{
 			Host host = StartMenu();
 			Walk(host, "TosAcceptButton");
-			GameObject area = GameObject.Find("FieldDragArea");
-			UICamera.Press(area, true);
-			for (int i = 0; i < 6; i++)
-			{
-				UICamera.Drag(area, new Vector2(-80f, 0f));
-				host.Frame();
-			}
-			UICamera.Press(area, false);
+			host.Command(new[] { "drag", "FieldDragArea", "-800", "0" });
 			host.Wait(1f);
 
 			Walk(host, "FieldPlayButton");

@@ -15,14 +15,14 @@ namespace InstantTennis.Tests
 	internal static class TestHost
 	{
 		// A new player with the scene loaded, as `dotnet run --project example -- SCENE CONTROL` starts it.
-		internal static Host Start(string scene, string control = "swipe", string dataFolder = null)
+		internal static Host Start(string scene, string control = "swipe", string dataFolder = null, string link = null)
 		{
 			FieldInfo container = typeof(ServiceLocator<GameContext>).GetField("serviceContainer", BindingFlags.Static | BindingFlags.NonPublic);
 			CloseNetwork(container.GetValue(null) as GameContext);
 			PlayerLoop.Reset();
 			PlayerLoop.RethrowExceptions = true;
 			container.SetValue(null, null);
-			Host host = new Host(dataFolder ?? NewDataFolder());
+			Host host = new Host(dataFolder ?? NewDataFolder(), link);
 			host.Load(scene, control);
 			host.Frame();
 			return host;
