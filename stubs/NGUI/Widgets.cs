@@ -1,7 +1,7 @@
 // Stand-in for NGUI's widgets (UIWidget, UIBasicSprite, UISprite, UITexture, UILabel), UIPanel, UISlider, UIScrollView,
 // UIButtonScale and UIStretch: plain holders of the values the game sets. A label prints its text on the screen log
 // ("[label] UI Root/ScorePanel/speed: 120") when it is set on an active object, or appears, and differs from the last one printed;
-// a texture prints its picture's name ("[picture] UI Root/ScorePanel/playerPicture: SnapShot") when an active one gets one.
+// a texture prints its picture's name ("[picture] UI Root/ScorePanel/playerPicture: SnapShot") when an active one gets another one.
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
@@ -51,9 +51,9 @@ public class UITexture : UIBasicSprite
 		get { return mTexture; }
 		set
 		{
-			mTexture = value;
-			if (value != null && gameObject.activeInHierarchy)
+			if (value != null && value != mTexture && gameObject.activeInHierarchy)
 				ScreenLog.Write("[picture] " + transform.Path + ": " + value.name);
+			mTexture = value;
 		}
 	}
 }

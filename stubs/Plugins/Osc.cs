@@ -48,7 +48,8 @@ public class UDPPacketIO
 		try
 		{
 			IPEndPoint from = null;
-			return socket != null ? socket.Receive(ref from) : null;
+			UdpClient open = socket;
+			return open != null ? open.Receive(ref from) : null;
 		}
 		catch (SocketException)
 		{
