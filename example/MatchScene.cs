@@ -272,8 +272,8 @@ namespace InstantTennis.Example
 			Labels(result.gameObject, out result.resultLabel, "result", out result.scoreLabel, "score");
 			Labels(result.gameObject, out result.levelLabel, "level", out result.categoriesLabel, "categories");
 			result.buttonsGroup = Inactive(SceneBuilder.Child(result.gameObject, "buttonsGroup"));
-			SceneBuilder.Child(result.buttonsGroup, "PlayAgainButton");
-			SceneBuilder.Child(result.buttonsGroup, "BackToMenuButton");
+			MenuScene.Button(result.buttonsGroup, "PlayAgainButton", BKEventType.PlayAgain);
+			MenuScene.Button(result.buttonsGroup, "BackToMenuButton", BKEventType.BackToMenu);
 			result.winnerGo = Inactive(SceneBuilder.Child(result.gameObject, "winner"));
 			result.levelUpGo = Inactive(SceneBuilder.Child(result.gameObject, "levelUp"));
 			result.newContentGo = Inactive(SceneBuilder.Child(result.gameObject, "newContent"));

@@ -486,7 +486,6 @@ internal class Ball : MonoBehaviour
 		this._shotDistance = Vector3.Distance(_startPosition, _endPosition);
 		this._distanceDone = 0f;
 		this._shotLength = this._shotDistance;
-		this._launchVertical = Mathf.Sin(1.57079637f) * 10f * this._shotHeight;
 		if (this._shootCount == 0 && !this._shooter.ActiveController.HasAimed)
 		{
 			this._useFinalDirection = false;
@@ -503,6 +502,7 @@ internal class Ball : MonoBehaviour
 			}
 		}
 		this.ComputeForce(flag);
+		this._launchVertical = Mathf.Sin(1.57079637f) * 10f * this._shotHeight;
 		if (this._shooter.ActiveController.IsStrongShoot && this.BouncesSoFar == 0)
 		{
 			if (!this.powerfulFx.activeSelf)

@@ -21,4 +21,9 @@ internal class BallMarkGround : MonoBehaviour
 		color.a = 0.5f * (1f - this.age / this.lifetime);
 		this.markMaterial.SetColor("_TintColor", color);
 	}
+
+	private void OnDestroy()
+	{
+		UnityEngine.Object.Destroy(this.markMaterial);
+	}
 }

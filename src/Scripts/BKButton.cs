@@ -286,7 +286,7 @@ public class BKButton : BKAEventButton
                 if (hotspot.HotSpotStatus == HotSpot.EHotSpotState.Triggering && freezingHotspotSituation) 
                 {
                     if( isUsingRumbleDetectionEvent ) {
-                        if( isIgnoringTimescale ) _accumulatedTimeBeforeEvent += Time.deltaTime / Time.timeScale;
+                        if( isIgnoringTimescale ) _accumulatedTimeBeforeEvent += Time.unscaledDeltaTime;
                         else _accumulatedTimeBeforeEvent += Time.deltaTime;
 
                         if( _accumulatedTimeBeforeEvent > _FTransitionDuration ) {
@@ -313,7 +313,7 @@ public class BKButton : BKAEventButton
                     if (_charge < _chargeTotal) 
                     {
                         if (isIgnoringTimescale)
-                            _charge += Time.deltaTime / Time.timeScale * _chargeRate;
+                            _charge += Time.unscaledDeltaTime * _chargeRate;
                         else
                             _charge += Time.deltaTime * _chargeRate;
                     }
@@ -334,9 +334,9 @@ public class BKButton : BKAEventButton
                     if (_charge > 0) 
                     {
                         if (isIgnoringTimescale)
-                            _charge -= Time.deltaTime / Time.timeScale * _chargeRate;
+                            _charge -= Time.unscaledDeltaTime * _dischargeRate;
                         else
-                            _charge -= Time.deltaTime * _chargeRate;
+                            _charge -= Time.deltaTime * _dischargeRate;
                     }
                     else 
                     {
@@ -479,6 +479,7 @@ public class BKButton : BKAEventButton
         switch(behaviour)
         {
         case EButtonBehaviour.Click:
+        case EButtonBehaviour _ when !ServiceLocator<GameContext>.ServiceContainer.LoginManager.SettingsAllowMotion:
             if (touchBackgroundSprite)
             {
                 touchBackgroundSprite.color = _baseColor;
@@ -519,6 +520,7 @@ public class BKButton : BKAEventButton
         switch(behaviour)
         {
         case EButtonBehaviour.Click:
+        case EButtonBehaviour _ when !ServiceLocator<GameContext>.ServiceContainer.LoginManager.SettingsAllowMotion:
             if (touchBackgroundSprite)
             {
                 touchBackgroundSprite.color = disabledColor;

@@ -47,9 +47,16 @@ public class UDPPacketIO
 	{
 		try
 		{
-			IPEndPoint from = null;
-			UdpClient open = socket;
-			return open != null ? open.Receive(ref from) : null;
+			// The socket itself, taken once: closing the link ends its Receive with an exception, never a null.
+			UdpClient link = socket;
+			Socket open = link != null ? link.Client : null;
+			if (open == null)
+				return null;
+			byte[] buffer = new byte[65536];
+			EndPoint from = new IPEndPoint(IPAddress.Any, 0);
+			int length = open.ReceiveFrom(buffer, ref from);
+			Array.Resize(ref buffer, length);
+			return buffer;
 		}
 		catch (SocketException)
 		{

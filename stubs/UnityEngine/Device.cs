@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine: the device and player globals (Screen, Application, SystemInfo, Network.player, Resources),
-// asset bundle downloads (WWW, Caching, AssetBundle: nothing is downloaded here) and AndroidJavaClass (Android only).
+// asset bundle downloads (WWW, AssetBundle: nothing is downloaded here) and AndroidJavaClass (Android only).
 using System;
 using System.IO;
 
@@ -111,15 +111,6 @@ namespace UnityEngine
 	{
 		public void Unload(bool unloadAllLoadedObjects)
 		{
-		}
-	}
-
-	public static class Caching
-	{
-		// Nothing is ever downloaded here, so nothing is cached.
-		public static bool IsVersionCached(string url, int version)
-		{
-			return false;
 		}
 	}
 

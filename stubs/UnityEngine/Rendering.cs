@@ -105,6 +105,11 @@ namespace UnityEngine
 		{
 			data = bytes;
 		}
+
+		// Sends the pixels to the graphics card: there is none here, the bytes kept are the picture.
+		public void Apply()
+		{
+		}
 	}
 
 	public static class RenderSettings

@@ -200,8 +200,11 @@ namespace InstantTennis.Tests
 			Assert.Equal(xp, reloaded.EarnedXP, 3);
 		}
 
-		[Fact]
-		public void EscapeOnTheResultLoadsTheMenu()
+		// Escape, or the result panel's Back To Menu button.
+		[Theory]
+		[InlineData("key", "Escape")]
+		[InlineData("click", "BackToMenuButton")]
+		public void LeavingTheResultLoadsTheMenu(string input, string what)
 		{
 			Start();
 			string loaded = null;
@@ -211,7 +214,8 @@ namespace InstantTennis.Tests
 				AddPoint(false);
 			Assert.True(RunUntil(() => StateId == 4, 5f));
 			Assert.True(RunUntil(() => Shown("result: You lose!"), 10f));
-			_host.Command(new[] { "key", "Escape" });
+			Assert.True(RunUntil(() => GameObject.Find("BackToMenuButton") != null, 10f));
+			_host.Command(new[] { input, what });
 			Assert.Equal("InstantTennisMenuGameMode", loaded);
 			Assert.Equal(2011, StateId);
 		}

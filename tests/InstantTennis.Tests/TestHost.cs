@@ -1,7 +1,6 @@
 // A fresh player for each test: the engine's objects and clock, the game's services and a new data folder.
 using System;
 using System.IO;
-using System.Linq;
 using System.Reflection;
 using App;
 using InstantTennis.Example;
@@ -28,19 +27,13 @@ namespace InstantTennis.Tests
 			return host;
 		}
 
-		// The last player's links are closed and its network service stops hearing the services found, as when the
-		// program quits: the next player binds the same ports.
+		// The last player's network service is destroyed, as when the program quits: it closes its links and stops
+		// hearing the services found, so the next player binds the same ports.
 		private static void CloseNetwork(GameContext last)
 		{
 			NetworkManager network = last == null ? null : (NetworkManager)typeof(GameContext).GetField("network", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(last);
-			if (network == null)
-				return;
-			network.MainClientConnection.Cancel();
-			if (network.IsServer && network.GetClient(-1) != null)
-				network.GetClient(-1).Cancel();
-			foreach (int id in network.ClientIps.Keys.ToList())
-				network.GetClient(id)?.Cancel();
-			UnityEngine.Object.DestroyImmediate(network);
+			if (network != null)
+				UnityEngine.Object.DestroyImmediate(network);
 		}
 
 		internal static string NewDataFolder()

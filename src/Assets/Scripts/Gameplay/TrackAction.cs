@@ -15,8 +15,8 @@ public class TrackAction : TrackEvent
         }
     }
 
-    public static float NiceBeforeSec = .95f;
-    public static float HotBeforeSec = .25f;
+    public static float NiceBeforeSec = -.95f;
+    public static float HotBeforeSec = -.25f;
     public static float MellatroBeforeSec = -.15f;
     public static float MellatroAfterSec = .15f;
     public static float HotAfterSec = .25f;

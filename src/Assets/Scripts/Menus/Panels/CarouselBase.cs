@@ -309,13 +309,14 @@ abstract internal class CarouselBase : ATennisMenuPanel {
 			directionChangeDetected = true;
 		}
 		
+		tweenTimePassed = 0;
+		
 		if (directionChangeDetected && !loopingCarousel)
         {
 			carouselVelocity = 0;
 			tweenTimeFactor = 1; // Force the end of tween transition
+			tweenTimePassed = tweenDuration;
 		}
-		
-		tweenTimePassed = 0;
 		
 		needPanelIndexUpdate = false;
 		

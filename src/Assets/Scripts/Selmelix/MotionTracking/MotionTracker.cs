@@ -331,6 +331,7 @@ public class MotionTracker
                 }
                 else if (m_ActionToTheSkyPocketTime > 0.0f)
                 {
+                    m_ActionToTheSkyPocketTime -= Time.deltaTime;
                     if ((MotionSkeleton.getLHandY()>0.6f) || (MotionSkeleton.getRHandY()>0.6f))
                     {
                         result = 0.0f;

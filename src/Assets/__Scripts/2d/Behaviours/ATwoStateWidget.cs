@@ -136,7 +136,7 @@ internal class ATwoStateWidget : BKAEventButton {
 
   protected virtual void PlayDeselectTransition(bool a_instant) {
     foreach (UITweener tween in deselectTweens) {
-      if ( !tween.enabled ) {
+      if ( a_instant || !tween.enabled ) {
         if (a_instant)
           tween.Sample(1,true);
         else {

@@ -35,7 +35,7 @@ internal class LoadingTweenSynchronizer : MonoBehaviour
                 CurrentGroup = 0;
             }
         }
-        if (ElapsedTime > timeBetweenGroups)
+        if (GroupStarted && ElapsedTime > timeBetweenGroups)
         {
             ElapsedTime -= timeBetweenGroups;
             CurrentGroup ++;

@@ -69,6 +69,7 @@ internal class CharacterStats : Saveable
 			capture = new Texture2D(size.width, size.height);
 			capture.name = "SnapShot";
 			capture.LoadRawTextureData(Convert.FromBase64String(snapShot));
+			capture.Apply();
 		}
 		reader.ReachedEnd("Profile");
 	}

@@ -154,14 +154,10 @@ namespace App
 				            this.Owner.LoadedBundle.Unload(false);
 				            this.Owner.LoadedBundle = null;
 				        }
-				        if (Caching.IsVersionCached(this.BundleUrl, 1))
-				        {
-				            this.Request = WWW.LoadFromCacheOrDownload(this.BundleUrl, 1);
-				            this.Current = this.Request;
-				            this.State = 1;
-				            return true;
-				        }
-				        break;
+				        this.Request = WWW.LoadFromCacheOrDownload(this.BundleUrl, 1);
+				        this.Current = this.Request;
+				        this.State = 1;
+				        return true;
 				
 				    case 1:
 				        if (this.Request.isDone)

@@ -70,8 +70,7 @@ namespace App
 			foreach (object arg in Args)
 			{
 				string s = System.Convert.ToString(arg, CultureInfo.InvariantCulture);
-				if (!string.IsNullOrEmpty(s))
-					sb.Append(' ').Append(s.Replace(' ', '_'));
+				sb.Append(' ').Append(s.Replace(' ', '_'));
 			}
 			return sb.ToString();
 		}

@@ -9,6 +9,7 @@ internal class MenuCharacter : MonoBehaviour
 	public MenuAnimatorController idleAnimations;
 	public GameObject[] selectedOnly;
 
+	// The carousel locks on a playable character (CharacSelect3DPanel.SetSelected(true)): the selected look.
 	internal void LockModel()
 	{
 		Apply(true);

@@ -391,6 +391,7 @@ public class NetworkManager : MonoBehaviour
 	{
 		if (clientId >= 0)
 		{
+			this.Connector.Close(this._clientsByIp[this.ClientIps[clientId]]);
 			this._clientsByIp.Remove(this.ClientIps[clientId]);
 			this.ClientIps.Remove(clientId);
 			if (this.ClientCount == 0)
@@ -557,6 +558,9 @@ public class NetworkManager : MonoBehaviour
 		OneTouchConnectInterface.UnregisterAService();
 		OneTouchConnectEventHandler.ServiceFound -= new OneTouchConnectEventHandler.ServiceChangeEventHandler(this.OnServiceFound);
 		OneTouchConnectInterface.OnApplicationQuit();
+		this.DisconnectClients();
+		this.Connector.Close(this._mainClient);
+		this.Connector.Close(this._serverListener);
 		return;
 	}
 }
