@@ -30,7 +30,7 @@ namespace App
 
 		internal InputManager Input { get; private set; }
 
-		internal MotionInputController MotionController1 { get; private set; }
+		internal MotionInputController MotionInput { get; private set; }
 
 		internal PackageRegistry PackageRegistry { get; private set; }
 
@@ -58,7 +58,7 @@ namespace App
 			NetworkStatus = new PollingStatusMonitor();
 			LoginManager = new LoginManager();
 			Input = new InputManager();
-			MotionController1 = new MotionInputController();
+			MotionInput = new MotionInputController();
 			PackageRegistry = new PackageRegistry();
 			UIManager = new UIManager();
 

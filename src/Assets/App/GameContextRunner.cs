@@ -25,7 +25,7 @@ namespace App
 			}
 			Context.NetworkStatus.Update();
 			Context.Input.PollKeys();
-			Context.MotionController1.Sample();
+			Context.MotionInput.Sample();
 		}
 	}
 }

@@ -21,7 +21,7 @@ internal class MotionPlayState : SoloPlayState
 
 	override internal int UpdateState()
 	{
-		float hitSize = ServiceLocator<GameContext>.ServiceContainer.MotionController1.GetRollingHit( EInputAction.Flap );
+		float hitSize = ServiceLocator<GameContext>.ServiceContainer.MotionInput.GetRollingHit( EInputAction.Flap );
 		float maxSize = 1f - (minHotspotSize * 2f + bodyPadding * 2f);
 		hitSize = Mathf.Clamp( hitSize, 0.1f, maxSize);
 
