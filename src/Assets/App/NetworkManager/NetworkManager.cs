@@ -248,8 +248,7 @@ public class NetworkManager : MonoBehaviour
 	internal void DispatchMessage(OscMessage message)
 	{
 		App.AddressHandler handler;
-		string address = string.Empty;
-		address = message.Address;
+		string address = message.Address;
 		this.addressHandlers.TryGetValue(address, out handler);
 		if (handler != null)
 		{
@@ -270,12 +269,12 @@ public class NetworkManager : MonoBehaviour
 		}
 		else
 		{
-			string item = null;
-			if (!this.ClientIps.TryGetValue(clientID, out item))
+			string ip = null;
+			if (!this.ClientIps.TryGetValue(clientID, out ip))
 			{
 				return;
 			}
-			if (!this._clientsByIp.TryGetValue(item, out receiver))
+			if (!this._clientsByIp.TryGetValue(ip, out receiver))
 			{
 				return;
 			}
@@ -291,17 +290,17 @@ public class NetworkManager : MonoBehaviour
 	internal void SendMessage(App.OscPayload payload, int clientId = -1)
 	{
 		Osc osc = new Osc();
-		string text = null;
-		this.InitSend(clientId, out osc, out text);
+		string senderIp = null;
+		this.InitSend(clientId, out osc, out senderIp);
 		if (osc == null)
 		{
 			return;
 		}
-		if (text == null)
+		if (senderIp == null)
 		{
 			return;
 		}
-		OscMessage m = Osc.StringToOscMessage(payload.ToMessageString(text));
+		OscMessage m = Osc.StringToOscMessage(payload.ToMessageString(senderIp));
 		osc.Send(m);
 		return;
 	}
@@ -355,7 +354,7 @@ public class NetworkManager : MonoBehaviour
 	{
 		foreach (Osc current in this._clientsByIp.Values)
 		{
-			Osc osc = this.Connector.Close(current);
+			this.Connector.Close(current);
 		}
 		this.ClientIps.Clear();
 		this._clientsByIp.Clear();
@@ -367,22 +366,22 @@ public class NetworkManager : MonoBehaviour
 	{
 		if (ip != null)
 		{
-			int num = this.nextClientId;
-			this.ClientIps.Add(num, ip);
-			this.nextClientId = num + 1;
+			int clientId = this.nextClientId;
+			this.ClientIps.Add(clientId, ip);
+			this.nextClientId = clientId + 1;
 			Osc osc = new Osc();
 			if (!this._clientsByIp.ContainsKey(ip))
 			{
 				this._clientsByIp.Add(ip, osc);
 			}
-			this._clientsByIp[ip] = this.Connector.Open(this._clientsByIp[ip], ip, this.listeningPort, this.listeningPort + 1 + num);
+			this._clientsByIp[ip] = this.Connector.Open(this._clientsByIp[ip], ip, this.listeningPort, this.listeningPort + 1 + clientId);
 			this._isConnected = true;
-			this.Dispatcher.RegisterProtocolHandlers(num);
+			this.Dispatcher.RegisterProtocolHandlers(clientId);
 			if (this.ClientConnected != null)
 			{
-				this.ClientConnected.Invoke(num);
+				this.ClientConnected.Invoke(clientId);
 			}
-			this.Dispatcher.SendConnectAccepted(num);
+			this.Dispatcher.SendConnectAccepted(clientId);
 		}
 		return;
 	}
@@ -517,7 +516,7 @@ public class NetworkManager : MonoBehaviour
 		{
 			if (this.IsServer)
 			{
-				List<string> list = new List<string>();
+				List<string> timedOutIps = new List<string>();
 				foreach (KeyValuePair<string, Osc> current in this._clientsByIp)
 				{
 					if (current.Value.IsKeepAliveDue())
@@ -527,14 +526,14 @@ public class NetworkManager : MonoBehaviour
 					}
 					if (current.Value.IsTimedOut())
 					{
-						list.Add(current.Key);
+						timedOutIps.Add(current.Key);
 					}
 				}
-				foreach (string current2 in list)
+				foreach (string ip in timedOutIps)
 				{
-					this.RemoveClient(this.FindClientId(current2));
+					this.RemoveClient(this.FindClientId(ip));
 				}
-				list.Clear();
+				timedOutIps.Clear();
 			}
 			else
 			{
