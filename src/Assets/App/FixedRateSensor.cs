@@ -9,7 +9,7 @@ namespace App
             mode = SensorMode.Fixed;
         }
 
-        internal FixedRateSensor(GyroTracker a) : base(a)
+        internal FixedRateSensor(GyroTracker tracker) : base(tracker)
         {
             mode = SensorMode.Fixed;
         }

@@ -14,13 +14,13 @@ namespace App
 
         internal float weight;
 
-        internal GyroSample(float pX, float pY, Quaternion pDA, float pDif, float pDif2)
+        internal GyroSample(float timestamp, float duration, Quaternion rotation, float angle, float weight)
         {
-            timestamp = pX;
-            duration = pY;
-            rotation = pDA;
-            angle = pDif;
-            weight = pDif2;
+            this.timestamp = timestamp;
+            this.duration = duration;
+            this.rotation = rotation;
+            this.angle = angle;
+            this.weight = weight;
         }
     }
 }

@@ -5,7 +5,7 @@ namespace App
 {
     internal class GyroTracker
     {
-        private SampleBuffer<Sample<GyroSample[]>> GyroRotationAmount;
+        private SampleBuffer<Sample<GyroSample[]>> sampleHistory;
 
         private SampleBuffer<Sample<Vector3>> HHeldState;
 
@@ -19,19 +19,19 @@ namespace App
 
         protected Axis[] axes;
 
-        private Axis mCMStationary;
+        private Axis xAxis;
 
-        private Axis mCMHalt;
+        private Axis yAxis;
 
-        private Axis mCMPhoneUp;
+        private Axis zAxis;
 
-        private Axis mCMGen;
+        private Axis wAxis;
 
         private Vector3 InitVector;
 
         private Vector3 InitVector2;
 
-        private int Counter2;
+        private int Counter;
 
         protected Quaternion currentRotation;
 
@@ -45,21 +45,21 @@ namespace App
 
         protected GyroFilter filter;
 
-        internal GyroTracker(float whateverDT)
+        internal GyroTracker(float sampleRate)
         {
             smoothingFactor = 0.3f;
             currentRotation = Quaternion.identity;
             SrosStabilityFactor = 1f;
-            sampleRate = whateverDT;
+            this.sampleRate = sampleRate;
             accumulator = new float[4];
             Input.gyro.enabled = true;
             InitVector = Vector3.zero;
-            mCMStationary = new Axis();
-            mCMHalt = new Axis();
-            mCMPhoneUp = new Axis();
-            mCMGen = new Axis();
-            axes = new Axis[] {mCMStationary, mCMHalt, mCMPhoneUp, mCMGen};
-            GyroRotationAmount = new SampleBuffer<Sample<GyroSample[]>>(SampleRate);
+            xAxis = new Axis();
+            yAxis = new Axis();
+            zAxis = new Axis();
+            wAxis = new Axis();
+            axes = new Axis[] {xAxis, yAxis, zAxis, wAxis};
+            sampleHistory = new SampleBuffer<Sample<GyroSample[]>>(SampleRate);
             HHeldState = new SampleBuffer<Sample<Vector3>>(SampleRate);
             orientationLog = new LinkedList<Sample<float[]>>();
             rateLog = new LinkedList<Sample<float[]>>();
@@ -68,7 +68,7 @@ namespace App
 
         internal SampleBuffer<Sample<GyroSample[]>> SampleHistory
         {
-            get { return GyroRotationAmount; }
+            get { return sampleHistory; }
         }
 
         internal float[] Accumulator
@@ -83,22 +83,22 @@ namespace App
 
         internal Axis XAxis
         {
-            get { return mCMStationary; }
+            get { return xAxis; }
         }
 
         internal Axis YAxis
         {
-            get { return mCMHalt; }
+            get { return yAxis; }
         }
 
         internal Axis ZAxis
         {
-            get { return mCMPhoneUp; }
+            get { return zAxis; }
         }
 
         internal Axis WAxis
         {
-            get { return mCMGen; }
+            get { return wAxis; }
         }
 
         internal Quaternion CurrentRotation
@@ -115,14 +115,14 @@ namespace App
         {
             get
             {
-                Axis result = mCMStationary;
-                if (result.getSpeed < mCMHalt.getSpeed)
+                Axis result = xAxis;
+                if (result.getSpeed < yAxis.getSpeed)
                 {
-                    result = mCMHalt;
+                    result = yAxis;
                 }
-                if (result.getSpeed < mCMPhoneUp.getSpeed)
+                if (result.getSpeed < zAxis.getSpeed)
                 {
-                    result = mCMPhoneUp;
+                    result = zAxis;
                 }
 
                 return result;
@@ -133,14 +133,14 @@ namespace App
         {
             get
             {
-                Axis result = mCMStationary;
-                if (result.getIdleSize < mCMHalt.getIdleSize)
+                Axis result = xAxis;
+                if (result.getIdleSize < yAxis.getIdleSize)
                 {
-                    result = mCMHalt;
+                    result = yAxis;
                 }
-                if (result.getIdleSize < mCMPhoneUp.getIdleSize)
+                if (result.getIdleSize < zAxis.getIdleSize)
                 {
-                    result = mCMPhoneUp;
+                    result = zAxis;
                 }
 
                 return result;
@@ -149,7 +149,7 @@ namespace App
 
         internal int SampleCount
         {
-            get { return GyroRotationAmount.Count; }
+            get { return sampleHistory.Count; }
         }
     }
 }

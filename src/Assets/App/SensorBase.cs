@@ -15,9 +15,9 @@ namespace App
         {
         }
 
-        internal SensorBase(GyroTracker HP)
+        internal SensorBase(GyroTracker tracker)
         {
-            tracker = HP;
+            this.tracker = tracker;
             mode = SensorMode.Default;
             rate = SensorRate.Normal;
         }
