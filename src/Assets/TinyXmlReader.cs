@@ -170,9 +170,7 @@ public class TinyXmlReader
     
     internal bool ReachedEnd(string node)
     {
-        bool result = false;
-
-        result = !ReadUntil(node);
+        bool result = !ReadUntil(node);
 
         if (result)
         {
@@ -216,7 +214,7 @@ public class TinyXmlReader
         
         anode = temp;
         
-        bool res = ReadUntil(node);
+        ReadUntil(node);
         return true;
     }
 
@@ -241,7 +239,7 @@ public class TinyXmlReader
             return false;
         }
 
-        bool res = ReadUntil(node);
+        ReadUntil(node);
         return System.Int32.TryParse(temp, out anode);
     }
 
@@ -266,7 +264,7 @@ public class TinyXmlReader
             return false;
         }
 
-        bool res2 = ReadUntil(node);
+        ReadUntil(node);
         return System.Int64.TryParse(temp, out anode);
     }
 
@@ -291,7 +289,7 @@ public class TinyXmlReader
             return false;
         }
 
-		bool res2 = ReadUntil(node);
+		ReadUntil(node);
 		return System.Single.TryParse(temp, out anode);
 	}
 
