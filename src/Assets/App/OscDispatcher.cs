@@ -38,19 +38,19 @@ namespace App
 		
 		internal OscDispatcher.ClientIdHandler ReadyHandler;
 		
-		internal OscDispatcher.ClientIdHandler ErrorHandler;
+		internal OscDispatcher.ClientIdHandler JoinedHandler;
 		
 		internal ParticleSpawnHandler StartHandler;
 		
 		internal ParticleSpawnHandler StopHandler;
 		
-		internal ParticleSpawnHandler PauseHandler;
+		internal ParticleSpawnHandler ReadyCheckHandler;
 		
 		internal OscDispatcher.ClientIdHandler ResumeHandler;
 		
 		internal ParticleSpawnHandler ExitHandler;
 		
-		internal ParticleSpawnHandler ResetHandler;
+		internal ParticleSpawnHandler StartGameHandler;
 		
 		public OscDispatcher()
 		{
@@ -187,8 +187,8 @@ namespace App
 
 		private void OnJoined(OscMessageArgs args)
 		{
-			if (!this.Network.IsServer && this.ErrorHandler != null)
-				this.ErrorHandler(args.GetInt(1));
+			if (!this.Network.IsServer && this.JoinedHandler != null)
+				this.JoinedHandler(args.GetInt(1));
 		}
 
 		private void OnReady(OscMessageArgs args)
@@ -199,8 +199,8 @@ namespace App
 
 		private void OnReadyCheck(OscMessageArgs args)
 		{
-			if (!this.Network.IsServer && this.PauseHandler != null)
-				this.PauseHandler();
+			if (!this.Network.IsServer && this.ReadyCheckHandler != null)
+				this.ReadyCheckHandler();
 		}
 
 		private void OnRejoin(OscMessageArgs args)
@@ -211,8 +211,8 @@ namespace App
 
 		private void OnStart(OscMessageArgs args)
 		{
-			if (!this.Network.IsServer && this.ResetHandler != null)
-				this.ResetHandler();
+			if (!this.Network.IsServer && this.StartGameHandler != null)
+				this.StartGameHandler();
 		}
 
 		private void OnTv(OscMessageArgs args)

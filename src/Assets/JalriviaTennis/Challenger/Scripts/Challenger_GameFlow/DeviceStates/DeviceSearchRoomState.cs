@@ -63,7 +63,7 @@ internal class DeviceSearchRoomState : BKMenuState
 
         ServiceLocator<GameContext>.ServiceContainer.NetworkStatus.ReachableChanged += OnNetworkStatusChanged;
         ServiceLocator<GameContext>.ServiceContainer.Network.ClientConnected += OnConnectionSuccess;
-        ServiceLocator<GameContext>.ServiceContainer.Network.Dispatcher.ErrorHandler += OnJoinSuccess;
+        ServiceLocator<GameContext>.ServiceContainer.Network.Dispatcher.JoinedHandler += OnJoinSuccess;
     }
 
     protected override void UnregisterForEvents()
@@ -72,7 +72,7 @@ internal class DeviceSearchRoomState : BKMenuState
 
         ServiceLocator<GameContext>.ServiceContainer.NetworkStatus.ReachableChanged -= OnNetworkStatusChanged;
         ServiceLocator<GameContext>.ServiceContainer.Network.ClientConnected -= OnConnectionSuccess;
-        ServiceLocator<GameContext>.ServiceContainer.Network.Dispatcher.ErrorHandler -= OnJoinSuccess;
+        ServiceLocator<GameContext>.ServiceContainer.Network.Dispatcher.JoinedHandler -= OnJoinSuccess;
     }
 
     protected void OnNetworkStatusChanged(bool a_isConnected)

@@ -44,16 +44,16 @@ internal class WaitingForPlayersState : ADeviceRoomState
     {
         base.RegisterForEvents();
 
-        ServiceLocator<GameContext>.ServiceContainer.Network.Dispatcher.PauseHandler += OnReadyCheckReceived;
-        ServiceLocator<GameContext>.ServiceContainer.Network.Dispatcher.ResetHandler += OnStartGameReceived;
+        ServiceLocator<GameContext>.ServiceContainer.Network.Dispatcher.ReadyCheckHandler += OnReadyCheckReceived;
+        ServiceLocator<GameContext>.ServiceContainer.Network.Dispatcher.StartGameHandler += OnStartGameReceived;
     }
 
     protected override void UnregisterForEvents()
     {
         base.UnregisterForEvents();
 
-        ServiceLocator<GameContext>.ServiceContainer.Network.Dispatcher.PauseHandler -= OnReadyCheckReceived;
-        ServiceLocator<GameContext>.ServiceContainer.Network.Dispatcher.ResetHandler -= OnStartGameReceived;
+        ServiceLocator<GameContext>.ServiceContainer.Network.Dispatcher.ReadyCheckHandler -= OnReadyCheckReceived;
+        ServiceLocator<GameContext>.ServiceContainer.Network.Dispatcher.StartGameHandler -= OnStartGameReceived;
     }
 
     private void OnReadyCheckReceived()
