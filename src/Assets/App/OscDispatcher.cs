@@ -30,27 +30,27 @@ namespace App
 
 		internal delegate void ClientMessageHandler(int a_id, MovementKind a_movement, DirectionKind a_direction);
 		
-		internal ParticleSpawnHandler ConnectHandler;
+		internal NetworkManager.VoidEventHandler ConnectHandler;
 
 		internal delegate void ClientDataHandler(int a_clientId, MovementKind a_movement, ExtraSensor a_data);
 		
-		internal ParticleSpawnHandler DisconnectHandler;
+		internal NetworkManager.VoidEventHandler DisconnectHandler;
 		
 		internal OscDispatcher.ClientIdHandler ReadyHandler;
 		
 		internal OscDispatcher.ClientIdHandler JoinedHandler;
 		
-		internal ParticleSpawnHandler StartHandler;
+		internal NetworkManager.VoidEventHandler StartHandler;
 		
-		internal ParticleSpawnHandler StopHandler;
+		internal NetworkManager.VoidEventHandler StopHandler;
 		
-		internal ParticleSpawnHandler ReadyCheckHandler;
+		internal NetworkManager.VoidEventHandler ReadyCheckHandler;
 		
 		internal OscDispatcher.ClientIdHandler ResumeHandler;
 		
-		internal ParticleSpawnHandler ExitHandler;
+		internal NetworkManager.VoidEventHandler ExitHandler;
 		
-		internal ParticleSpawnHandler StartGameHandler;
+		internal NetworkManager.VoidEventHandler StartGameHandler;
 		
 		public OscDispatcher()
 		{
