@@ -75,7 +75,6 @@ namespace App
 
 			public TrackStartIterator()
 			{
-				return;
 			}
 
 			public bool MoveNext()
@@ -139,7 +138,6 @@ namespace App
 
 			public BundleDownloadIterator()
 			{
-				return;
 			}
 
 			public bool MoveNext()

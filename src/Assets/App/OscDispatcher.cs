@@ -56,7 +56,6 @@ namespace App
 		{
 			this.PendingMessages = new Queue<OscMessage>();
 			this.AddressPrefix = string.Empty;
-			return;
 		}
 
 		internal NetworkManager Network;

@@ -25,7 +25,6 @@ namespace App
 		{
 			this.CachedReachable = false;
 			this.Interval = new TimeSpan(0, 0, IntervalSeconds);
-			return;
 		}
 		
 		internal void Update()
@@ -50,7 +49,6 @@ namespace App
 					}
 				}
 			}
-			return;
 		}
 		
 		internal bool IsReachable

@@ -67,7 +67,6 @@ public class NetworkManager : MonoBehaviour
 		this.listeningPort = 10000;
 		this.addressHandlers = new Dictionary<string, App.AddressHandler>();
 		this._clientsByIp = new Dictionary<string, Osc>();
-		return;
 	}
 	
 	internal bool IsServer
@@ -178,7 +177,6 @@ public class NetworkManager : MonoBehaviour
 	{
 		this.ResetManager();
 		OneTouchConnectEventHandler.ServiceFound += new OneTouchConnectEventHandler.ServiceChangeEventHandler(this.OnServiceFound);
-		return;
 	}
 	
 	private void ResetManager()
@@ -200,7 +198,6 @@ public class NetworkManager : MonoBehaviour
 		{
 			this.Dispatcher = new App.OscDispatcher { Network = this };
 		}
-		return;
 	}
 	
 	internal void RegisterAddressHandler(string address, App.AddressHandler handler, int clientId = -1)
@@ -236,13 +233,11 @@ public class NetworkManager : MonoBehaviour
 		{
 			this._mainClient.SetAddressHandler(address, new OscMessageHandler(this.OnExternalMessage));
 		}
-		return;
 	}
 	
 	private void OnExternalMessage(OscMessage m)
 	{
 		this.Dispatcher.EnqueueMessage(m);
-		return;
 	}
 	
 	internal void DispatchMessage(OscMessage message)
@@ -255,7 +250,6 @@ public class NetworkManager : MonoBehaviour
 			App.OscMessageArgs args = new App.OscMessageArgs(message);
 			handler.Invoke(args);
 		}
-		return;
 	}
 	
 	private void InitSend(int clientID, out Osc receiver, out string senderIP)
@@ -284,7 +278,6 @@ public class NetworkManager : MonoBehaviour
 				senderIP = "Server";
 			}
 		}
-		return;
 	}
 	
 	internal void SendMessage(App.OscPayload payload, int clientId = -1)
@@ -302,7 +295,6 @@ public class NetworkManager : MonoBehaviour
 		}
 		OscMessage m = Osc.StringToOscMessage(payload.ToMessageString(senderIp));
 		osc.Send(m);
-		return;
 	}
 	
 	internal void StartServer()
@@ -314,7 +306,6 @@ public class NetworkManager : MonoBehaviour
 			this._serverListener = this.Connector.Open(this._serverListener, string.Empty, 0, this.listeningPort);
 			this.Dispatcher.RegisterProtocolHandlers(-1);
 		}
-		return;
 	}
 	
 	internal void StartAdvertising()
@@ -325,7 +316,6 @@ public class NetworkManager : MonoBehaviour
 			this._isAdvertising = true;
 			OneTouchConnectInterface.PublishAService(this.serviceName, this.serviceType, this.listeningPort);
 		}
-		return;
 	}
 	
 	internal void DisconnectIfConnected()
@@ -337,7 +327,6 @@ public class NetworkManager : MonoBehaviour
 				this.DisconnectClients();
 			}
 		}
-		return;
 	}
 	
 	internal void StopAdvertising()
@@ -347,7 +336,6 @@ public class NetworkManager : MonoBehaviour
 			this._isAdvertising = false;
 			OneTouchConnectInterface.UnregisterAService();
 		}
-		return;
 	}
 	
 	private void DisconnectClients()
@@ -359,7 +347,6 @@ public class NetworkManager : MonoBehaviour
 		this.ClientIps.Clear();
 		this._clientsByIp.Clear();
 		this._isConnected = false;
-		return;
 	}
 	
 	internal void AddClient(string ip)
@@ -383,7 +370,6 @@ public class NetworkManager : MonoBehaviour
 			}
 			this.Dispatcher.SendConnectAccepted(clientId);
 		}
-		return;
 	}
 	
 	internal void RemoveClient(int clientId)
@@ -402,7 +388,6 @@ public class NetworkManager : MonoBehaviour
 				this.ClientDisconnected.Invoke(clientId);
 			}
 		}
-		return;
 	}
 	
 	internal bool HasClient(int clientId)
@@ -425,7 +410,6 @@ public class NetworkManager : MonoBehaviour
 			OneTouchConnectInterface.BrowseForServices(this.serviceType);
 			this._isSearching = true;
 		}
-		return;
 	}
 	
 	internal void StopSearching()
@@ -435,7 +419,6 @@ public class NetworkManager : MonoBehaviour
 			OneTouchConnectInterface.StopSearching();
 			this._isSearching = false;
 		}
-		return;
 	}
 	
 	private void OnServiceFound(ServiceInfo info)
@@ -452,7 +435,6 @@ public class NetworkManager : MonoBehaviour
 				this.ConnectToService(info);
 			}
 		}
-		return;
 	}
 	
 	internal void ConnectToService(ServiceInfo serviceInfo)
@@ -463,7 +445,6 @@ public class NetworkManager : MonoBehaviour
 			this.Dispatcher.RegisterProtocolHandlers(-1);
 			this.Dispatcher.SendConnectRequest();
 		}
-		return;
 	}
 	
 	internal void DisconnectFromServer()
@@ -481,7 +462,6 @@ public class NetworkManager : MonoBehaviour
 				this.ClientDisconnected.Invoke(-1);
 			}
 		}
-		return;
 	}
 	
 	internal void MarkConnected()
@@ -495,7 +475,6 @@ public class NetworkManager : MonoBehaviour
 				this.ClientConnected.Invoke(-1);
 			}
 		}
-		return;
 	}
 	
 	private void Update()
@@ -548,7 +527,6 @@ public class NetworkManager : MonoBehaviour
 				}
 			}
 		}
-		return;
 	}
 	
 	private void OnDestroy()
@@ -560,6 +538,5 @@ public class NetworkManager : MonoBehaviour
 		this.DisconnectClients();
 		this.Connector.Close(this._mainClient);
 		this.Connector.Close(this._serverListener);
-		return;
 	}
 }

@@ -7,7 +7,6 @@ namespace App
 	{
 		internal OscConnector()
 		{
-			return;
 		}
 
 		// Opens (or reopens) a link: an empty remote IP and port 0 only listen on localPort.
