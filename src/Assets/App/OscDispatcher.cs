@@ -30,33 +30,32 @@ namespace App
 
 		internal delegate void ClientMessageHandler(int a_id, MovementKind a_movement, DirectionKind a_direction);
 		
-		internal ParticleSpawnHandler ConnectHandler;
+		internal NetworkManager.VoidEventHandler ConnectHandler;
 
 		internal delegate void ClientDataHandler(int a_clientId, MovementKind a_movement, ExtraSensor a_data);
 		
-		internal ParticleSpawnHandler DisconnectHandler;
+		internal NetworkManager.VoidEventHandler DisconnectHandler;
 		
 		internal OscDispatcher.ClientIdHandler ReadyHandler;
 		
-		internal OscDispatcher.ClientIdHandler ErrorHandler;
+		internal OscDispatcher.ClientIdHandler JoinedHandler;
 		
-		internal ParticleSpawnHandler StartHandler;
+		internal NetworkManager.VoidEventHandler StartHandler;
 		
-		internal ParticleSpawnHandler StopHandler;
+		internal NetworkManager.VoidEventHandler StopHandler;
 		
-		internal ParticleSpawnHandler PauseHandler;
+		internal NetworkManager.VoidEventHandler ReadyCheckHandler;
 		
 		internal OscDispatcher.ClientIdHandler ResumeHandler;
 		
-		internal ParticleSpawnHandler ExitHandler;
+		internal NetworkManager.VoidEventHandler ExitHandler;
 		
-		internal ParticleSpawnHandler ResetHandler;
+		internal NetworkManager.VoidEventHandler StartGameHandler;
 		
 		public OscDispatcher()
 		{
 			this.PendingMessages = new Queue<OscMessage>();
 			this.AddressPrefix = string.Empty;
-			return;
 		}
 
 		internal NetworkManager Network;
@@ -187,8 +186,8 @@ namespace App
 
 		private void OnJoined(OscMessageArgs args)
 		{
-			if (!this.Network.IsServer && this.ErrorHandler != null)
-				this.ErrorHandler(args.GetInt(1));
+			if (!this.Network.IsServer && this.JoinedHandler != null)
+				this.JoinedHandler(args.GetInt(1));
 		}
 
 		private void OnReady(OscMessageArgs args)
@@ -199,8 +198,8 @@ namespace App
 
 		private void OnReadyCheck(OscMessageArgs args)
 		{
-			if (!this.Network.IsServer && this.PauseHandler != null)
-				this.PauseHandler();
+			if (!this.Network.IsServer && this.ReadyCheckHandler != null)
+				this.ReadyCheckHandler();
 		}
 
 		private void OnRejoin(OscMessageArgs args)
@@ -211,8 +210,8 @@ namespace App
 
 		private void OnStart(OscMessageArgs args)
 		{
-			if (!this.Network.IsServer && this.ResetHandler != null)
-				this.ResetHandler();
+			if (!this.Network.IsServer && this.StartGameHandler != null)
+				this.StartGameHandler();
 		}
 
 		private void OnTv(OscMessageArgs args)

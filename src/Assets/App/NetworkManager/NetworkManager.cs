@@ -67,7 +67,6 @@ public class NetworkManager : MonoBehaviour
 		this.listeningPort = 10000;
 		this.addressHandlers = new Dictionary<string, App.AddressHandler>();
 		this._clientsByIp = new Dictionary<string, Osc>();
-		return;
 	}
 	
 	internal bool IsServer
@@ -178,7 +177,6 @@ public class NetworkManager : MonoBehaviour
 	{
 		this.ResetManager();
 		OneTouchConnectEventHandler.ServiceFound += new OneTouchConnectEventHandler.ServiceChangeEventHandler(this.OnServiceFound);
-		return;
 	}
 	
 	private void ResetManager()
@@ -200,7 +198,6 @@ public class NetworkManager : MonoBehaviour
 		{
 			this.Dispatcher = new App.OscDispatcher { Network = this };
 		}
-		return;
 	}
 	
 	internal void RegisterAddressHandler(string address, App.AddressHandler handler, int clientId = -1)
@@ -236,27 +233,23 @@ public class NetworkManager : MonoBehaviour
 		{
 			this._mainClient.SetAddressHandler(address, new OscMessageHandler(this.OnExternalMessage));
 		}
-		return;
 	}
 	
 	private void OnExternalMessage(OscMessage m)
 	{
 		this.Dispatcher.EnqueueMessage(m);
-		return;
 	}
 	
 	internal void DispatchMessage(OscMessage message)
 	{
 		App.AddressHandler handler;
-		string address = string.Empty;
-		address = message.Address;
+		string address = message.Address;
 		this.addressHandlers.TryGetValue(address, out handler);
 		if (handler != null)
 		{
 			App.OscMessageArgs args = new App.OscMessageArgs(message);
 			handler.Invoke(args);
 		}
-		return;
 	}
 	
 	private void InitSend(int clientID, out Osc receiver, out string senderIP)
@@ -270,12 +263,12 @@ public class NetworkManager : MonoBehaviour
 		}
 		else
 		{
-			string item = null;
-			if (!this.ClientIps.TryGetValue(clientID, out item))
+			string ip = null;
+			if (!this.ClientIps.TryGetValue(clientID, out ip))
 			{
 				return;
 			}
-			if (!this._clientsByIp.TryGetValue(item, out receiver))
+			if (!this._clientsByIp.TryGetValue(ip, out receiver))
 			{
 				return;
 			}
@@ -285,25 +278,23 @@ public class NetworkManager : MonoBehaviour
 				senderIP = "Server";
 			}
 		}
-		return;
 	}
 	
 	internal void SendMessage(App.OscPayload payload, int clientId = -1)
 	{
 		Osc osc = new Osc();
-		string text = null;
-		this.InitSend(clientId, out osc, out text);
+		string senderIp = null;
+		this.InitSend(clientId, out osc, out senderIp);
 		if (osc == null)
 		{
 			return;
 		}
-		if (text == null)
+		if (senderIp == null)
 		{
 			return;
 		}
-		OscMessage m = Osc.StringToOscMessage(payload.ToMessageString(text));
+		OscMessage m = Osc.StringToOscMessage(payload.ToMessageString(senderIp));
 		osc.Send(m);
-		return;
 	}
 	
 	internal void StartServer()
@@ -315,7 +306,6 @@ public class NetworkManager : MonoBehaviour
 			this._serverListener = this.Connector.Open(this._serverListener, string.Empty, 0, this.listeningPort);
 			this.Dispatcher.RegisterProtocolHandlers(-1);
 		}
-		return;
 	}
 	
 	internal void StartAdvertising()
@@ -326,7 +316,6 @@ public class NetworkManager : MonoBehaviour
 			this._isAdvertising = true;
 			OneTouchConnectInterface.PublishAService(this.serviceName, this.serviceType, this.listeningPort);
 		}
-		return;
 	}
 	
 	internal void DisconnectIfConnected()
@@ -338,7 +327,6 @@ public class NetworkManager : MonoBehaviour
 				this.DisconnectClients();
 			}
 		}
-		return;
 	}
 	
 	internal void StopAdvertising()
@@ -348,43 +336,40 @@ public class NetworkManager : MonoBehaviour
 			this._isAdvertising = false;
 			OneTouchConnectInterface.UnregisterAService();
 		}
-		return;
 	}
 	
 	private void DisconnectClients()
 	{
 		foreach (Osc current in this._clientsByIp.Values)
 		{
-			Osc osc = this.Connector.Close(current);
+			this.Connector.Close(current);
 		}
 		this.ClientIps.Clear();
 		this._clientsByIp.Clear();
 		this._isConnected = false;
-		return;
 	}
 	
 	internal void AddClient(string ip)
 	{
 		if (ip != null)
 		{
-			int num = this.nextClientId;
-			this.ClientIps.Add(num, ip);
-			this.nextClientId = num + 1;
+			int clientId = this.nextClientId;
+			this.ClientIps.Add(clientId, ip);
+			this.nextClientId = clientId + 1;
 			Osc osc = new Osc();
 			if (!this._clientsByIp.ContainsKey(ip))
 			{
 				this._clientsByIp.Add(ip, osc);
 			}
-			this._clientsByIp[ip] = this.Connector.Open(this._clientsByIp[ip], ip, this.listeningPort, this.listeningPort + 1 + num);
+			this._clientsByIp[ip] = this.Connector.Open(this._clientsByIp[ip], ip, this.listeningPort, this.listeningPort + 1 + clientId);
 			this._isConnected = true;
-			this.Dispatcher.RegisterProtocolHandlers(num);
+			this.Dispatcher.RegisterProtocolHandlers(clientId);
 			if (this.ClientConnected != null)
 			{
-				this.ClientConnected.Invoke(num);
+				this.ClientConnected.Invoke(clientId);
 			}
-			this.Dispatcher.SendConnectAccepted(num);
+			this.Dispatcher.SendConnectAccepted(clientId);
 		}
-		return;
 	}
 	
 	internal void RemoveClient(int clientId)
@@ -403,7 +388,6 @@ public class NetworkManager : MonoBehaviour
 				this.ClientDisconnected.Invoke(clientId);
 			}
 		}
-		return;
 	}
 	
 	internal bool HasClient(int clientId)
@@ -426,7 +410,6 @@ public class NetworkManager : MonoBehaviour
 			OneTouchConnectInterface.BrowseForServices(this.serviceType);
 			this._isSearching = true;
 		}
-		return;
 	}
 	
 	internal void StopSearching()
@@ -436,7 +419,6 @@ public class NetworkManager : MonoBehaviour
 			OneTouchConnectInterface.StopSearching();
 			this._isSearching = false;
 		}
-		return;
 	}
 	
 	private void OnServiceFound(ServiceInfo info)
@@ -453,7 +435,6 @@ public class NetworkManager : MonoBehaviour
 				this.ConnectToService(info);
 			}
 		}
-		return;
 	}
 	
 	internal void ConnectToService(ServiceInfo serviceInfo)
@@ -464,7 +445,6 @@ public class NetworkManager : MonoBehaviour
 			this.Dispatcher.RegisterProtocolHandlers(-1);
 			this.Dispatcher.SendConnectRequest();
 		}
-		return;
 	}
 	
 	internal void DisconnectFromServer()
@@ -482,7 +462,6 @@ public class NetworkManager : MonoBehaviour
 				this.ClientDisconnected.Invoke(-1);
 			}
 		}
-		return;
 	}
 	
 	internal void MarkConnected()
@@ -496,7 +475,6 @@ public class NetworkManager : MonoBehaviour
 				this.ClientConnected.Invoke(-1);
 			}
 		}
-		return;
 	}
 	
 	private void Update()
@@ -517,7 +495,7 @@ public class NetworkManager : MonoBehaviour
 		{
 			if (this.IsServer)
 			{
-				List<string> list = new List<string>();
+				List<string> timedOutIps = new List<string>();
 				foreach (KeyValuePair<string, Osc> current in this._clientsByIp)
 				{
 					if (current.Value.IsKeepAliveDue())
@@ -527,14 +505,14 @@ public class NetworkManager : MonoBehaviour
 					}
 					if (current.Value.IsTimedOut())
 					{
-						list.Add(current.Key);
+						timedOutIps.Add(current.Key);
 					}
 				}
-				foreach (string current2 in list)
+				foreach (string ip in timedOutIps)
 				{
-					this.RemoveClient(this.FindClientId(current2));
+					this.RemoveClient(this.FindClientId(ip));
 				}
-				list.Clear();
+				timedOutIps.Clear();
 			}
 			else
 			{
@@ -549,7 +527,6 @@ public class NetworkManager : MonoBehaviour
 				}
 			}
 		}
-		return;
 	}
 	
 	private void OnDestroy()
@@ -561,6 +538,5 @@ public class NetworkManager : MonoBehaviour
 		this.DisconnectClients();
 		this.Connector.Close(this._mainClient);
 		this.Connector.Close(this._serverListener);
-		return;
 	}
 }
