@@ -78,18 +78,18 @@ internal class Field
 	internal Vector3 GetBoundaryPoint(Vector3 position)
 	{
 		float x = Mathf.Clamp(position.x, -Mathf.Abs(this.topLeft.x), Mathf.Abs(this.topLeft.x));
-		float num;
-		float num2;
+		float minZ;
+		float maxZ;
 		if (this.midLeft.z > this.midRight.z)
 		{
-			num = this.midRight.z;
-			num2 = this.midLeft.z;
+			minZ = this.midRight.z;
+			maxZ = this.midLeft.z;
 		}
 		else
 		{
-			num = this.midLeft.z;
-			num2 = this.midRight.z;
+			minZ = this.midLeft.z;
+			maxZ = this.midRight.z;
 		}
-		return new Vector3(x, 0f, (position.z <= 0f) ? (position.z + num) : (position.z + num2));
+		return new Vector3(x, 0f, (position.z <= 0f) ? (position.z + minZ) : (position.z + maxZ));
 	}
 }
