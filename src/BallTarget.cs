@@ -8,21 +8,19 @@ internal class BallTarget : MonoBehaviour
 
 	internal void SetTargetColor(Color targetColor)
 	{
-		SpriteRenderer[] array = this.sprites;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < this.sprites.Length; i++)
 		{
-			SpriteRenderer spriteRenderer = array[i];
+			SpriteRenderer spriteRenderer = this.sprites[i];
 			Color color = targetColor;
 			color.a = spriteRenderer.color.a;
 			spriteRenderer.color = color;
 		}
-		Renderer[] array2 = this.renderers;
-		for (int j = 0; j < array2.Length; j++)
+		for (int j = 0; j < this.renderers.Length; j++)
 		{
-			Renderer renderer = array2[j];
-			Color color2 = targetColor;
-			color2.a = renderer.material.GetColor("_TintColor").a;
-			renderer.material.SetColor("_TintColor", color2);
+			Renderer renderer = this.renderers[j];
+			Color color = targetColor;
+			color.a = renderer.material.GetColor("_TintColor").a;
+			renderer.material.SetColor("_TintColor", color);
 		}
 	}
 }
