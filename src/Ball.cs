@@ -224,16 +224,16 @@ internal class Ball : MonoBehaviour
 		{
 			this._gameMode = ServiceLocator<GameContext>.ServiceContainer.GameManager.GetCurrentGameMode<TennisGameMode>();
 		}
-		Vector3 vector = Vector3.zero;
+		Vector3 direction = Vector3.zero;
 		if (this._isBallMoving && !this._isPointOver)
 		{
-			vector = this.UpdatePosition();
+			direction = this.UpdatePosition();
 		}
 		else if (!this._body.isKinematic)
 		{
-			vector = this._body.velocity;
+			direction = this._body.velocity;
 		}
-		base.transform.LookAt(base.transform.position + vector);
+		base.transform.LookAt(base.transform.position + direction);
 		if (this._isBallMoving && !this._isPointOver && this._distanceDone > this._shotLength)
 		{
 			this._shootCount++;
@@ -353,12 +353,12 @@ internal class Ball : MonoBehaviour
 
 	private Vector3 UpdatePosition()
 	{
-		Vector3 vector = Vector3.zero;
-		bool flag = this._distanceDone == 0f;
-		float num = Time.deltaTime * this.ScaledSpeed;
+		Vector3 direction = Vector3.zero;
+		bool isFirstStep = this._distanceDone == 0f;
+		float step = Time.deltaTime * this.ScaledSpeed;
 		if (this.ShouldSlowDown)
 		{
-			num *= this.slowMoCoeff;
+			step *= this.slowMoCoeff;
 		}
 		if (this.IsPlayerInReach)
 		{
@@ -368,18 +368,18 @@ internal class Ball : MonoBehaviour
 		{
 			this._gameMode.player.ActiveController.ExitShootRange();
 		}
-		this._distanceDone += num;
-		Vector3 vector2 = this.ComputePosition(this._shotStart, Mathf.Clamp01(this.TravelRatio), this._shotHeight);
-		if (flag)
+		this._distanceDone += step;
+		Vector3 newPosition = this.ComputePosition(this._shotStart, Mathf.Clamp01(this.TravelRatio), this._shotHeight);
+		if (isFirstStep)
 		{
-			vector = new Vector3((base.transform.position.x <= 0f) ? -1f : 1f, 1f, 0f);
+			direction = new Vector3((base.transform.position.x <= 0f) ? -1f : 1f, 1f, 0f);
 		}
 		else
 		{
-			vector = vector2 - base.transform.position;
+			direction = newPosition - base.transform.position;
 		}
-		base.transform.position = vector2;
-		return vector;
+		base.transform.position = newPosition;
+		return direction;
 	}
 
 	private void FxManagement()
@@ -419,7 +419,7 @@ internal class Ball : MonoBehaviour
 		{
 			if (ServiceLocator<GameContext>.ServiceContainer.PlayerContext.currentDifficulty <= this._gameMode.maxTutoDifficulty)
 			{
-				int id = ServiceLocator<GameContext>.ServiceContainer.UIManager.mainCanvasManager.uiFloatingTextManager.DisplayFloatingText(Localization.Get("GAME_TOO_FAR"), GeometryHelper.CenterAnchor);
+				ServiceLocator<GameContext>.ServiceContainer.UIManager.mainCanvasManager.uiFloatingTextManager.DisplayFloatingText(Localization.Get("GAME_TOO_FAR"), GeometryHelper.CenterAnchor);
 			}
 		}
 		this.tooFarWarnings = 0;
@@ -465,8 +465,8 @@ internal class Ball : MonoBehaviour
 
 	internal void LaunchShot(Player _servingPlayer, Vector3 _startPosition, Vector3 _endPosition)
 	{
-		bool flag = _servingPlayer == this._shooter;
-		if (!flag)
+		bool isRebound = _servingPlayer == this._shooter;
+		if (!isRebound)
 		{
 			this.tooFarWarnings--;
 			this._shootStrenght = Vector3.Distance(_startPosition, _endPosition);
@@ -501,7 +501,7 @@ internal class Ball : MonoBehaviour
 				this.storedReboundTargetPoint = this.reboundTargetPoint;
 			}
 		}
-		this.ComputeForce(flag);
+		this.ComputeForce(isRebound);
 		this._launchVertical = Mathf.Sin(1.57079637f) * 10f * this._shotHeight;
 		if (this._shooter.ActiveController.IsStrongShoot && this.BouncesSoFar == 0)
 		{
@@ -531,10 +531,10 @@ internal class Ball : MonoBehaviour
 		}
 		else
 		{
-			float num = 0f;
-			this._shooter.ShotData.GetShotForce(out num, out this._shotHeight);
-			this.maxSpeed = num * this._shootStrenght / this.speedAccordingToDistance.Evaluate(this._shootStrenght);
-			this.currentSpeed = num;
+			float speed = 0f;
+			this._shooter.ShotData.GetShotForce(out speed, out this._shotHeight);
+			this.maxSpeed = speed * this._shootStrenght / this.speedAccordingToDistance.Evaluate(this._shootStrenght);
+			this.currentSpeed = speed;
 		}
 	}
 
@@ -569,7 +569,7 @@ internal class Ball : MonoBehaviour
 	{
 		if (a_faultType == FaultType.OUT)
 		{
-			int num = ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySfx("SFX_Out");
+			ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySfx("SFX_Out");
 		}
 		ServiceLocator<GameContext>.ServiceContainer.Events.TriggerEvent("BallFault", new BKEventParameter
 		{
@@ -592,8 +592,8 @@ internal class Ball : MonoBehaviour
 
 	private Vector3 ComputePosition(Vector3 a_startPos, float a_alpha, float a_height)
 	{
-		Vector3 b = Mathf.Sin(a_alpha * 2f * 1.57079637f) * Vector3.up * 10f * a_height;
-		Vector3 vector = Vector3.zero;
+		Vector3 arc = Mathf.Sin(a_alpha * 2f * 1.57079637f) * Vector3.up * 10f * a_height;
+		Vector3 position = Vector3.zero;
 		if (!this._useFinalDirection)
 		{
 			if (!this._hasDirectionChanged)
@@ -610,33 +610,33 @@ internal class Ball : MonoBehaviour
 				}
 				else
 				{
-					vector = Vector3.Lerp(a_startPos, this.currentTarget, a_alpha);
+					position = Vector3.Lerp(a_startPos, this.currentTarget, a_alpha);
 				}
 			}
 			if (this._hasDirectionChanged)
 			{
-				float num = this.ComputeTransitRatio();
-				this.currentTarget.z = Mathf.Lerp(this.currentTarget.z, this.shotTarget.z, num);
-				if (num >= 1f)
+				float transitRatio = this.ComputeTransitRatio();
+				this.currentTarget.z = Mathf.Lerp(this.currentTarget.z, this.shotTarget.z, transitRatio);
+				if (transitRatio >= 1f)
 				{
 					this._useFinalDirection = true;
 				}
-				vector = Vector3.Lerp(a_startPos, this.currentTarget, a_alpha);
+				position = Vector3.Lerp(a_startPos, this.currentTarget, a_alpha);
 			}
 		}
 		else
 		{
-			vector = Vector3.Lerp(a_startPos, this.shotTarget, a_alpha);
+			position = Vector3.Lerp(a_startPos, this.shotTarget, a_alpha);
 		}
 
-		return vector + b;
+		return position + arc;
 	}
 
 	private float ComputeTransitRatio()
 	{
 		float travelRatio = this.TravelRatio;
-		float num = (travelRatio - this._directionChangeRatio) / (1f - this._directionChangeRatio);
-		return this.directionTransitCurve.Evaluate(Mathf.Clamp01(num));
+		float progress = (travelRatio - this._directionChangeRatio) / (1f - this._directionChangeRatio);
+		return this.directionTransitCurve.Evaluate(Mathf.Clamp01(progress));
 	}
 
 	internal void UpdateService()
@@ -688,13 +688,13 @@ internal class Ball : MonoBehaviour
 
 	internal Vector3 ClampPositionInside(Vector3 position, Vector3 direction)
 	{
-		Vector3 vector = position;
+		Vector3 clamped = position;
 		direction = GeometryHelper.Flatten(direction).normalized;
-		while (!this.IsEnoughClamped(vector))
+		while (!this.IsEnoughClamped(clamped))
 		{
-			vector -= direction;
+			clamped -= direction;
 		}
-		return vector;
+		return clamped;
 	}
 
 	internal void StartStrongShotFx()
@@ -715,17 +715,17 @@ internal class Ball : MonoBehaviour
 
 	internal bool IsInShootRange(Vector3 position, float rangeCoeff)
 	{
-		Vector2 vector = GeometryHelper.ToPlanar(position);
-		float num = this.shootableRangeForward * 0.25f;
-		vector.x = ((vector.x <= 0f) ? (vector.x + num) : (vector.x - num));
-		return Vector2.Distance(vector, GeometryHelper.ToPlanar(base.transform.position)) <= this.ReachRadius * rangeCoeff && Mathf.Abs(vector.y - base.transform.position.z) <= this.shootableRangeSide * rangeCoeff && Mathf.Abs(vector.x - base.transform.position.x) <= this.shootableRangeForward * 0.75f * rangeCoeff;
+		Vector2 reachCenter = GeometryHelper.ToPlanar(position);
+		float forwardShift = this.shootableRangeForward * 0.25f;
+		reachCenter.x = ((reachCenter.x <= 0f) ? (reachCenter.x + forwardShift) : (reachCenter.x - forwardShift));
+		return Vector2.Distance(reachCenter, GeometryHelper.ToPlanar(base.transform.position)) <= this.ReachRadius * rangeCoeff && Mathf.Abs(reachCenter.y - base.transform.position.z) <= this.shootableRangeSide * rangeCoeff && Mathf.Abs(reachCenter.x - base.transform.position.x) <= this.shootableRangeForward * 0.75f * rangeCoeff;
 	}
 
 	internal bool IsNearPosition(Vector3 position)
 	{
-		Vector2 vector = GeometryHelper.ToPlanar(position);
-		float num = this.ReachRadius * 2f;
-		return Vector2.Distance(vector, GeometryHelper.ToPlanar(base.transform.position)) < num && this.ReceptionDistance < num;
+		Vector2 planarPosition = GeometryHelper.ToPlanar(position);
+		float nearDistance = this.ReachRadius * 2f;
+		return Vector2.Distance(planarPosition, GeometryHelper.ToPlanar(base.transform.position)) < nearDistance && this.ReceptionDistance < nearDistance;
 	}
 
 
@@ -839,9 +839,9 @@ internal class Ball : MonoBehaviour
 	{
 		get
 		{
-			float num = this._timeSinceServe / (this._durationServe / 2f);
+			float ratio = this._timeSinceServe / (this._durationServe / 2f);
 			bool result;
-			if (num <= 0.9f || num >= 1.1f)
+			if (ratio <= 0.9f || ratio >= 1.1f)
 			{
 				result = false;
 			}
