@@ -27,7 +27,7 @@ public class Character : MonoBehaviour
 	{
 		if (this._player.ActiveController.IsHuman)
 		{
-			int id = ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySfx("SFX_Step", this._player.gameObject);
+			ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySfx("SFX_Step", this._player.gameObject);
 		}
 	}
 

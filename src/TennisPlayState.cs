@@ -73,9 +73,9 @@ internal class TennisPlayState : AInstantTennisState
 	/// </summary>
 	float continueAccumulator;
 	/// <summary>
-	/// The timer_1.
+	/// The timer.
 	/// </summary>
-	float Timer_1;
+	float timer;
 	float pointSoundVolume;
 
 	/// <summary>
@@ -189,7 +189,7 @@ internal class TennisPlayState : AInstantTennisState
 	/// <param name="p">P.</param>
 	internal void OnMissed(BKEventParameter p)
 	{
-		motionGameplayPanel.ToggleWarningScreen((string)p.StringValue);
+		motionGameplayPanel.ToggleWarningScreen(p.StringValue);
 	}
 	/// <summary>
 	/// Ons the point.
@@ -243,7 +243,7 @@ internal class TennisPlayState : AInstantTennisState
 			position.x = 0.75f;
 		}
 		
-		var id = ServiceLocator<GameContext>.ServiceContainer.UIManager. mainCanvasManager.uiFloatingTextManager.DisplayFloatingText(text, position);
+		ServiceLocator<GameContext>.ServiceContainer.UIManager. mainCanvasManager.uiFloatingTextManager.DisplayFloatingText(text, position);
 	}
 	/// <summary>
 	/// Ons the too far.
