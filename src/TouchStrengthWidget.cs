@@ -51,14 +51,14 @@ internal class TouchStrengthWidget : MonoBehaviour
 	{
 		Vector3 position = ServiceLocator<GameContext>.ServiceContainer.UIManager.uiCamera.WorldToScreenPoint(wrapperWidget.transform.position);
 		float aspectRatio = (float)Screen.width / Screen.height;
-		float widthRatio = ((float)wrapperWidget.width / ((float)1536 * aspectRatio)) * (float)Screen.width;
-		float heightRatio = ((float)wrapperWidget.height / (float)1536) * (float)Screen.height;
+		float widthRatio = ((float)wrapperWidget.width / (1536f * aspectRatio)) * (float)Screen.width;
+		float heightRatio = ((float)wrapperWidget.height / 1536f) * (float)Screen.height;
 
 		CachedWrapperBounds = new Bounds (position, new Vector3 (widthRatio, heightRatio, 0));
 		
 		position = ServiceLocator<GameContext>.ServiceContainer.UIManager.uiCamera.WorldToScreenPoint(colliderWidget.transform.position);
-		widthRatio = ((float)colliderWidget.width / ((float)1536 * aspectRatio)) * (float)Screen.width;
-		heightRatio = ((float)colliderWidget.height / (float)1536) * (float)Screen.height;
+		widthRatio = ((float)colliderWidget.width / (1536f * aspectRatio)) * (float)Screen.width;
+		heightRatio = ((float)colliderWidget.height / 1536f) * (float)Screen.height;
 		CachedColliderBounds = new Bounds (position, new Vector3 (widthRatio, heightRatio, 0));
 		
 		foreach(UITweener tween in showTweens)
