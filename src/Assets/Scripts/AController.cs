@@ -180,7 +180,7 @@ abstract class AController : MonoBehaviour
     {
     }
 
-    internal void InitForNextTeg()
+    internal void InitForNextPoint()
     {
         _strongShootCoeff = 0.0f;
         HasAimed = false;

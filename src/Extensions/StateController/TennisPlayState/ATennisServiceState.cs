@@ -188,7 +188,7 @@ internal abstract class ATennisServiceState : AInstantTennisState
         
         server.ShotState = PlayerServeState.Idling;
         
-        server.ActiveController.InitForNextTeg();
+        server.ActiveController.InitForNextPoint();
     }
     private void InitOtherPlayer()
     {
@@ -198,7 +198,7 @@ internal abstract class ATennisServiceState : AInstantTennisState
 
         receiver.ShotState = PlayerServeState.Idling;
 
-        receiver.ActiveController.InitForNextTeg();
+        receiver.ActiveController.InitForNextPoint();
     }
 
     private void ChooseServer()
