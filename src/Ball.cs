@@ -287,12 +287,12 @@ internal class Ball : MonoBehaviour
 
 	private void InstantiateBallMarkOnGround(GameObject a_prefab)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(a_prefab, base.transform.position, a_prefab.transform.rotation) as GameObject;
-		gameObject.transform.LookAt(gameObject.transform.position + this.ShotDirection);
-		Vector3 position = gameObject.transform.position;
+		GameObject ballMark = UnityEngine.Object.Instantiate(a_prefab, base.transform.position, a_prefab.transform.rotation) as GameObject;
+		ballMark.transform.LookAt(ballMark.transform.position + this.ShotDirection);
+		Vector3 position = ballMark.transform.position;
 		position.y = 0.05f;
-		gameObject.transform.position = position;
-		gameObject.transform.rotation *= a_prefab.transform.rotation;
+		ballMark.transform.position = position;
+		ballMark.transform.rotation *= a_prefab.transform.rotation;
 	}
 
 	private void OnCollisionEnter(Collision col)
