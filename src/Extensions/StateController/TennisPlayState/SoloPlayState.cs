@@ -19,13 +19,13 @@ internal class SoloPlayState : TennisPlayState
 
 	override internal void OnBallFault(BKEventParameter a)
 	{
-		WorldAnchor epf = a.Data as WorldAnchor;
+		WorldAnchor fault = a.Data as WorldAnchor;
 
-		faultArrow.transform.position = epf.position;
+		faultArrow.transform.position = fault.position;
 		faultArrow.SetActive(true);
 
-		string text = epf.source == 0 ? "Out" : Localization.Get("GAME_SECOND_BOUNCE");
-		Display(text, epf.position);
+		string text = fault.source == FaultType.OUT ? "Out" : Localization.Get("GAME_SECOND_BOUNCE");
+		Display(text, fault.position);
 	}
 
 	void Display(string text, Vector3 faultPos)
