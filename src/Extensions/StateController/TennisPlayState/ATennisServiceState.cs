@@ -269,7 +269,7 @@ internal abstract class ATennisServiceState : AInstantTennisState
 
     private void SetSnapshotPicture()
     {
-        _snapshot = ServiceLocator<GameContext>.ServiceContainer.ProfileManager.GetCurrentProfile() as CharacterStats;
+        _snapshot = ServiceLocator<GameContext>.ServiceContainer.ProfileManager.GetCurrentProfile();
         if (_snapshot.GetCapture())
         {
             _scorePanel.SetWidgetsPicture(_snapshot.GetCapture(), 0);

@@ -22,7 +22,7 @@ internal class SoloResultState : ATennisResultState
 		base.OnEnter();
 
 		xpSoundId = -1;
-		_snapshot = ServiceLocator<GameContext>.ServiceContainer.ProfileManager.GetCurrentProfile() as CharacterStats;
+		_snapshot = ServiceLocator<GameContext>.ServiceContainer.ProfileManager.GetCurrentProfile();
         _xpData = _myGameMode.scores.resultXpData;
 
         _earnedXp = ComputeEarnedXP() ;

@@ -36,7 +36,7 @@ internal class CharacSelectState : ATennisMenuState
         characSelect3DPanel.carousel.SetItems(SetPrefabList(), localSelectedCharacIndex);
 
         localCharacterData  = ServiceLocator<GameContext>.ServiceContainer.PlayerContext.GetSelectedCharacter();
-        localPlayerProfile  = ServiceLocator<GameContext>.ServiceContainer.ProfileManager.GetCurrentProfile() as CharacterStats;
+        localPlayerProfile  = ServiceLocator<GameContext>.ServiceContainer.ProfileManager.GetCurrentProfile();
         ExperiencePanel.SetXpProgress(localPlayerProfile.GetLevel(), -1, localPlayerProfile.EarnedXP, localPlayerProfile.NextLevelMinimumXP);
 
         UpdateCharacter();

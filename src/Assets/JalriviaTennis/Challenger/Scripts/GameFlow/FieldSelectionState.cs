@@ -21,7 +21,7 @@ internal class FieldSelectionState : ATennisMenuState
         fieldSelectionPanel = ServiceLocator<GameContext>.ServiceContainer.UIManager.GetPanel("FieldSelectionPanel") as FieldSelectionPanel;
         xpPanel             = ServiceLocator<GameContext>.ServiceContainer.UIManager.GetPanel("XpPanel") as XpPanel;
 
-        CharacterStats profile = ServiceLocator<GameContext>.ServiceContainer.ProfileManager.GetCurrentProfile() as CharacterStats;
+        CharacterStats profile = ServiceLocator<GameContext>.ServiceContainer.ProfileManager.GetCurrentProfile();
         xpPanel.SetXpProgress(profile.GetLevel() , -1, profile.EarnedXP, profile.NextLevelMinimumXP);
     }
 
@@ -76,7 +76,7 @@ internal class FieldSelectionState : ATennisMenuState
     
     protected override void OnContinue(BKEventParameter a_args)
     {
-        CharacterStats profile = ServiceLocator<GameContext>.ServiceContainer.ProfileManager.GetCurrentProfile() as CharacterStats;
+        CharacterStats profile = ServiceLocator<GameContext>.ServiceContainer.ProfileManager.GetCurrentProfile();
         bool isLocked          = ServiceLocator<GameContext>.ServiceContainer.PlayerContext.LookForFieldData(fieldSelectionPanel.SelectedIndex).IsLocked(profile.GetLevel());
 
         if (!isLocked)
