@@ -13,7 +13,7 @@ internal abstract class ATennisServiceState : AInstantTennisState
 	protected Player server;
 	protected Player receiver;
 	protected Ball ball;
-	private CharacterStats _snapshot;
+	private CharacterStats _profile;
 	private DisplayNewSetPanel _displayNewSetPanel;
 
 	internal override int StateId
@@ -269,10 +269,10 @@ internal abstract class ATennisServiceState : AInstantTennisState
 
     private void SetSnapshotPicture()
     {
-        _snapshot = ServiceLocator<GameContext>.ServiceContainer.ProfileManager.GetCurrentProfile();
-        if (_snapshot.GetCapture())
+        _profile = ServiceLocator<GameContext>.ServiceContainer.ProfileManager.GetCurrentProfile();
+        if (_profile.GetCapture())
         {
-            _scorePanel.SetWidgetsPicture(_snapshot.GetCapture(), 0);
+            _scorePanel.SetWidgetsPicture(_profile.GetCapture(), 0);
         }
     }
 

@@ -3,7 +3,7 @@ using App;
 
 internal class SoloResultState : ATennisResultState
 {
-    private CharacterStats _snapshot;
+    private CharacterStats _profile;
     private XpData _xpData;
     private float _earnedXp;
     private float _finalXp;
@@ -22,15 +22,15 @@ internal class SoloResultState : ATennisResultState
 		base.OnEnter();
 
 		xpSoundId = -1;
-		_snapshot = ServiceLocator<GameContext>.ServiceContainer.ProfileManager.GetCurrentProfile();
+		_profile = ServiceLocator<GameContext>.ServiceContainer.ProfileManager.GetCurrentProfile();
         _xpData = _myGameMode.scores.resultXpData;
 
         _earnedXp = ComputeEarnedXP() ;
-        _finalXp = _earnedXp + _snapshot.EarnedXP;
+        _finalXp = _earnedXp + _profile.EarnedXP;
 
-		_xpRelativeValue = Mathf.Clamp01(_finalXp / _snapshot.NextLevelMinimumXP);
+		_xpRelativeValue = Mathf.Clamp01(_finalXp / _profile.NextLevelMinimumXP);
 
-        ResultPanel.xpSlider.value = Mathf.Clamp01(_snapshot.EarnedXP/_snapshot.NextLevelMinimumXP);
+        ResultPanel.xpSlider.value = Mathf.Clamp01(_profile.EarnedXP/_profile.NextLevelMinimumXP);
 
         SetPanel();
 	}
@@ -61,14 +61,14 @@ internal class SoloResultState : ATennisResultState
 					ServiceLocator<GameContext>.ServiceContainer.SoundManager.StopSfx(xpSoundId);
 				xpSoundId = -1;
 
-				int levelUp = _snapshot.UpXp(_earnedXp);
+				int levelUp = _profile.UpXp(_earnedXp);
 				if(levelUp >0)
 				{
 
 					ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySfx("SFX_Level_Up");
-					ResultPanel.HandleLevelUp(_snapshot.GetLevel());
+					ResultPanel.HandleLevelUp(_profile.GetLevel());
 					
-					System.Collections.Generic.List<TennisContent> allNewContents = ServiceLocator<GameContext>.ServiceContainer.PlayerContext.GetNewContentsThings(_snapshot.GetLevel());
+					System.Collections.Generic.List<TennisContent> allNewContents = ServiceLocator<GameContext>.ServiceContainer.PlayerContext.GetNewContentsThings(_profile.GetLevel());
 					if(allNewContents.Count >0)
 						ResultPanel.SetLevelInfo(allNewContents[0]);
 					else
@@ -110,7 +110,7 @@ internal class SoloResultState : ATennisResultState
 
     override protected void SetPanel()
     {
-        ResultPanel.SetLevelInfo(_snapshot.GetLevel());
+        ResultPanel.SetLevelInfo(_profile.GetLevel());
         base.SetPanel();
     }
 
