@@ -128,7 +128,7 @@ internal class CharacSelectState : ATennisMenuState
     {
         if (!isLocked)
         {
-            int documentId = ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySfx("SFX_Valid");
+            ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySfx("SFX_Valid");
 
             // In a case of deeplink, we should not go into the FieldSelectionState,
             // Instead, we should go directly into the Game.
@@ -145,7 +145,7 @@ internal class CharacSelectState : ATennisMenuState
         }
         else
         {
-            int documentId = ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySfx("SFX_Lock");
+            ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySfx("SFX_Lock");
         }
     }
 
@@ -173,6 +173,6 @@ internal class CharacSelectState : ATennisMenuState
 
         UpdateCharacter();
 
-        int documentId = ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySfx("SFX_Slider");
+        ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySfx("SFX_Slider");
     }
 }

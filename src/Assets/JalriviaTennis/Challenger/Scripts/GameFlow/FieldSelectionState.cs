@@ -87,7 +87,7 @@ internal class FieldSelectionState : ATennisMenuState
         }
         else
         {
-            int documentId = ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySfx("SFX_Lock");
+            ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySfx("SFX_Lock");
         }
     }
 
