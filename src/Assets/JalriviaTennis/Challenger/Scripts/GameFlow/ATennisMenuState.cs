@@ -4,7 +4,7 @@ using App;
 
 internal abstract class ATennisMenuState : BKMenuState
 {
-    protected InstantTennisMenuGameMode TennisGameMode;
+    protected InstantTennisMenuGameMode TennisMenuGameMode;
 
     protected ATennisMenuState()
     {
@@ -14,7 +14,7 @@ internal abstract class ATennisMenuState : BKMenuState
     {
         base.OnEnter();
 
-        TennisGameMode = ServiceLocator<GameContext>.ServiceContainer.GameManager.GetCurrentGameMode<InstantTennisMenuGameMode>();
+        TennisMenuGameMode = ServiceLocator<GameContext>.ServiceContainer.GameManager.GetCurrentGameMode<InstantTennisMenuGameMode>();
     }
 
     protected override void RegisterForEvents()

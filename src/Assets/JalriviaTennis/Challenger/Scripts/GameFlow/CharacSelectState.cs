@@ -48,8 +48,8 @@ internal class CharacSelectState : ATennisMenuState
         
         ServiceLocator<GameContext>.ServiceContainer.PlayerContext.SelectedCharacterIndex = localSelectedCharacIndex;
         
-        InstantTennisMenuGameMode tempBKMenuGameMode = _gameMode as InstantTennisMenuGameMode;
-        tempBKMenuGameMode.lockedSprite.gameObject.SetActive(false);
+        InstantTennisMenuGameMode menuGameMode = _gameMode as InstantTennisMenuGameMode;
+        menuGameMode.lockedSprite.gameObject.SetActive(false);
 
         if (!isLocked)
         {
@@ -65,8 +65,8 @@ internal class CharacSelectState : ATennisMenuState
         characSelectPanel.lockLabel.text = (isLocked ? string.Format(Localization.Get("MENU_UNLOCK_AT_LVL_{0}"), localCharacterData.levelRequiredToUnlock) : localCharacterData.characterName);
         
 
-        InstantTennisMenuGameMode tempBKMenuGameMode = _gameMode as InstantTennisMenuGameMode;
-        tempBKMenuGameMode.lockedSprite.gameObject.SetActive(isLocked);
+        InstantTennisMenuGameMode menuGameMode = _gameMode as InstantTennisMenuGameMode;
+        menuGameMode.lockedSprite.gameObject.SetActive(isLocked);
 
         characSelectPanel.charHeadSprite.spriteName = localCharacterData .spriteFaceName;
 
