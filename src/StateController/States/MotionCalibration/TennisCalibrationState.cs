@@ -62,12 +62,12 @@ internal class TennisCalibrationState : BKCalibrationState
 
 	override internal bool ShowPanel()
 	{
-		bool b =  base.ShowPanel();
-		if(b)
+		bool allStepsDone =  base.ShowPanel();
+		if(allStepsDone)
 			Invoke("DelayedStart",1f);
 
 
-		return b;
+		return allStepsDone;
 	}
 
 
