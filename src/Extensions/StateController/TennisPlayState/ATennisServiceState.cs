@@ -203,8 +203,8 @@ internal abstract class ATennisServiceState : AInstantTennisState
 
     private void ChooseServer()
     {
-        bool isXpair = (_myGameMode._totalSetsPlayed % 2) == 0;
-        bool isPlayerServing = _myGameMode.firstServerIsPlayer ? isXpair : !isXpair;
+        bool isEvenSet = (_myGameMode._totalSetsPlayed % 2) == 0;
+        bool isPlayerServing = _myGameMode.firstServerIsPlayer ? isEvenSet : !isEvenSet;
 
         // Display the serving side
         _scorePanel.SetServer(isPlayerServing);

@@ -8,18 +8,18 @@ internal class MultiResultState : ATennisResultState
         get { return "MultiResultPanel"; }
     }
 
-    private int playersPlaggedOff;
+    private int playAgainRequests;
 
     override internal void OnEnter()
     {
         base.OnEnter();
-        playersPlaggedOff = 0;
+        playAgainRequests = 0;
     }
 
     override protected void OnPlayAgain(BKEventParameter a_args)
     {
-        playersPlaggedOff++;
-        if (playersPlaggedOff >= ServiceLocator<GameContext>.ServiceContainer.PlayerContext.Slots.UsedCount)
+        playAgainRequests++;
+        if (playAgainRequests >= ServiceLocator<GameContext>.ServiceContainer.PlayerContext.Slots.UsedCount)
         {
             base.OnPlayAgain(a_args);
         }

@@ -6,7 +6,7 @@ using App;
 /// </summary>
 internal class TennisBeginState : AInstantTennisState
 {
-	private CountdownLabelPanel _messageEndpanel;
+	private CountdownLabelPanel _countdownPanel;
 	private float _countdownTimer;
 	public int countdownDuration = 3;
 
@@ -21,15 +21,15 @@ internal class TennisBeginState : AInstantTennisState
 
         _countdownTimer = 0;
 
-        _messageEndpanel = ServiceLocator<GameContext>.ServiceContainer.UIManager.ShowPanel("BeginPanel") as CountdownLabelPanel;
-        _messageEndpanel.SetCountdown(countdownDuration, Color.white);
+        _countdownPanel = ServiceLocator<GameContext>.ServiceContainer.UIManager.ShowPanel("BeginPanel") as CountdownLabelPanel;
+        _countdownPanel.SetCountdown(countdownDuration, Color.white);
     }
 
 	override internal int UpdateState()
 	{
         _countdownTimer += Time.deltaTime;
 
-		_messageEndpanel.SetCountdown(Mathf.CeilToInt(countdownDuration - _countdownTimer), Color.white);
+		_countdownPanel.SetCountdown(Mathf.CeilToInt(countdownDuration - _countdownTimer), Color.white);
 	
         if (_countdownTimer > countdownDuration)
         {

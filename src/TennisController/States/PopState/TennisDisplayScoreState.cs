@@ -39,10 +39,10 @@ public class TennisDisplayScoreState : AInstantTennisState
         }
         else
         {
-            bool isXpair = (_myGameMode._totalSetsPlayed % 2) == 0;
-            bool isMeServing = _myGameMode.firstServerIsPlayer ? isXpair : !isXpair;
+            bool isEvenSet = (_myGameMode._totalSetsPlayed % 2) == 0;
+            bool isPlayerServing = _myGameMode.firstServerIsPlayer ? isEvenSet : !isEvenSet;
 
-            if (isMeServing)
+            if (isPlayerServing)
             {
                 player1Score = _myGameMode.scores.player1.Index.ToString();
                 player2Score = _myGameMode.scores.player2.Index.ToString();
@@ -120,14 +120,14 @@ public class TennisDisplayScoreState : AInstantTennisState
 
     private bool IsWinnerPlayerOne()
     {
-		int playersWon = 0;
+		int setsWon = 0;
         for(int i= 0; i<3; i++)
 		{
 			if(_myGameMode.scores.player1.Flags[i])
 			{
-				playersWon++;
+				setsWon++;
 			}
 		}
-		return playersWon >1;
+		return setsWon >1;
     }
 }
