@@ -45,7 +45,7 @@ internal class MultiResultState : ATennisResultState
 
     override protected string GetResultText()
     {
-        RoomSlot slot = ServiceLocator<GameContext>.ServiceContainer.PlayerContext.GetSlot(playerIndex);
+        RoomSlot slot = ServiceLocator<GameContext>.ServiceContainer.PlayerContext.GetSlot(winnerIndex);
         string userName;
         if (null != slot)
         {
@@ -53,13 +53,13 @@ internal class MultiResultState : ATennisResultState
         }
         else
         {
-            userName = "Player " + (playerIndex + 1);
+            userName = "Player " + (winnerIndex + 1);
         }
         return string.Format(Localization.Get("GAME_PLAYER_WIN"), userName);
     }
 
 
-    private int playerIndex
+    private int winnerIndex
     {
         get
         {
