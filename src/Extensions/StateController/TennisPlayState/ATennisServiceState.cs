@@ -13,7 +13,7 @@ internal abstract class ATennisServiceState : AInstantTennisState
 	protected Player server;
 	protected Player receiver;
 	protected Ball ball;
-	private CharacterStats _snapshot;
+	private CharacterStats _profile;
 	private DisplayNewSetPanel _displayNewSetPanel;
 
 	internal override int StateId
@@ -203,8 +203,8 @@ internal abstract class ATennisServiceState : AInstantTennisState
 
     private void ChooseServer()
     {
-        bool isXpair = (_myGameMode._totalSetsPlayed % 2) == 0;
-        bool isPlayerServing = _myGameMode.firstServerIsPlayer ? isXpair : !isXpair;
+        bool isEvenSet = (_myGameMode._totalSetsPlayed % 2) == 0;
+        bool isPlayerServing = _myGameMode.firstServerIsPlayer ? isEvenSet : !isEvenSet;
 
         // Display the serving side
         _scorePanel.SetServer(isPlayerServing);
@@ -269,10 +269,10 @@ internal abstract class ATennisServiceState : AInstantTennisState
 
     private void SetSnapshotPicture()
     {
-        _snapshot = ServiceLocator<GameContext>.ServiceContainer.ProfileManager.GetCurrentProfile() as CharacterStats;
-        if (_snapshot.GetCapture())
+        _profile = ServiceLocator<GameContext>.ServiceContainer.ProfileManager.GetCurrentProfile();
+        if (_profile.GetCapture())
         {
-            _scorePanel.SetWidgetsPicture(_snapshot.GetCapture(), 0);
+            _scorePanel.SetWidgetsPicture(_profile.GetCapture(), 0);
         }
     }
 

@@ -36,7 +36,7 @@ internal class CharacSelectState : ATennisMenuState
         characSelect3DPanel.carousel.SetItems(SetPrefabList(), localSelectedCharacIndex);
 
         localCharacterData  = ServiceLocator<GameContext>.ServiceContainer.PlayerContext.GetSelectedCharacter();
-        localPlayerProfile  = ServiceLocator<GameContext>.ServiceContainer.ProfileManager.GetCurrentProfile() as CharacterStats;
+        localPlayerProfile  = ServiceLocator<GameContext>.ServiceContainer.ProfileManager.GetCurrentProfile();
         ExperiencePanel.SetXpProgress(localPlayerProfile.GetLevel(), -1, localPlayerProfile.EarnedXP, localPlayerProfile.NextLevelMinimumXP);
 
         UpdateCharacter();
@@ -48,8 +48,8 @@ internal class CharacSelectState : ATennisMenuState
         
         ServiceLocator<GameContext>.ServiceContainer.PlayerContext.SelectedCharacterIndex = localSelectedCharacIndex;
         
-        InstantTennisMenuGameMode tempBKMenuGameMode = _gameMode as InstantTennisMenuGameMode;
-        tempBKMenuGameMode.lockedSprite.gameObject.SetActive(false);
+        InstantTennisMenuGameMode menuGameMode = _gameMode as InstantTennisMenuGameMode;
+        menuGameMode.lockedSprite.gameObject.SetActive(false);
 
         if (!isLocked)
         {
@@ -65,8 +65,8 @@ internal class CharacSelectState : ATennisMenuState
         characSelectPanel.lockLabel.text = (isLocked ? string.Format(Localization.Get("MENU_UNLOCK_AT_LVL_{0}"), localCharacterData.levelRequiredToUnlock) : localCharacterData.characterName);
         
 
-        InstantTennisMenuGameMode tempBKMenuGameMode = _gameMode as InstantTennisMenuGameMode;
-        tempBKMenuGameMode.lockedSprite.gameObject.SetActive(isLocked);
+        InstantTennisMenuGameMode menuGameMode = _gameMode as InstantTennisMenuGameMode;
+        menuGameMode.lockedSprite.gameObject.SetActive(isLocked);
 
         characSelectPanel.charHeadSprite.spriteName = localCharacterData .spriteFaceName;
 
@@ -128,7 +128,7 @@ internal class CharacSelectState : ATennisMenuState
     {
         if (!isLocked)
         {
-            int documentId = ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySfx("SFX_Valid");
+            ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySfx("SFX_Valid");
 
             // In a case of deeplink, we should not go into the FieldSelectionState,
             // Instead, we should go directly into the Game.
@@ -145,7 +145,7 @@ internal class CharacSelectState : ATennisMenuState
         }
         else
         {
-            int documentId = ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySfx("SFX_Lock");
+            ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySfx("SFX_Lock");
         }
     }
 
@@ -173,6 +173,6 @@ internal class CharacSelectState : ATennisMenuState
 
         UpdateCharacter();
 
-        int documentId = ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySfx("SFX_Slider");
+        ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlaySfx("SFX_Slider");
     }
 }
