@@ -143,9 +143,9 @@ class BKBasePanel : MonoBehaviour
         {
             tween.PlayForward();
         }
-        foreach (UITweener tween2 in dualTweens)
+        foreach (UITweener tween in dualTweens)
         {
-            tween2.PlayForward();
+            tween.PlayForward();
         }
     }
 
@@ -170,9 +170,9 @@ class BKBasePanel : MonoBehaviour
         {
             tween.PlayForward();
         }
-        foreach (UITweener tween2 in dualTweens)
+        foreach (UITweener tween in dualTweens)
         {
-            tween2.PlayReverse();
+            tween.PlayReverse();
         }
     }
 

@@ -174,9 +174,9 @@ class BKPanel : MonoBehaviour
         {
             tween.PlayForward();
         }
-        foreach (UITweener tween2 in dualTweens)
+        foreach (UITweener tween in dualTweens)
         {
-            tween2.PlayForward();
+            tween.PlayForward();
         }
     }
 
@@ -202,9 +202,9 @@ class BKPanel : MonoBehaviour
         {
             tween.PlayForward();
         }
-        foreach (UITweener tween2 in dualTweens)
+        foreach (UITweener tween in dualTweens)
         {
-            tween2.PlayReverse();
+            tween.PlayReverse();
         }
     }
 
