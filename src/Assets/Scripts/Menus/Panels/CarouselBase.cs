@@ -72,10 +72,10 @@ abstract internal class CarouselBase : ATennisMenuPanel {
 	public bool loopingCarousel = true;
 	
 	/// <summary>List of tweens playing the in animation, used to browse every button.</summary>
-	private List<UITweener> tweensList1 = new List<UITweener>();
+	private List<UITweener> forwardTweens = new List<UITweener>();
 	
 	/// <summary>List of tweens playing the out animation, used to browse every button.</summary>
-	private List<UITweener> tweensList2 = new List<UITweener>();
+	private List<UITweener> backTweens = new List<UITweener>();
 	
 	/// <summary>The time it takes for a button to go from one place to another.</summary>
 	private float tweenDuration = 0.35f;
@@ -231,7 +231,7 @@ abstract internal class CarouselBase : ATennisMenuPanel {
 						
 			if (Tweeners[i].tweenGroup == 1)
             {
-				tweensList1.Add(Tweeners[i]);
+				forwardTweens.Add(Tweeners[i]);
 				
 				Tweeners[i].StopAllCoroutines();
 				Tweeners[i].enabled = false;
@@ -239,7 +239,7 @@ abstract internal class CarouselBase : ATennisMenuPanel {
             else
             if (Tweeners[i].tweenGroup == 2)
             {
-				tweensList2.Add(Tweeners[i]);
+				backTweens.Add(Tweeners[i]);
 				
 				Tweeners[i].StopAllCoroutines();
 				Tweeners[i].enabled = false;
@@ -258,9 +258,9 @@ abstract internal class CarouselBase : ATennisMenuPanel {
 		GoToNextIndex(1);
 
 		// Set back every Tweeners to observe the transition from the very begining
-		for (int i=0; i < tweensList1.Count; i++)
+		for (int i=0; i < forwardTweens.Count; i++)
         {
-			tweensList1[i].Sample(0, false);
+			forwardTweens[i].Sample(0, false);
 		}
 		
 		CurrentState = CarouselState.SlidingForward;
@@ -278,9 +278,9 @@ abstract internal class CarouselBase : ATennisMenuPanel {
 		
 		GoToNextIndex(-1);
 
-		for (int i=0; i < tweensList2.Count; i++)
+		for (int i=0; i < backTweens.Count; i++)
         {
-			tweensList2[i].Sample(0, false);
+			backTweens[i].Sample(0, false);
 		}
 		
 		CurrentState = CarouselState.SlidingBack;
@@ -330,11 +330,11 @@ abstract internal class CarouselBase : ATennisMenuPanel {
 		
 		if (GoLeft)
         {
-			TweensList = tweensList1;
+			TweensList = forwardTweens;
 		}
 		else
         {
-			TweensList = tweensList2;
+			TweensList = backTweens;
 		}
 		
 		if (TweensList != null)
