@@ -81,7 +81,7 @@ abstract internal class CarouselBase : ATennisMenuPanel {
 	private float tweenDuration = 0.35f;
 	
 	/// <summary>Whether or not the carousel should rotate toward left (true) or right (false).</summary>
-	private bool mQuaternionDirection = true;
+	private bool movingLeft = true;
 	
 	/// <summary>Velocity of the Carousel's movement after finger input.</summary>
 	private float carouselVelocity = 0;
@@ -349,17 +349,17 @@ abstract internal class CarouselBase : ATennisMenuPanel {
 	/// <summary>Called by the firstpass scripts when the finger is dragged over the Carousel.</summary>
 	public void Dragging(Vector2 Delta)
     {
-		float deltaDelta = 0;
+		float axisDelta = 0;
 		float currentRatio = 0;
 		
 		if(Direction == CarouselDirection.Horizontal)
         {
-			deltaDelta = Delta.x;
+			axisDelta = Delta.x;
 			currentRatio = Ratio_X;
 		}
 		else
         {
-			deltaDelta = -Delta.y;
+			axisDelta = -Delta.y;
 			currentRatio = Ratio_Y;
 		}
 		
@@ -367,8 +367,8 @@ abstract internal class CarouselBase : ATennisMenuPanel {
 		
 		if (!loopingCarousel)
         {
-			if ((deltaDelta < 0 && currentIndex >= GetElementCount() - 1 && mQuaternionDirection)
-			 || (deltaDelta > 0 && currentIndex <= 0 && !mQuaternionDirection))
+			if ((axisDelta < 0 && currentIndex >= GetElementCount() - 1 && movingLeft)
+			 || (axisDelta > 0 && currentIndex <= 0 && !movingLeft))
             {
 				if (tweenTimeFactor > 0.99f)
                 {
@@ -381,24 +381,24 @@ abstract internal class CarouselBase : ATennisMenuPanel {
         {
 			CurrentState = CarouselState.Dragging2;
 			
-			fastSwipeAmplitude = Mathf.Abs(deltaDelta) * currentRatio / TweenDisplacementFactor;
+			fastSwipeAmplitude = Mathf.Abs(axisDelta) * currentRatio / TweenDisplacementFactor;
 			
 			carouselVelocity = fastSwipeAmplitude / Time.deltaTime;
 
-            bool goLeft = deltaDelta < 0;
+            bool goLeft = axisDelta < 0;
 			
 			// Change in move direction
-			if (goLeft != mQuaternionDirection || needPanelIndexUpdate)
+			if (goLeft != movingLeft || needPanelIndexUpdate)
             {
 				tweenTimeFactor = 1 - tweenTimeFactor;
 				
 				if (!needPanelIndexUpdate)
                 {
-					GoToNextIndex(mQuaternionDirection ? -1 : 1);
+					GoToNextIndex(movingLeft ? -1 : 1);
 				}
 			}
 			
-			mQuaternionDirection = goLeft;
+			movingLeft = goLeft;
 			pressing = true;
 			
 			hasBeenThrown = false;
@@ -417,8 +417,8 @@ abstract internal class CarouselBase : ATennisMenuPanel {
         {
 			if (!loopingCarousel && tweenTimeFactor + fastSwipeAmplitude > 1f)
             {
-				if (currentIndex >= GetElementCount() - 1 && mQuaternionDirection
-				 || currentIndex <= 0 && !mQuaternionDirection)
+				if (currentIndex >= GetElementCount() - 1 && movingLeft
+				 || currentIndex <= 0 && !movingLeft)
                 {
 					tweenTimeFactor = 1f;
 				}
@@ -440,7 +440,7 @@ abstract internal class CarouselBase : ATennisMenuPanel {
         {
 			tweenTimeFactor--;
 			
-			GoToNextIndex(mQuaternionDirection ? 1 : -1);
+			GoToNextIndex(movingLeft ? 1 : -1);
 			
 			// Inertia decreasing to stop on tween position (updated next while pass)
 			ComputeInertia(ref carouselVelocity, 0, carouselVelocity * 2);
@@ -491,7 +491,7 @@ abstract internal class CarouselBase : ATennisMenuPanel {
 				if (tweenTimeFactor == 0)
                 {
 					tweenTimeFactor = 1;
-					GoToNextIndex(mQuaternionDirection ? -1 : 1);
+					GoToNextIndex(movingLeft ? -1 : 1);
 				}
 				
 				if (!fastSwipeDetected)
@@ -501,7 +501,7 @@ abstract internal class CarouselBase : ATennisMenuPanel {
 			}
 		}
 
-		UpdateTweeners(mQuaternionDirection, tweenTimeFactor);
+		UpdateTweeners(movingLeft, tweenTimeFactor);
 	}
 	
 	/// <summary>Used to make a translation less linear during Carousel sliding.</summary>
