@@ -69,7 +69,7 @@ internal partial class Carousel3D
 		Vector3 scale = newModel.transform.localScale;
 		newModel.transform.parent = marker.transform;
 		newModel.transform.localPosition = Vector3.zero;
-		newModel.transform.localScale = scale * m_threshold;
+		newModel.transform.localScale = scale * m_modelScale;
 		return newModel;
 	}
 }

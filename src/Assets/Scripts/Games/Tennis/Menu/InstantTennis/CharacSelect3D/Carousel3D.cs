@@ -9,7 +9,7 @@ internal partial class Carousel3D : MonoBehaviour
 	public GameObject rightMarker;
 	
 	public float offset = 5f;
-	float m_threshold = 1.8f;
+	float m_modelScale = 1.8f;
 	public float tolerance = 0.005f;
 	
 	internal GameObject focusedMarker;
@@ -141,7 +141,7 @@ internal partial class Carousel3D : MonoBehaviour
 		Vector3 scale = newModel.transform.localScale;
 		newModel.transform.parent = centerMarker.transform;
 		newModel.transform.localPosition = Vector3.zero;
-		newModel.transform.localScale = scale*m_threshold;
+		newModel.transform.localScale = scale*m_modelScale;
 		
 		focusedMarker = centerMarker;
 		centerModel = newModel;
@@ -160,7 +160,7 @@ internal partial class Carousel3D : MonoBehaviour
 		scale = newModel.transform.localScale;
 		newModel.transform.parent = rightMarker.transform;
 		newModel.transform.localPosition = Vector3.zero;
-		newModel.transform.localScale = scale*m_threshold;
+		newModel.transform.localScale = scale*m_modelScale;
 
 		rightModel = newModel;
 			
@@ -179,7 +179,7 @@ internal partial class Carousel3D : MonoBehaviour
 		scale = newModel.transform.localScale;
 		newModel.transform.parent = leftMarker.transform;
 		newModel.transform.localPosition =Vector3.zero;
-		newModel.transform.localScale = scale*m_threshold;
+		newModel.transform.localScale = scale*m_modelScale;
 		
 		leftModel = newModel;
 	
