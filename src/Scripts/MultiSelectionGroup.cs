@@ -71,7 +71,7 @@ class MultiSelectionGroup : ASelectionGroup
         {
             if (selectedIndices.Contains(index))
             {
-                bool work = selectedIndices.Remove(index);
+                selectedIndices.Remove(index);
                 
                 widgets[index].ApplyDeselected(false);
             }

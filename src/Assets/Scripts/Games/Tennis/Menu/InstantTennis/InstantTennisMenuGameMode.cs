@@ -42,7 +42,7 @@ internal class InstantTennisMenuGameMode : BKMenuGameMode
 				StartTime = DateTime.Now;
 			}
 			
-			int dummyIndex = ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlayMusicFromAliases("MenuMusic",true);
+			ServiceLocator<GameContext>.ServiceContainer.SoundManager.PlayMusicFromAliases("MenuMusic",true);
 		}
 		
 		protected override void Update ()
@@ -67,7 +67,7 @@ internal class InstantTennisMenuGameMode : BKMenuGameMode
 				// stop the eye tracker only if it is active
 				if(  MotionSkeleton.isActive() )
 				{
-					bool ok = MotionSkeleton.Stop();
+					MotionSkeleton.Stop();
 				}
 				
 				Screen.sleepTimeout = SleepTimeout.SystemSetting;

@@ -28,7 +28,7 @@ internal class SnapShotState : BKMenuState
 		if(m_capturer == null)
 			m_capturer = new SnapShotCapturer();
 		
-		bool ok = MotionSkeleton.Start();
+		MotionSkeleton.Start();
 		
 		MotionSkeleton.EnableHighPreview(true);
 	}
