@@ -275,8 +275,8 @@ public class BKButton : BKAEventButton
             {
                 bool freezingHotspotSituation = true;
                 if (freezingHotSpots != null) {
-                    foreach (var cpt_hotspot in freezingHotSpots) {
-                        if (cpt_hotspot != null && cpt_hotspot.HotSpotStatus == HotSpot.EHotSpotState.Triggering) { 
+                    foreach (var freezingHotSpot in freezingHotSpots) {
+                        if (freezingHotSpot != null && freezingHotSpot.HotSpotStatus == HotSpot.EHotSpotState.Triggering) { 
                             freezingHotspotSituation = false;
                             break;
                         }

@@ -12,7 +12,7 @@ class BKFBPanel : BKMenuPanel
 
     internal bool hasProfilePicture = false;
 
-    internal void UpdateLoginState(bool b)
+    internal void UpdateLoginState(bool loggedIn)
     {
         if(logout != null)
         {
@@ -20,7 +20,7 @@ class BKFBPanel : BKMenuPanel
             {
                 if(invite != null && score != null)
                 {
-                    if(!b)
+                    if(!loggedIn)
                     {
                         logout.gameObject.SetActive(false);
                         login.gameObject.SetActive(true);
@@ -43,11 +43,11 @@ class BKFBPanel : BKMenuPanel
         }
     }
 
-    internal void SetProfilePicture(Texture p)
+    internal void SetProfilePicture(Texture picture)
     {
         if(userProfilePicture != null)
         {
-            userProfilePicture.mainTexture = p;
+            userProfilePicture.mainTexture = picture;
             hasProfilePicture = true;
         }
     }
