@@ -21,7 +21,7 @@ internal class ITSettingsState : BKMenuState
 	
 		m_settingsPanel = ServiceLocator<GameContext>.ServiceContainer.UIManager.GetPanels<ITSettingsPanel>()[0];
 		
-		Profile = ServiceLocator<GameContext>.ServiceContainer.ProfileManager.GetCurrentProfile() as CharacterStats;
+		Profile = ServiceLocator<GameContext>.ServiceContainer.ProfileManager.GetCurrentProfile();
 	}
 	
 	internal override int UpdateState ()

@@ -35,7 +35,7 @@ internal class InstantTennisMenuGameMode : BKMenuGameMode
 				Screen.sleepTimeout = SleepTimeout.NeverSleep;
 			}
 			
-			Profile = (CharacterStats)ServiceLocator<GameContext>.ServiceContainer.ProfileManager.GetCurrentProfile();
+			Profile = ServiceLocator<GameContext>.ServiceContainer.ProfileManager.GetCurrentProfile();
 			
 			if(!StartTimeSet)
 			{

@@ -21,7 +21,7 @@ internal class SnapShotState : BKMenuState
 		m_show = false;
 		m_timer = 0;
 		
-		m_profile = (CharacterStats)ServiceLocator<GameContext>.ServiceContainer.ProfileManager.GetCurrentProfile();
+		m_profile = ServiceLocator<GameContext>.ServiceContainer.ProfileManager.GetCurrentProfile();
 		
 		m_snapShotPanel = (SnapShotPanel)ServiceLocator<GameContext>.ServiceContainer.UIManager.GetPanel("SnapShotPanel");
 		

@@ -31,7 +31,7 @@ internal abstract class ACharacSelectState : ATennisMenuState
 		CharacterPanel.carousel.SetItems(SetPrefabList(), SelectedIndex);
 		SelectedCharacter = ServiceLocator<GameContext>.ServiceContainer.PlayerContext.GetSelectedCharacter();
 		
-		Profile = ServiceLocator<GameContext>.ServiceContainer.ProfileManager.GetCurrentProfile() as CharacterStats;
+		Profile = ServiceLocator<GameContext>.ServiceContainer.ProfileManager.GetCurrentProfile();
 		
 		UpdateCharacter();	
 	}
